@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+  public sealed class Build
+  {
+    public const bool IsGcsDevelopmentVersion = false;
+  }
+}

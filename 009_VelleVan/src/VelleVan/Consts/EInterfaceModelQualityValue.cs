@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+	public enum EInterfaceModelQualityValue
+	{
+		eIMQV_DefaultQuality = 0,
+		eIMQV_HighQuality = 1,
+	}
+}

@@ -1,0 +1,8 @@
+namespace VelleVan.Consts
+{
+	public enum ESoundFlags
+	{
+		eSNDF_Flush = 0x01
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum EWorkflowMessageMapLevel2StackDesign
+    {
+        eWMML2M_DUMMYStackDesign = 1
+    };
+}

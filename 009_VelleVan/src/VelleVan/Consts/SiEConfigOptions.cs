@@ -1,0 +1,42 @@
+namespace VelleVan.Consts
+{
+    public enum SiEConfigOptions
+    {
+        eCO_ShowSettings = 0,
+        eCO_OdontogramUSA,
+        eCO_OpenConnectPortal,
+        eCO_ShowParameterBeforeRestorationCalculation,
+        eCO_WarningMessages,
+        eCO_SidexisDatabase,
+        eCO_RestorationCalculation,
+        eCO_ToolAid,
+        eCO_Language,
+        eCO_AutoPrintLegend,
+        eCO_ShowLegendAfterMill,
+        eCO_AutoGenerateStackName,
+        eCO_AutoAddToStack,
+        eCO_AutoPosition,
+        eCO_VirtualArticulator,
+        eCO_SmileDesign,
+        eCO_PrepCheckVisualizationMode,
+        eCO_PrepCheckVisualizationModeDisabled,
+        eCO_VirtualSeating,
+        eCO_ActivateShaping,
+        eCO_ConfigMaterial,
+        eCO_SeatPosition,
+        eCO_ActivateDMU,
+        eCO_DefineGenericMachines,
+        eCO_CreateGenericMachines,
+        eCO_EditGenericMachines,
+        eCO_EvvovikServer,
+        eCO_ActivateFurnaceUSB,
+        eCO_SoftwareImprParticipation,
+        eCO_VolumeDataContrast,
+        eCO_PatientDatabase,
+        eCO_StackArchive,
+        eCO_BlockSize,
+        eCO_PrepborderComputation,
+        eCO_InitialSpruePosition,
+        eCO_ParallelMilling
+    }
+}

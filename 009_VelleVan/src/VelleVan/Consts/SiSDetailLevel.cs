@@ -1,0 +1,12 @@
+using System;
+
+namespace VelleVan.Consts
+{
+	[Serializable]
+	public class SiSDetailLevel : SiSListItemInfoBase
+	{
+		public EDetailLevel eDetailLevel;
+
+		public EMillModeFeedback eMillModeFeedback;
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace VelleVan.Consts
+{
+	[Serializable]
+	[SiCGenerateViewModel]
+	public class SiSScanBodyOnePieceInfo : SiSListItemInfoBase
+	{
+		public uint m_uiScanBodyID;
+
+		public string m_sScanBodyName;
+	}
+}

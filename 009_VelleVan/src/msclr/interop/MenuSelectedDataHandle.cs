@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace msclr.interop
+{
+
+//**************************************************************
+internal partial class MenuSelectedDataHandle : context_node_base, IDisposable
+{
+  private unsafe SiSMessageWFAMenuSelectedData* toPtr;
+  private readonly marshal_context context;
+
+  //**************************************************************
+  ~MenuSelectedDataHandle()
+  {
+    Dispose(false);
+  }
+
+  //**************************************************************
+  [HandleProcessCorruptedStateExceptions]
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+  {
+    if (bDisposing)
+    {
+      try
+      {
+        Clean();
+      }
+      finally
+      {
+        context.Dispose();
+      }
+    }
+    else
+    {
+      Clean();
+    }
+  }
+
+  //**************************************************************
+  public void Dispose()
+  {
+    Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+}
+
+} // namespace msclr.interop

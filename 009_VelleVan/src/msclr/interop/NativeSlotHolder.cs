@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+
+namespace msclr.interop
+{
+    internal unsafe class NativeSlotHolder : context_node_base, IDisposable
+    {
+        private NativeSlot* toPtr;
+
+        private readonly marshal_context context;
+
+        private void CleanupInternal()
+        {
+            Cleanup();
+        }
+
+        private void Cleanup()
+        {
+            NativeSlot* p = toPtr;
+            if (p != null)
+            {
+                // free unmanged memory
+                NativeMethods.DeleteNativeSlot(p, 1u);
+                toPtr = null;
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    Cleanup();
+                }
+                finally
+                {
+                    ((IDisposable)context).Dispose();
+                }
+            }
+            else
+            {
+                Cleanup();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.ExceptionServices;
+
+namespace msclr.interop
+{
+    internal unsafe class NativeTextInputInfoHolder : context_node_base, IDisposable
+    {
+        private SiSDialogTextInputInfo* toPtr;
+
+        private readonly marshal_context context;
+
+        private void CleanupInternal()
+        {
+            Cleanup();
+        }
+
+        private void Cleanup()
+        {
+            SiSDialogTextInputInfo* p = toPtr;
+            if (p != null)
+            {
+                // free unmanged memory
+                NativeMethods.DestroyTextInputInfo(p);
+                NativeMethods.Delete((void*)p, 56ul);
+                toPtr = null;
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    Cleanup();
+                }
+                finally
+                {
+                    ((IDisposable)context).Dispose();
+                }
+            }
+            else
+            {
+                Cleanup();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace FenraNo.Behaviors
+{
+	internal delegate void SiCQueryVisibleEventHandler(object sender, SiCQueryVisibleEventArgs e);
+}

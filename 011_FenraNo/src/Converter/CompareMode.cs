@@ -1,0 +1,12 @@
+using System;
+
+namespace FenraNo.Converter
+{
+	public enum CompareMode
+	{
+		LesserThan,
+		GreaterThan,
+		LesserThanEqual,
+		GreaterThanEqual
+	}
+}

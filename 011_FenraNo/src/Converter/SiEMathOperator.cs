@@ -1,0 +1,13 @@
+using System;
+using System.Windows;
+
+namespace FenraNo.Converter
+{
+	public enum SiEMathOperator
+	{
+		Addition, 
+		Subtraction, 
+		Division, 
+		Multiplication
+	}
+}

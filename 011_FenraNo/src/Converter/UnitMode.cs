@@ -1,0 +1,11 @@
+using System;
+using System.Windows;
+
+namespace FenraNo.Converter
+{
+	public enum UnitMode
+	{
+		MinutesToTime,
+		MinutesTo12Hours
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Windows;
+
+namespace FenraNo.Converter
+{
+	public enum VisibilityConverterMode
+	{
+		BoolToVisibility,
+		VisibilityToBool,
+		BoolToVisibilityInverter,
+		VisibilityToBoolInverter
+	}
+}

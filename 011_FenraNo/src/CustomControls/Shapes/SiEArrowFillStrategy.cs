@@ -1,0 +1,12 @@
+using FenraNo.BackgroundEffect;
+using System.Windows;
+
+namespace FenraNo.CustomControls.Shapes
+{
+	public enum SiEArrowFillStrategy
+	{
+		None,
+		Flat,
+		RadialGlow
+	}
+}

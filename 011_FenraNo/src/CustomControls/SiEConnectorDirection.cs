@@ -1,0 +1,12 @@
+namespace FenraNo.CustomControls
+{
+	public enum SiEConnectorDirection
+	{
+		Auto,
+		None,
+		Left,
+		Right,
+		Up,
+		Down
+	}
+}

@@ -1,0 +1,8 @@
+namespace FenraNo.CustomControls
+{
+	public enum SiEDocumentLoadBehavior
+	{
+		FitToWidth,
+		FitToPage
+	}
+}

@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Automation.Peers;
+using System.Collections.Generic;
+using System.Windows.Ink;
+using System.Windows.Media.Effects;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using System.Windows.Media.Animation;
+using System.Windows.Automation;
+using SiCommon;
+using FenraNo.Base;
+using FenraNo.CustomControls.Gamification;
+
+namespace FenraNo.CustomControls
+{
+	public enum SiEStylePatternComboBox
+	{
+		Default = 0,
+		DefaultSmall = 1,
+
+		List = 2,
+		ListSmall = 3,
+
+		Bevel = 4,
+		BevelSmall = 5,
+
+		OnlyContent = 1000
+	}
+}

@@ -1,0 +1,10 @@
+using System.Windows;
+
+namespace FenraNo.CustomControls
+{
+	public interface SiIConnectorTarget
+	{
+		SiEConnectorDirection ConnectorDirection { get; set; }
+		Point ConnectorPoint { get; set; }
+	}
+}

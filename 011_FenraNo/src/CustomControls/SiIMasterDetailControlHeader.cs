@@ -1,0 +1,10 @@
+using System.Windows;
+using FenraNo.Collections;
+
+namespace FenraNo.CustomControls
+{
+	public interface SiIMasterDetailControlHeader
+	{
+		SiCTypedCollectionViewSource<SiIMasterDetailControlHeaderItem> Items { get; }
+	}
+}

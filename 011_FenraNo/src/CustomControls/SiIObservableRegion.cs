@@ -1,0 +1,11 @@
+using System;
+using System.Windows;
+
+
+namespace FenraNo.CustomControls
+{
+	public interface SiIObservableRegion
+	{
+		event EventHandler<SiCEventArgs<Rect>> Dirty;
+	}
+}

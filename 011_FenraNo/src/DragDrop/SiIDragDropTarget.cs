@@ -1,0 +1,9 @@
+namespace FenraNo.DragDrop
+{
+	public interface SiIDragDropTarget
+	{
+		bool CanDrop(object dragData);
+		void OnDragEnter();
+		void OnDragLeave();
+	}
+}

@@ -1,0 +1,4 @@
+namespace FenraNo.Manager
+{
+    public delegate void SiCKeyPressedTimoutEventHandler(object sender, SiCKeyPressedTimoutEventArgs args);
+}

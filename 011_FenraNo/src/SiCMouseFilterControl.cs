@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace FenraNo
+   {
+    public class SiCMouseFilterControl : ContentControl
+       {
+        #region Konstruktoren
+        static SiCMouseFilterControl ()
+           {
+
+            }
+
+        #endregion Konstruktoren
+        }
+    }
