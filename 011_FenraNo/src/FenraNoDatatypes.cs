@@ -19,12 +19,14 @@ namespace FenraNo
 
 	public delegate void SiCEnumElementHandler<TParam>(DependencyObject parent, DependencyObject child, TParam parameter, ref bool branchHandled);
 
+#if FENRANO_DATATYPES_ACTIVATIONTRIGGER // a second SiEActivationTrigger; the one in use is in SiCKeyGesture.cs
 	public enum SiEActivationTrigger
 	{
 		Normal,
 		Pressed,
 		Released
 	}
+#endif
 
 	public enum SiEAnimateOptions
 	{

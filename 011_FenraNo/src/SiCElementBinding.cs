@@ -124,7 +124,7 @@ namespace FenraNo
 
 			switch (BindingSource)
 			{
-				case EElementBindingSource.Local:
+				case EElementBindingSource.Default:
 					return ConvertToElement(SiCWpfTools.FindName(Name, BaseElement));
 				case EElementBindingSource.LogicalTree:
 				case EElementBindingSource.VisualTree:

@@ -56,7 +56,7 @@ namespace FenraNo {
       /// </summary>
       /// <param name="obj">The object whose name is requested, must not be null</param>
       /// <param name="orTypeName">If true returns it's type's name if obj has no valid Name property, otherwise returns null. Default is true</param>
-      public static string GetName(object obj, bool orTypeName = true) {
+      public static string GetName(this object obj, bool orTypeName = true) {
          if (obj == null)
             throw new ArgumentNullException("obj"); 
 

@@ -262,7 +262,7 @@ namespace FenraNo.BackgroundEffect
 
             switch (BindingSource)
             {
-                case EVisualBindingSource.Auto:
+                case EVisualBindingSource.Default:
                     return SiCWpfTools.FindName(Name, TargetObject) as Visual;
                 case EVisualBindingSource.LogicalTree:
                 case EVisualBindingSource.VisualTree:

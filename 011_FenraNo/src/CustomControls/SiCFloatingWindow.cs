@@ -619,7 +619,7 @@ namespace FenraNo.CustomControls {
 
         #region GetBounds
 
-        private static Rect GetBounds(Window window) {
+        internal static Rect GetBounds(Window window) {
             if (window == null) {
                 return Rect.Empty;
             }

@@ -249,7 +249,7 @@ namespace FenraNo.CustomControls
 
         private void RefreshBounds()
         {
-            Rect ownerBounds = this.Owner.GetBounds();
+            Rect ownerBounds = SiCFloatingWindow.GetBounds(this.Owner);
 
             double w = ownerBounds.Width - _marginToOwner.Left - _marginToOwner.Right;
             if (w < 0) { w = 0; }

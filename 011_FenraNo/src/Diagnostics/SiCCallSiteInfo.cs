@@ -50,5 +50,13 @@ namespace FenraNo.Diagnostics
             this._callerFilePath = callerFile;
             this._callerLineNumber = callerLine;
         }
+
+        /// <summary>
+        /// Erzeugt die Informationen zur Stelle, an der diese Methode aufgerufen wird.
+        /// </summary>
+        public static SiCCallSiteInfo Create([CallerMemberName] String callerMember = null, [CallerFilePath] String callerFile = null, [CallerLineNumber] Int32 callerLine = 0)
+        {
+            return new SiCCallSiteInfo(callerMember, callerFile, callerLine);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
@@ -119,6 +120,23 @@ namespace FenraNo.Diagnostics
         public static void ErrorWithSource(SiCCallSiteInfo callSite, object source, string format, params object[] args)
         {
             WriteLogMsg(callSite, SiEDebugReason.Error, source, format, args);
+        }
+
+        /// <summary>
+        /// <see cref="ErrorWithSource(SiCCallSiteInfo, object, string, object[])"/> for a plain message; the call
+        /// site is that of the caller.
+        /// </summary>
+        public static void ErrorWithSource(object source, string message, [CallerMemberName] string callerMember = null, [CallerFilePath] string callerFile = null, [CallerLineNumber] int callerLine = 0)
+        {
+            WriteLogMsg(new SiCCallSiteInfo(callerMember, callerFile, callerLine), SiEDebugReason.Error, source, "{0}", message);
+        }
+
+        /// <summary>
+        /// <see cref="TraceWithSource"/> with the object itself as source; the call site is that of the caller.
+        /// </summary>
+        public static void Trace(this object source, string format, object arg0, [CallerMemberName] string callerMember = null, [CallerFilePath] string callerFile = null, [CallerLineNumber] int callerLine = 0)
+        {
+            WriteLogMsg(new SiCCallSiteInfo(callerMember, callerFile, callerLine), SiEDebugReason.Trace, source, format, arg0);
         }
 
         public static void Fatal(SiCCallSiteInfo callSite, string format, params object[] args)

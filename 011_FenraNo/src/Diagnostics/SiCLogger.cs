@@ -202,7 +202,7 @@ namespace FenraNo.Diagnostics
             string LogMsgWithCallerInfo = String.Empty;
             StringBuilder sb = new StringBuilder();
 
-            NLog.LogCallSite logCallSite = new NLog.LogCallSite(
+            LogCallSite logCallSite = new LogCallSite(
                 CallerFile,
                 CallerLine,
                 CallerMember);
@@ -215,7 +215,7 @@ namespace FenraNo.Diagnostics
             if(LogMsgWithCallerInfo.Length < _maxMsgLength)
             {
                 NLog.LogManager.GetLogger(LoggerName).Log(
-                    new NLog.LogEventInfo(
+                    CreateLogEventInfo(
                     SiELogLevelToNLogLogLevel(LogLevel),
                     LoggerName,
                     logCallSite,
@@ -250,7 +250,7 @@ namespace FenraNo.Diagnostics
                     }
 
                     NLog.LogManager.GetLogger(LoggerName).Log(
-                        new NLog.LogEventInfo(
+                        CreateLogEventInfo(
                         SiELogLevelToNLogLogLevel(LogLevel),
                         LoggerName,
                         logCallSite,
@@ -266,12 +266,45 @@ namespace FenraNo.Diagnostics
 
                 // No more than 60,000 characters left, so print it
                 NLog.LogManager.GetLogger(LoggerName).Log(
-                    new NLog.LogEventInfo(
+                    CreateLogEventInfo(
                     SiELogLevelToNLogLogLevel(LogLevel),
                     LoggerName,
                     logCallSite,
                     remainder));
             }
+        }
+
+        /// <summary>
+        /// Where a log call was made: file, line and member, as the compiler fills them in.
+        /// </summary>
+        private sealed class LogCallSite
+        {
+            public LogCallSite(string callerFile, int callerLine, string callerMember)
+            {
+                CallerFile = callerFile;
+                CallerLine = callerLine;
+                CallerMember = callerMember;
+            }
+
+            public string CallerFile { get; private set; }
+
+            public int CallerLine { get; private set; }
+
+            public string CallerMember { get; private set; }
+        }
+
+        /// <summary>
+        /// Creates the NLog event for one message, with the call site as NLog's caller information.
+        /// </summary>
+        private static NLog.LogEventInfo CreateLogEventInfo(
+            NLog.LogLevel logLevel,
+            string loggerName,
+            LogCallSite callSite,
+            string message)
+        {
+            NLog.LogEventInfo logEvent = new NLog.LogEventInfo(logLevel, loggerName, message);
+            logEvent.SetCallerInfo(null, callSite.CallerMember, callSite.CallerFile, callSite.CallerLine);
+            return logEvent;
         }
 
         /// <summary>

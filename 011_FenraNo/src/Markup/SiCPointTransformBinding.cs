@@ -206,7 +206,7 @@ namespace FenraNo.Markup
       {
         get
         {
-          if (this._returnPart == SiEPointReturnPart.Automatic)
+          if (this._returnPart == SiEPointReturnPart.Auto)
           {
             if (this._targetProperty.PropertyType == typeof(Point))
             {

@@ -86,7 +86,7 @@ namespace FenraNo.Markup
         /// <value>The current value.</value>
         public TValue CurrentValue 
         {
-            [return: NotNull]
+            [NotNull] // JetBrains NotNull on the getter: the value it returns is never null
             get
             {
                 var dependencyObject = TargetObject;

@@ -86,7 +86,7 @@ namespace  FenraNo.StepMenu
 
                 if (SiCLogger.IsDevelopmentLoggingEnabled)
                 {
-                    SiCDebugHelper.WarningWithSource("container '{0}' is not based on SiCStepMenuItem", SiCDebugHelper.IndentifyObject(container));
+                    SiCDebugHelper.WarningWithSource(new SiCCallSiteInfo(), this, "container '{0}' is not based on SiCStepMenuItem", SiCDebugHelper.IndentifyObject(container));
                 }
             }
 

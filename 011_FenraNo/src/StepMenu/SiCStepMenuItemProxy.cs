@@ -435,7 +435,7 @@ namespace FenraNo.StepMenu
                 }
                 else
                 {
-                    StatebarState = IsColorBlind ? SiEStatebarStates.TodoColorBlind : SiEStatebarStates.Todo;
+                    StatebarState = IsColorBlind ? SiEStatebarStates.TodoCB : SiEStatebarStates.Todo;
                 }
             }
             else
