@@ -47,8 +47,8 @@ namespace FenraNo.Geometry2D
                 double x1 = p.X + translate1.X;
                 double y1 = p.Y + translate1.Y;
 
-                points[i].X = c * x1 + s * y1 + translate2.X;
-                points[i].Y = c * y1 - s * x1 + translate2.Y;
+                points[i].X = c * x1 - s * y1 + translate2.X;
+                points[i].Y = c * y1 + s * x1 + translate2.Y;
             }
 
             return points;
