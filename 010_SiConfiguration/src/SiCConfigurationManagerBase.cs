@@ -284,9 +284,11 @@ namespace SiConfiguration
         /// <summary>
         /// Derives the product from the executable file name and stores version and flags. It then
         /// loads the JSON files and sets beta state, culture and language resources. It throws
-        /// ArgumentException when the file name maps to no known product.
+        /// ArgumentException when the file name maps to no known product. A program that knows its own
+        /// build configuration passes it as releaseState, which then decides the beta state in place of
+        /// the .exe.config's Configuration setting.
         /// </summary>
-        public static void InitInstance(string version, bool useVersionSpecificSettings = true, bool isDevVersion = false)
+        public static void InitInstance(string version, bool useVersionSpecificSettings = true, bool isDevVersion = false, string releaseState = null)
         {
             // Creates the instance directly so the Instance calls below reuse it.
             if (instance == null)
@@ -347,9 +349,10 @@ namespace SiConfiguration
             // read in this method depends on it.
             Instance.ReadJsonConfigurations();
 
-            // GetSetting always re-reads Configuration from the app's .exe.config, so beta state
-            // follows that file and not a stored JSON value.
-            string configurationState = Instance.GetSetting("Configuration");
+            // Without a releaseState, GetSetting always re-reads Configuration from the app's
+            // .exe.config, so beta state follows that file and not a stored JSON value.
+            Instance._releaseState = releaseState;
+            string configurationState = releaseState ?? Instance.GetSetting("Configuration");
             // Only these three values count as non-beta; an empty or missing value, or any other
             // text, makes the build beta.
             if (configurationState == "Release" || configurationState == "RC" || configurationState == "UpdateRelease")
@@ -385,6 +388,7 @@ namespace SiConfiguration
         private string _version;
         private string product;
         private string _company;
+        private string _releaseState;
         /// <summary>
         /// Shared singleton reference, created by Instance or InitInstance.
         /// </summary>
@@ -1118,11 +1122,11 @@ namespace SiConfiguration
 
         /// <summary>
         /// An empty Configuration setting is reported as Beta, which matches InitInstance treating
-        /// it as beta.
+        /// it as beta; a release state passed to InitInstance is used in its place.
         /// </summary>
         public string GetReleaseState()
         {
-            string configuration = GetSetting("Configuration");
+            string configuration = _releaseState ?? GetSetting("Configuration");
             if (string.IsNullOrWhiteSpace(configuration))
             {
                 return "Beta";
