@@ -17,7 +17,7 @@ namespace VelleVan
         {
         }
 
-        unsafe private int ConvertAndForwardRequestToGui(SiSDialogInfo* data)
+        unsafe private int ConvertAndForwardRequestToGui(msclr.interop.SiSDialogInfo* data)
         {
             // convert unmanged memory to managed memory
             Consts.SiSDialogInfo dialogData = NativeMethods.ToManagedDialogInfo(data);

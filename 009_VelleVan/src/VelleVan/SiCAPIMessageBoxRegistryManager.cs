@@ -18,7 +18,7 @@ namespace VelleVan
         {
         }
 
-        unsafe private EMessageBoxResult ConvertAndForwardRequestToGui(SiSMessageBoxData* data)
+        unsafe private EMessageBoxResult ConvertAndForwardRequestToGui(msclr.interop.SiSMessageBoxData* data)
         {
             // convert unmanged memory to managed memory
             Consts.SiSMessageBoxData messageBoxData = NativeMethods.ToManagedMessageBoxData(data);

@@ -29,8 +29,17 @@ namespace VelleVan
     public abstract void Unregister(System.Delegate theDelegate);
     public abstract System.Delegate GetDelegate();
     protected abstract System.Delegate CreateProxy();
-    protected abstract bool RegisterProxyCallback();
-    protected abstract void UnregisterProxyCallback();
+    //-----------------------------------------------------------------------------
+    // Hands the proxy's function pointer to the core, which calls it for each message of its kind.
+    protected virtual bool RegisterProxyCallback()
+    {
+      return SiCRTCore.RegisterProxy(this, _proxy, _ipProxy);
+    }
+    //-----------------------------------------------------------------------------
+    protected virtual void UnregisterProxyCallback()
+    {
+      SiCRTCore.UnregisterProxy(this, _proxy, _ipProxy);
+    }
 
     //-----------------------------------------------------------------------------
     public SiCAPIMessageHandlerBase()

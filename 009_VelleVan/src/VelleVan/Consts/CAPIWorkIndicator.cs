@@ -31,7 +31,7 @@ namespace VelleVan
     {
     }
 
-    unsafe void ConvertAndForwardRequestToGui(SWorkIndicatorMsgData* data)
+    unsafe void ConvertAndForwardRequestToGui(msclr.interop.SWorkIndicatorMsgData* data)
     {
       VelleVan.Consts.SWorkIndicatorMsgData managedData = data->ToClr();
       ForwardRequestToGui(managedData);

@@ -27,5 +27,6 @@ namespace VelleVan.Consts
 	    ePROD_exocadProject = 17,
         ePROD_TestSuite = 17,
 		ePROD_prepCheck = 18,
+		PREPCHECK = ePROD_prepCheck,								// name used by the PrepCheck GUI
 	}
 }

@@ -6,6 +6,7 @@ namespace VelleVan.Consts
   [Serializable]
   public class SiSLockInterfaceData
   {
+    public ELockInterfaceID eID;
     public ELockInterfaceMode eMode;
     public ELockInterfaceFlags eFlags;
     public uint uiThreadID;

@@ -64,5 +64,8 @@ namespace VelleVan.Consts
 
         //! for generic messages: preconfigured content, chosen by 'eIndex'
         public IntPtr pData;    // data pointer from managed code; this is only defined, for further use
+
+        //! background of the message box window
+        public EColorSchemes useColorScheme;
     }
 }

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum EBlankType
+    {
+        eBLT_BlankUnknown = 0,
+    }
+}

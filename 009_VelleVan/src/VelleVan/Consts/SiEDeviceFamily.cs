@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDeviceFamily
+    {
+        eDF_Ignore = 0,
+    }
+}

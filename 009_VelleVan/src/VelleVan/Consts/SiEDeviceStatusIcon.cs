@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDeviceStatusIcon
+    {
+        eDSI_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEDisabledDeviceToolTip
+    {
+        eDIDTT_Ignore = 0,
+    }
+}

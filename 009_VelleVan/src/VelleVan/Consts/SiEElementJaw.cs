@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEElementJaw
+    {
+        eEJ_Unknown = 0,
+    }
+}

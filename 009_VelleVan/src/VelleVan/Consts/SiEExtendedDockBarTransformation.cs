@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEExtendedDockBarTransformation
+    {
+        eEDBT_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEGUIControlGroupStackDirection
+    {
+        eCGSD_Ignore = 0,
+    }
+}

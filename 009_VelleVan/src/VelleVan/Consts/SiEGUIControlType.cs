@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEGUIControlType
+    {
+        eGCT_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEJawInfo
+    {
+        eJI_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEJobStatus
+    {
+        eJS_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEListType
+    {
+        eLT_Ignore = 0,
+    }
+}

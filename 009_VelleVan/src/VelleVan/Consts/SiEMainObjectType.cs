@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMainObjectType
+    {
+        eMOT_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEManipulationMode
+    {
+        eMM_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEMessageAction
+    {
+        eMA_Create = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEObjectDieType
+    {
+        eODT_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEParameterGroup
+    {
+        ePG_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEPrinterPixelSize
+    {
+        e3DPR_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEPrintingMode
+    {
+        e3DPM_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERangeManipulation
+    {
+        eRM_Unknown = 0,
+    }
+}

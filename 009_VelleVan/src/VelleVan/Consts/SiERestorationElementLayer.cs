@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERestorationElementLayer
+    {
+        eREL_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERestorationImportType
+    {
+        eRCT_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERestorationLayer
+    {
+        eRL_Ignore = 0,
+    }
+}

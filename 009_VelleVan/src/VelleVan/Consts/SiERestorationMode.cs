@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERestorationMode
+    {
+        eRM_Ignore = 0,
+    }
+}

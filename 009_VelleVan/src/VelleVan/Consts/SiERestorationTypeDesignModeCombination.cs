@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiERestorationTypeDesignModeCombination
+    {
+        eRTDM_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanBodyObjectType
+    {
+        eSBOT_Unknown = 0,
+    }
+}

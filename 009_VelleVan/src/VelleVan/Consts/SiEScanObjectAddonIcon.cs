@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectAddonIcon
+    {
+        eSOAI_Unknown = 0,
+    }
+}

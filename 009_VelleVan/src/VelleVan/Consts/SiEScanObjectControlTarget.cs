@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectControlTarget
+    {
+        eSOCT_Unknown = 0,
+    }
+}

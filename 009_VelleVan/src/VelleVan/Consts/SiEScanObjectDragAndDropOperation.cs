@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectDragAndDropOperation
+    {
+        eSODDO_None = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectDropTargetsRequest
+    {
+        eSODTR_None = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEScanObjectScanMode
+    {
+        eSOSM_Unknown = 0,
+    }
+}

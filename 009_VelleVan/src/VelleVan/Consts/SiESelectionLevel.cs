@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiESelectionLevel
+    {
+        eSL_Ignore = 0,
+    }
+}

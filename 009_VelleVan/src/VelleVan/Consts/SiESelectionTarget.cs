@@ -1,0 +1,6 @@
+namespace VelleVan.Consts
+{
+    public enum SiESelectionTarget
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiESidePanelDockingState
+    {
+        eSPDS_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiESidePanelItemType
+    {
+        eSPIT_Unknown = 0,
+    }
+}

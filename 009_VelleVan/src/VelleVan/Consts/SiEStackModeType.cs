@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEStackModeType
+    {
+        eSMT_Ignore = 0,
+    }
+}

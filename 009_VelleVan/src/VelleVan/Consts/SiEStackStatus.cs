@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEStackStatus
+    {
+        eSS_Ignore = 0,
+    }
+}

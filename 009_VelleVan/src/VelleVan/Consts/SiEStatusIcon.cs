@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEStatusIcon
+    {
+        eSI_Ignore = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiESubObjectType
+    {
+        eSOT_Unknown = 0,
+    }
+}

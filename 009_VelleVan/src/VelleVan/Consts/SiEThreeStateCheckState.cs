@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEThreeStateCheckState
+    {
+        eTSCS_Ignore = 0,
+    }
+}

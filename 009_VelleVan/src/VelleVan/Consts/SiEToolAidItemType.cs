@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToolAidItemType
+    {
+        eTAIT_Unknown = 0,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToolAidTextAlignment
+    {
+        eTATA_Left = 0,
+    }
+}

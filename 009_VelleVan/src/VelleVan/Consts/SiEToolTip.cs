@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToolTip
+    {
+        eTT_Ignore = 0,
+    }
+}

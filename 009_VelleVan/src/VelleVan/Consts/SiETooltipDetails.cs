@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiETooltipDetails
+    {
+        eTTD_Ignore = 0,
+    }
+}

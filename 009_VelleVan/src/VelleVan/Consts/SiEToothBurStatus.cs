@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToothBurStatus
+    {
+        eTBS_Ignore = 0,
+    }
+}

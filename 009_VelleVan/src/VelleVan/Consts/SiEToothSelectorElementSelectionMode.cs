@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEToothSelectorElementSelectionMode
+    {
+        eTSESM_Ignore = 0,
+    }
+}

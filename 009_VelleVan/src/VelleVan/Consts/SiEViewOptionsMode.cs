@@ -1,0 +1,7 @@
+namespace VelleVan.Consts
+{
+    public enum SiEViewOptionsMode
+    {
+        eVOM_Unknown = 0,
+    }
+}
