@@ -1,0 +1,4 @@
+using System.Windows;
+
+// The controls' default styles are in this assembly's Themes/Generic.xaml; there are no per-theme dictionaries.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
