@@ -39,7 +39,7 @@ namespace SiCommonPortalController
         private const string registryConnectPath = @"ConnectPortal";
 
         // add - extra for cerec/inlab case management
-        private SiEPortalCaseStatus caseStatus = SiEPortalCaseStatus.Closed;
+        private SiEPortalCaseStatus caseStatus = SiEPortalCaseStatus.CaseClosed;
         // add - extra for cerec/inlab 3d model status
         private SiEPortal3DModelStatus modelStatus;
         // add - order status
@@ -88,7 +88,7 @@ namespace SiCommonPortalController
                 // start client without dependencies
                 Task.Factory.StartNew(async () =>
                 {
-                    await this.callCommonContextClient(SiEPortalCommonContextDataType.ServiceCallDateTime);
+                    await this.callCommonContextClient(SiEPortalCommonContextDataType.DateTime);
                 });
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace SiCommonPortalController
             {
                 var controlData = new SiCPortalControlData();
                 controlData.m_infoConfigGui = new SiCPortalControlData.IxnoRexGuiConfigurationInfo();
-                controlData.m_infoConfigGui.m_ePortalClientModus = SiCPortalControlData.SiEPortalClientModus.CommonContext;
+                controlData.m_infoConfigGui.m_ePortalClientModus = SiCPortalControlData.SiEPortalClientModus.ePCM_CommonContext;
                 controlData.m_infoProduct.m_sProduct = this.productInfo.m_sProduct;
                 controlData.m_infoProduct.m_sVersion = this.productInfo.m_sVersion;
                 controlData.m_infoConfigGui.m_sDownloadFolderAssembly = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ConnectPortal");
@@ -129,8 +129,8 @@ namespace SiCommonPortalController
 
             foreach (SiCPortalClientData clientData in clientList)
             {
-                if (clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeCaseContext
-                    || clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeCommonContext)
+                if (clientData.ClientType == SiEPortalClientType.CaseInfo
+                    || clientData.ClientType == SiEPortalClientType.CommonContext)
                 {
                     continue;
                 }
@@ -150,8 +150,8 @@ namespace SiCommonPortalController
         {
             var retVal = initializePortalClientAssembly(controlData, environmentData, guiContainer, true);
             if (retVal == SiEPortalControlMessage.ErrorMixedVersion
-                || retVal == SiEPortalControlMessage.ErrorWrongVersion
-                || retVal == SiEPortalControlMessage.ControlMessageError)
+                || retVal == SiEPortalControlMessage.ErrorAssemblyVersion
+                || retVal == SiEPortalControlMessage.ErrorUnknown)
             {
                 if (this.AssemblyController != null)
                 {
@@ -170,21 +170,21 @@ namespace SiCommonPortalController
         }
         private SiEPortalControlMessage initializePortalClientAssembly(SiCPortalControlData controlData, SiCPortalEnvironmentData environmentData, object guiContainer, bool checkForUpdate)
         {
-            var retVal = SiEPortalControlMessage.ControlMessageNormal;
+            var retVal = SiEPortalControlMessage.Initialized;
 
-            if (controlData.m_infoConfigGui.m_ePortalClientModus == SiCPortalControlData.SiEPortalClientModus.CaseContext)
+            if (controlData.m_infoConfigGui.m_ePortalClientModus == SiCPortalControlData.SiEPortalClientModus.ePCM_CaseInfo)
             {
-                var commonClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeCaseContext);
+                var commonClient = this.getRunningPortalClient(SiEPortalClientType.CaseInfo);
                 if (commonClient == null)
                 {
                     commonClient = new SiCPortalClientData();
-                    commonClient.ClientType = SiEPortalClientType.SiEPortalClientTypeCaseContext;
+                    commonClient.ClientType = SiEPortalClientType.CaseInfo;
                     this.setIsInBackground(commonClient, false);
                     this.portalClientList.Add(commonClient);
                 }
                 commonClient.PortalClientId = controlData.m_sPortalClientId;
-                CaseStatusChanged(SiEPortalCaseStatus.Opened);
-                retVal = SiEPortalControlMessage.ControlMessageNormal;
+                CaseStatusChanged(SiEPortalCaseStatus.CaseOpen);
+                retVal = SiEPortalControlMessage.Initialized;
             }
             else
             {
@@ -211,14 +211,14 @@ namespace SiCommonPortalController
                         var clientData = this.getOrCreatePortalClient(controlData);
                         if (clientData.PortalClient == null)
                         {
-                            retVal = SiEPortalControlMessage.ControlMessageError;
+                            retVal = SiEPortalControlMessage.ErrorUnknown;
                         }
                         else
                         {
                             if (checkForUpdate == false
                                 || this.isUpdateForbiddenByHost
                                 || controlData.m_infoConfigGui.m_ePortalClientModus ==
-                                SiCPortalControlData.SiEPortalClientModus.CommonContext)
+                                SiCPortalControlData.SiEPortalClientModus.ePCM_CommonContext)
                             {
                                 controlData.m_infoConfigGui.m_bUpdateForbidden = true;
                                 this.isUpdateForbiddenByHost = true;
@@ -242,7 +242,7 @@ namespace SiCommonPortalController
                     SiCPortalLogger.Instance.Error("Error unknown Initializing PortalClient Assemblies");
                     SiCPortalLogger.Instance.Error(ex);
                     SiCPortalLogger.Instance.LeaveCall("Start Initialize");
-                    retVal = SiEPortalControlMessage.ControlMessageError;
+                    retVal = SiEPortalControlMessage.ErrorUnknown;
                 }
 
             }
@@ -253,16 +253,16 @@ namespace SiCommonPortalController
         {
             if (isInBackground == false)
             {
-                if (clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                    clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeOrderContext ||
-                    clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeShell ||
-                    clientData.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient)
+                if (clientData.ClientType == SiEPortalClientType.CerecConfig ||
+                    clientData.ClientType == SiEPortalClientType.CerecConnectOrder ||
+                    clientData.ClientType == SiEPortalClientType.InLab ||
+                    clientData.ClientType == SiEPortalClientType.InLabOrder)
                 {
                     var otherMainClients = portalClientList.Where(p =>
-                          (p.ClientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                           p.ClientType == SiEPortalClientType.SiEPortalClientTypeOrderContext ||
-                           p.ClientType == SiEPortalClientType.SiEPortalClientTypeShell ||
-                           p.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient)
+                          (p.ClientType == SiEPortalClientType.CerecConfig ||
+                           p.ClientType == SiEPortalClientType.CerecConnectOrder ||
+                           p.ClientType == SiEPortalClientType.InLab ||
+                           p.ClientType == SiEPortalClientType.InLabOrder)
                            && p.IsInBackground == false)
                            .ToList();
 
@@ -292,10 +292,10 @@ namespace SiCommonPortalController
         {
             return portalClientList
                 .SingleOrDefault(
-                    c => (c.ClientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                          c.ClientType == SiEPortalClientType.SiEPortalClientTypeOrderContext ||
-                          c.ClientType == SiEPortalClientType.SiEPortalClientTypeShell ||
-                          c.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient) &&
+                    c => (c.ClientType == SiEPortalClientType.CerecConfig ||
+                          c.ClientType == SiEPortalClientType.CerecConnectOrder ||
+                          c.ClientType == SiEPortalClientType.InLab ||
+                          c.ClientType == SiEPortalClientType.InLabOrder) &&
                          c.IsInBackground == false);
         }
 
@@ -330,7 +330,7 @@ namespace SiCommonPortalController
                         }
                         SiCPortalLogger.Instance.Debug("Load Assembly");
                         var loadState = AssemblyController.LoadAssembly(controlData);
-                        if (loadState == SiCPortalAssemblyManager.LoadAssemblyStates.Success)
+                        if (loadState == SiCPortalAssemblyManager.LoadAssemblyStates.Successful)
                         {
                             SiCPortalLogger.Instance.Debug("Load Assembly successful");
                             try
@@ -361,14 +361,14 @@ namespace SiCommonPortalController
                                 return retVal;
                             }
 
-                            if (clientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                                clientType == SiEPortalClientType.SiEPortalClientTypeOrderContext)
+                            if (clientType == SiEPortalClientType.CerecConfig ||
+                                clientType == SiEPortalClientType.CerecConnectOrder)
                             {
                                 SiCPortalRegistryHelper.basePath =
                                     @"Software/EVVOVIK Dental Systems/CADCAM/Cerec Connect/Settings/";
                             }
-                            else if (clientType == SiEPortalClientType.SiEPortalClientTypeShell ||
-                                clientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient)
+                            else if (clientType == SiEPortalClientType.InLab ||
+                                clientType == SiEPortalClientType.InLabOrder)
                             {
                                 SiCPortalRegistryHelper.basePath =
                                     @"Software/EVVOVIK Dental Systems/CADCAM/InLab/Settings/";
@@ -531,7 +531,7 @@ namespace SiCommonPortalController
         private async Task logoutAndDestroyClient(SiCPortalClientData client)
         {
             var currentResponse = await client.PortalClient.RequestToDestroyAsync(false, false);
-            if (currentResponse == SiEPortalRequestToDestroyResponse.Destroyable)
+            if (currentResponse == SiEPortalRequestToDestroyResponse.CanBeDestroyed)
             {
                 await client.PortalClient.DoUserLogoutAsync(false);
                 await client.PortalClient.RequestToDestroyAsync(true, true);
@@ -548,9 +548,9 @@ namespace SiCommonPortalController
         public void PassVisibilityToClient(SiEPortalVisibilityMode mode, SiEPortalClientType clientTypeToInform)
         {
             SiCPortalClientData clientData;
-            if (clientTypeToInform == SiEPortalClientType.SiEPortalClientTypeShell)
+            if (clientTypeToInform == SiEPortalClientType.InLab)
             {
-                clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) ?? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeShell); ;
+                clientData = getRunningPortalClient(SiEPortalClientType.InLabOrder) ?? getRunningPortalClient(SiEPortalClientType.InLab); ;
             }
             else
             {
@@ -588,7 +588,7 @@ namespace SiCommonPortalController
         public void CaseStatusChanged(SiEPortalCaseStatus status)
         {
             var clientDataList = portalClientList
-                .Where(x => x.ClientType == SiEPortalClientType.SiEPortalClientTypeShell || x.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient);
+                .Where(x => x.ClientType == SiEPortalClientType.InLab || x.ClientType == SiEPortalClientType.InLabOrder);
             foreach (var clientData in clientDataList)
             {
                 clientData.PortalClient.CaseStatusChanged(status);
@@ -612,10 +612,10 @@ namespace SiCommonPortalController
         // Add - event to open the case and open 3d model without order 
         public void OnOpenCaseFile(string fileName, string orderNumber)
         {
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) ?? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeShell);
+            var clientData = getRunningPortalClient(SiEPortalClientType.InLabOrder) ?? getRunningPortalClient(SiEPortalClientType.InLab);
             if (clientData != null)
             {
-                this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.ReceiveOrderLoadFile, clientData.PortalClientId, fileName, orderNumber);
+                this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.LoadFile, clientData.PortalClientId, fileName, orderNumber);
                 RequestVisibility(SiEPortalVisibilityMode.Hidden, clientData.ClientType);
             }
             else
@@ -628,19 +628,19 @@ namespace SiCommonPortalController
         public void OnRequest3DModelVisibility(SiEPortalVisibilityMode visibility, string fileNameRestoration)
         {
             SiCPortalLogger.Instance.EnterCall("Start to Core: ReceiveOrderMessage Preview3DModel  " + fileNameRestoration);
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) ?? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeShell);
+            var clientData = getRunningPortalClient(SiEPortalClientType.InLabOrder) ?? getRunningPortalClient(SiEPortalClientType.InLab);
             if (clientData != null)
             {
                 switch (visibility)
                 {
                     case SiEPortalVisibilityMode.Hidden:
                         this.RequestVisibility(SiEPortalVisibilityMode.Visible, clientData.ClientType);
-                        this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.ReceiveOrderShowModel, clientData.PortalClientId, String.Empty);
+                        this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.Preview3DModel, clientData.PortalClientId, String.Empty);
 
                         break;
                     case SiEPortalVisibilityMode.Visible:
                         this.RequestVisibility(SiEPortalVisibilityMode.Hidden, clientData.ClientType);
-                        this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.ReceiveOrderHideModel, clientData.PortalClientId, fileNameRestoration);
+                        this.DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.Hide3DModel, clientData.PortalClientId, fileNameRestoration);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException("visibility");
@@ -658,7 +658,7 @@ namespace SiCommonPortalController
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient: CreateOrder");
             try
             {
-                var clientData = (productInfo.m_sProduct.ToLower().Contains("inlab")) ? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) : getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeOrderContext);
+                var clientData = (productInfo.m_sProduct.ToLower().Contains("inlab")) ? getRunningPortalClient(SiEPortalClientType.InLabOrder) : getRunningPortalClient(SiEPortalClientType.CerecConnectOrder);
                 if (clientData == null)
                 {
                     SiCPortalLogger.Instance.Error("CreateOrder OrderFailed");
@@ -667,9 +667,9 @@ namespace SiCommonPortalController
 
                 }
 
-                if (getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat) != null && userLoginData == null)
+                if (getRunningPortalClient(SiEPortalClientType.Chat) != null && userLoginData == null)
                 {
-                    await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.SiEPortalClientTypePortalChat);
+                    await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.Chat);
                 }
 
                 var resultOk = await clientData.PortalClient.StartAsync(order, userLoginData, null);
@@ -677,8 +677,8 @@ namespace SiCommonPortalController
                 if (resultOk)
                 {
                     clientData.Order = order;
-                    OnChangeOrderStatus(SiEPortalOrderStatus.NotCompleted);
-                    return SiEPortalOrderMessage.OrderMessageSucceed;
+                    OnChangeOrderStatus(SiEPortalOrderStatus.OrderIsBeingCreated);
+                    return SiEPortalOrderMessage.OrderCreated;
                 }
             }
             catch (Exception ex)
@@ -695,17 +695,17 @@ namespace SiCommonPortalController
         public async Task Preview3DModelStatusChangedAsync(SiEPortal3DModelStatus status)
         {
             modelStatus = status;
-            var chatClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat);
+            var chatClient = this.getRunningPortalClient(SiEPortalClientType.Chat);
             if (chatClient != null)
             {
                 await chatClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
             }
-            var shellClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeShell);
+            var shellClient = this.getRunningPortalClient(SiEPortalClientType.InLab);
             if (shellClient != null)
             {
                 await shellClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
             }
-            var previewModelClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient);
+            var previewModelClient = this.getRunningPortalClient(SiEPortalClientType.InLabOrder);
             if (previewModelClient != null)
             {
                 await previewModelClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
@@ -719,20 +719,20 @@ namespace SiCommonPortalController
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient: SendConfigurationEntryPoint");
             var retMessage = SiEPortalConfigurationMessage.ConfigurationMessageFailed;
 
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeCarttool);
+            var clientData = getRunningPortalClient(SiEPortalClientType.CerecConfig);
             if (clientData != null)
             {
                 try
                 {
-                    if (getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat) != null && userLoginData == null)
+                    if (getRunningPortalClient(SiEPortalClientType.Chat) != null && userLoginData == null)
                     {
-                        await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.SiEPortalClientTypePortalChat);
+                        await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.Chat);
                     }
                     var result = await clientData.PortalClient.StartAsync(currentClientOrder, userLoginData, entryPoint);
                     if (result == true)
                     {
                         clientData.Order = (currentClientOrder as SiCPortalOrder);
-                        retMessage = SiEPortalConfigurationMessage.ConfigurationMessageSucceed;
+                        retMessage = SiEPortalConfigurationMessage.ConfigurationConfirmed;
                     }
                 }
                 catch
@@ -757,7 +757,7 @@ namespace SiCommonPortalController
         public async Task<SiEPortalChatMessage> SendChatEntryPointAsync(SiEPortalChatEntry entryPoint)
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalChat: SendChatEntryPoint");
-            var clientData = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat);
+            var clientData = this.getRunningPortalClient(SiEPortalClientType.Chat);
 
             try
             {
@@ -773,7 +773,7 @@ namespace SiCommonPortalController
                 var result = await clientData.PortalClient.StartAsync(
                     null, userLoginData, entryPoint);
                 return (result == true)
-                    ? SiEPortalChatMessage.ChatMessageSucceed
+                    ? SiEPortalChatMessage.ChatConfirmed
                     : SiEPortalChatMessage.ChatMessageFailed;
             }
             catch
@@ -794,16 +794,16 @@ namespace SiCommonPortalController
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalChat: SendChatEntryPoint");
 
-            var clientData = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeUserContext);
+            var clientData = this.getRunningPortalClient(SiEPortalClientType.UserContext);
 
-            var message = SiEPortalUserContextMessage.UserContextMessageFailed;
+            var message = SiEPortalUserContextMessage.StartupFailed;
             if (clientData != null)
             {
                 var result = await clientData.PortalClient.StartAsync(
                    null, userLoginData, type);
                 if (result == true)
                 {
-                    message = SiEPortalUserContextMessage.UserContextMessageSucceed;
+                    message = SiEPortalUserContextMessage.StartedSuccessfully;
                 }
             }
 
@@ -1046,11 +1046,11 @@ namespace SiCommonPortalController
         public void OnCloseCase(SiEPortalClientType clientType)
         {
             SiCPortalLogger.Instance.Info(string.Format("PortalClient of type {0} requested to close the opened case", clientType));
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeCaseContext);
+            var clientData = getRunningPortalClient(SiEPortalClientType.CaseInfo);
 
             if (clientData != null)
             {
-                DoSendCaseInfoResponse(SiEPortalCaseInfoMessage.CaseInfoSucceed, clientData.PortalClientId);
+                DoSendCaseInfoResponse(SiEPortalCaseInfoMessage.CloseCase, clientData.PortalClientId);
             }
 
         }
@@ -1065,11 +1065,11 @@ namespace SiCommonPortalController
         public void OnRequestCurrentCaseInfo()
         {
 
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeCaseContext);
+            var clientData = getRunningPortalClient(SiEPortalClientType.CaseInfo);
 
             if (clientData != null)
             {
-                DoSendCaseInfoResponse(SiEPortalCaseInfoMessage.CaseInfoFailed, clientData.PortalClientId);
+                DoSendCaseInfoResponse(SiEPortalCaseInfoMessage.RequestCaseInfo, clientData.PortalClientId);
             }
         }
 
@@ -1083,7 +1083,7 @@ namespace SiCommonPortalController
         public async Task OnEnableShowOrderAsync(bool showOrderEnabled)
         {
             this.showOrderEnabled = showOrderEnabled;
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat);
+            var clientData = getRunningPortalClient(SiEPortalClientType.Chat);
             if (clientData != null)
             {
                 await clientData.PortalClient.SetShowOrderFlagAsync(this.showOrderEnabled);
@@ -1094,7 +1094,7 @@ namespace SiCommonPortalController
         public void OnChangeOrderStatus(SiEPortalOrderStatus status)
         {
             this.orderStatus = status;
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat);
+            var clientData = getRunningPortalClient(SiEPortalClientType.Chat);
             if (clientData != null)
             {
                 clientData.PortalClient.OrderStatusChanged(status);
@@ -1154,7 +1154,7 @@ namespace SiCommonPortalController
                     this.setIsInBackground(clientData, mode == SiEPortalVisibilityMode.Hidden);
 
                     await RequestVisibility(mode, clientType);
-                    if (mode == SiEPortalVisibilityMode.Hidden && clientType != SiEPortalClientType.SiEPortalClientTypePortalChat)
+                    if (mode == SiEPortalVisibilityMode.Hidden && clientType != SiEPortalClientType.Chat)
                     {
                         DoRequestClosePortal(clientData.PortalClientId);
                     }
@@ -1273,17 +1273,17 @@ namespace SiCommonPortalController
 
                 switch (clientType)
                 {
-                    case SiEPortalClientType.SiEPortalClientTypePreviewModelClient:
-                    case SiEPortalClientType.SiEPortalClientTypeOrderContext:
+                    case SiEPortalClientType.InLabOrder:
+                    case SiEPortalClientType.CerecConnectOrder:
                         await this.CreateOrderAsync((SiCPortalOrder)clientData.Order);
                         break;
-                    case SiEPortalClientType.SiEPortalClientTypeCarttool:
+                    case SiEPortalClientType.CerecConfig:
                         await SendConfigurationEntryPointAsync(new SiEPortalConfigurationEntry());
                         break;
-                    case SiEPortalClientType.SiEPortalClientTypeShell:
+                    case SiEPortalClientType.InLab:
                         await DoSendReceiveOrderAsync(new SiCPortalReceiveOrder());
                         break;
-                    case SiEPortalClientType.SiEPortalClientTypePortalChat:
+                    case SiEPortalClientType.Chat:
                         await SendChatEntryPointAsync(new SiEPortalChatEntry());
                         break;
                     default:
@@ -1330,7 +1330,7 @@ namespace SiCommonPortalController
 
             if (OnSendControlResponse != null)
                 OnSendControlResponse(state, portalClientId);
-            else if (state == SiEPortalControlMessage.RequestBeDestroyed || state == SiEPortalControlMessage.ClientBeDestroyed)
+            else if (state == SiEPortalControlMessage.DeleteRequest || state == SiEPortalControlMessage.ClientBeDestroyed)
                 DoClosePortal(portalClientId);
 
             SiCPortalLogger.Instance.LeaveCall("DoSendControlResponse " + state);
@@ -1413,25 +1413,25 @@ namespace SiCommonPortalController
                 switch (msgResult)
                 {
                     case MessageBoxResult.Cancel:
-                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Cancel;
+                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Cancel;
                         break;
                     case MessageBoxResult.No:
-                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.No;
+                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_No;
                         break;
                     case MessageBoxResult.None:
-                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Ok;
+                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Ok;
                         break;
                     case MessageBoxResult.OK:
-                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Ok;
+                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Ok;
                         break;
                     case MessageBoxResult.Yes:
-                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Yes;
+                        msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Yes;
                         break;
                 }
             }
             catch
             {
-                msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Ok;
+                msgUnmanaged.eResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Ok;
             }
         }
         public event Action<IxnoRexMessageBoxData, Delegate> OnShowMessageBox;
@@ -1457,23 +1457,23 @@ namespace SiCommonPortalController
             MessageBoxButton kind;
             switch (msgData.eType)
             {
-                case IxnoRexMessageBoxData.EPortalMessageBoxType.OKCancel:
+                case IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_OkCancel:
                     kind = MessageBoxButton.OKCancel;
 
                     break;
-                case IxnoRexMessageBoxData.EPortalMessageBoxType.YesNo:
+                case IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_YesNo:
                     kind = MessageBoxButton.YesNo;
 
                     break;
-                case IxnoRexMessageBoxData.EPortalMessageBoxType.Question:
+                case IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_IconQuestionYesNo:
                     kind = MessageBoxButton.YesNo;
 
                     break;
-                case IxnoRexMessageBoxData.EPortalMessageBoxType.YesNoCancel:
+                case IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_YesNoCancel:
                     kind = MessageBoxButton.YesNoCancel;
 
                     break;
-                case IxnoRexMessageBoxData.EPortalMessageBoxType.Information:
+                case IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_IconInformation:
                     kind = MessageBoxButton.OK;
                     break;
                 default:
@@ -1482,8 +1482,8 @@ namespace SiCommonPortalController
             }
 
             // Extra information in product support message
-            if (msgData.eType == IxnoRexMessageBoxData.EPortalMessageBoxType.Exclamation ||
-                msgData.eType == IxnoRexMessageBoxData.EPortalMessageBoxType.Error)
+            if (msgData.eType == IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_IconExclamation ||
+                msgData.eType == IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_IconError)
             {
                 msgData.sText = new StringBuilder(msgData.sText)
                                     .Append(Environment.NewLine)
@@ -1497,10 +1497,10 @@ namespace SiCommonPortalController
             object guiControl = null;
             foreach (var client in this.portalClientList)
             {
-                if (client.ClientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypeOrderContext ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypeShell ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient)
+                if (client.ClientType == SiEPortalClientType.CerecConfig ||
+                    client.ClientType == SiEPortalClientType.CerecConnectOrder ||
+                    client.ClientType == SiEPortalClientType.InLab ||
+                    client.ClientType == SiEPortalClientType.InLabOrder)
                 {
                     guiControl = client.PortalClient.GetGuiControl();
                 }
@@ -1603,7 +1603,7 @@ namespace SiCommonPortalController
             else
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigInt " + key);
-                return SiCPortalRegistryHelper.GetConfigInt(scope, registryConnectPath, key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
         }
 
@@ -1619,7 +1619,7 @@ namespace SiCommonPortalController
             }
             else
             {
-                SiCPortalRegistryHelper.SetConfigInt(scope, registryConnectPath, key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
 
             SiCPortalLogger.Instance.LeaveCall("Start SetConfigInt " + key);
@@ -1640,7 +1640,7 @@ namespace SiCommonPortalController
             else
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigString " + key);
-                return SiCPortalRegistryHelper.GetConfigString(scope, registryConnectPath, key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
         }
 
@@ -1656,7 +1656,7 @@ namespace SiCommonPortalController
             }
             else
             {
-                SiCPortalRegistryHelper.SetConfigString(scope, registryConnectPath, key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
             SiCPortalLogger.Instance.LeaveCall("Start setConfigString " + key);
 
@@ -1677,7 +1677,7 @@ namespace SiCommonPortalController
             else
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigBool " + key);
-                return SiCPortalRegistryHelper.GetConfigBool(scope, registryConnectPath, key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
         }
 
@@ -1692,7 +1692,7 @@ namespace SiCommonPortalController
             }
             else
             {
-                SiCPortalRegistryHelper.SetConfigBool(scope, registryConnectPath, key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
             }
             SiCPortalLogger.Instance.LeaveCall("Start SetConfigBool " + key);
         }
@@ -1730,7 +1730,7 @@ namespace SiCommonPortalController
             try
             {
                 bool returnValue = false;
-                var clientData = (productInfo.m_sProduct.ToLower().Contains("inlab")) ? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) : getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeOrderContext);
+                var clientData = (productInfo.m_sProduct.ToLower().Contains("inlab")) ? getRunningPortalClient(SiEPortalClientType.InLabOrder) : getRunningPortalClient(SiEPortalClientType.CerecConnectOrder);
                 if (clientData != null)
                 {
                     //ContextClients are Order Management process specific
@@ -1824,14 +1824,14 @@ namespace SiCommonPortalController
                 //Client are running?
 
                 SiCPortalClientData targetClient = null;
-                if (clientType == SiEPortalClientType.SiEPortalClientTypeShell)
+                if (clientType == SiEPortalClientType.InLab)
                 {
-                    targetClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) ?? this.getRunningPortalClient(clientType);
+                    targetClient = this.getRunningPortalClient(SiEPortalClientType.InLabOrder) ?? this.getRunningPortalClient(clientType);
                 }
 
-                else if (clientType == SiEPortalClientType.SiEPortalClientTypeCarttool)
+                else if (clientType == SiEPortalClientType.CerecConfig)
                 {
-                    targetClient = this.getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeOrderContext) ?? this.getRunningPortalClient(clientType);
+                    targetClient = this.getRunningPortalClient(SiEPortalClientType.CerecConnectOrder) ?? this.getRunningPortalClient(clientType);
                 }
                 else
                 {
@@ -1840,8 +1840,8 @@ namespace SiCommonPortalController
 
                 switch (clientType)
                 {
-                    case SiEPortalClientType.SiEPortalClientTypeShell:
-                    case SiEPortalClientType.SiEPortalClientTypeCarttool:
+                    case SiEPortalClientType.InLab:
+                    case SiEPortalClientType.CerecConfig:
                         if (targetClient == null || targetClient.IsInBackground == true)
                         {
                             currentClientOrder = order;
@@ -1854,7 +1854,7 @@ namespace SiCommonPortalController
                         }
 
                         break;
-                    case SiEPortalClientType.SiEPortalClientTypePortalChat:
+                    case SiEPortalClientType.Chat:
                         var chatClient = this.getRunningPortalClient(clientType);
                         if (chatClient != null)
                         {
@@ -1862,7 +1862,7 @@ namespace SiCommonPortalController
                         }
                         else
                         {
-                            controlData.m_infoConfigGui.m_ePortalClientModus = SiCPortalControlData.SiEPortalClientModus.Chat;
+                            controlData.m_infoConfigGui.m_ePortalClientModus = SiCPortalControlData.SiEPortalClientModus.ePCM_Chat;
                             //AddNewClient
                             var newClientData = this.getOrCreatePortalClient(controlData);
                             newClientData.ControlData = controlData;
@@ -1875,7 +1875,7 @@ namespace SiCommonPortalController
 
                         await this.OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Visible, clientType);
                         break;
-                    case SiEPortalClientType.SiEPortalClientTypeCommonContext:
+                    case SiEPortalClientType.CommonContext:
                     default:
                         SiCPortalLogger.Instance.Warn(String.Format("cannot show order in {0}-Mode", clientType.ToString()));
                         break;
@@ -1892,18 +1892,18 @@ namespace SiCommonPortalController
         public async Task DoSendReceiveOrderAsync(SiCPortalReceiveOrder receiveOrderData)
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient DoSendReceiveOrder");
-            if (receiveOrderData != null && receiveOrderData.m_eOrderRequest != SiEPortal3DModelStatus.EPortal3DModelStatusNone)
+            if (receiveOrderData != null && receiveOrderData.m_eOrderRequest != SiEPortal3DModelStatus.None)
             {
                 await Preview3DModelStatusChangedAsync(receiveOrderData.m_eOrderRequest);
             }
             try
             {
-                var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePreviewModelClient) ?? getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeShell);
+                var clientData = getRunningPortalClient(SiEPortalClientType.InLabOrder) ?? getRunningPortalClient(SiEPortalClientType.InLab);
                 if (clientData != null)
                 {
-                    if (getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypePortalChat) != null && userLoginData == null)
+                    if (getRunningPortalClient(SiEPortalClientType.Chat) != null && userLoginData == null)
                     {
-                        await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.SiEPortalClientTypePortalChat);
+                        await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Hidden, SiEPortalClientType.Chat);
                     }
                     //Order is not necessary as ShellClient participating in Order-Management
                     //Bugfix - ClientSide should not be able to overwrite Order
@@ -1931,7 +1931,7 @@ namespace SiCommonPortalController
         public void DoSendCommonContextData(SiEPortalCommonContextDataType dataType, string data)
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient CommonContext");
-            var clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeCommonContext);
+            var clientData = getRunningPortalClient(SiEPortalClientType.CommonContext);
             if (clientData != null)
             {
                 clientData.PortalClient.StartAsync(null, null, dataType);
@@ -1947,7 +1947,7 @@ namespace SiCommonPortalController
         public void DoSendUserContextData(SiEPortalUserContextDataType dataType, string data)
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient UserContext");
-            SiCPortalClientData clientData = getRunningPortalClient(SiEPortalClientType.SiEPortalClientTypeUserContext);
+            SiCPortalClientData clientData = getRunningPortalClient(SiEPortalClientType.UserContext);
             if (clientData != null)
             {
                 clientData.PortalClient.StartAsync(null, null, dataType);
@@ -1979,7 +1979,7 @@ namespace SiCommonPortalController
                 for (int i = portalClientList.Count - 1; i >= 0; i--)
                 {
                     var clientData = portalClientList[i];
-                    if (clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeCaseContext)
+                    if (clientData.ClientType == SiEPortalClientType.CaseInfo)
                     {
                         portalClientList.RemoveAt(i);
                         continue;
@@ -1999,7 +1999,7 @@ namespace SiCommonPortalController
                 if (portalClientList.Contains(client))
                 {
                     var currentResponse = await client.PortalClient.RequestToDestroyAsync(false, false);
-                    if (currentResponse == SiEPortalRequestToDestroyResponse.Destroyable)
+                    if (currentResponse == SiEPortalRequestToDestroyResponse.CanBeDestroyed)
                     {
                         await client.PortalClient.RequestToDestroyAsync(true, true);
                         this.RemovePortalClient(client.ClientType);
@@ -2029,7 +2029,7 @@ namespace SiCommonPortalController
             if (clientData != null && clientData.PortalClient != null)
             {
                 var destroyResponse = await clientData.PortalClient.RequestToDestroyAsync(false, false);
-                if (destroyResponse == SiEPortalRequestToDestroyResponse.Destroyable || askUserToClose(destroyResponse))
+                if (destroyResponse == SiEPortalRequestToDestroyResponse.CanBeDestroyed || askUserToClose(destroyResponse))
                 {
                     retVal = true;
                 }
@@ -2048,9 +2048,9 @@ namespace SiCommonPortalController
                 var otherClientsLoggedin = false;
                 lock (portalClientList.SyncRoot)
                 {
-                    if (clientData.ClientType == SiEPortalClientType.SiEPortalClientTypeCaseContext)
+                    if (clientData.ClientType == SiEPortalClientType.CaseInfo)
                     {
-                        this.CaseStatusChanged(SiEPortalCaseStatus.Closed);
+                        this.CaseStatusChanged(SiEPortalCaseStatus.CaseClosed);
                         portalClientList.Remove(clientData);
                     }
                     else
@@ -2115,13 +2115,13 @@ namespace SiCommonPortalController
 
             }
             var messageWindow = new IxnoRexMessageBoxData();
-            messageWindow.eType = IxnoRexMessageBoxData.EPortalMessageBoxType.Question;
+            messageWindow.eType = IxnoRexMessageBoxData.EPortalMessageBoxType.eMBT_IconQuestionYesNo;
             messageWindow.sText = msg;
-            var messageResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.Cancel;
+            var messageResult = IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Cancel;
 
             this.OnWorkstationMessage(messageWindow, new Action<IxnoRexMessageBoxData>(x => messageResult = x.eResult));
 
-            return (messageResult == IxnoRexMessageBoxData.EPortalMessageBoxResult.Yes);
+            return (messageResult == IxnoRexMessageBoxData.EPortalMessageBoxResult.eMBR_Yes);
         }
 
         public async Task LogoutAllClientsAsync()
@@ -2134,10 +2134,10 @@ namespace SiCommonPortalController
 
             var clientsWithDownloads = loggedInClients.FindAll(client =>
             {
-                if (client.ClientType == SiEPortalClientType.SiEPortalClientTypeCarttool ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypeOrderContext ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypePreviewModelClient ||
-                    client.ClientType == SiEPortalClientType.SiEPortalClientTypeShell)
+                if (client.ClientType == SiEPortalClientType.CerecConfig ||
+                    client.ClientType == SiEPortalClientType.CerecConnectOrder ||
+                    client.ClientType == SiEPortalClientType.InLabOrder ||
+                    client.ClientType == SiEPortalClientType.InLab)
                 {
                     return true;
                 }
@@ -2145,7 +2145,7 @@ namespace SiCommonPortalController
             });
             var currentResponse = await (clientsWithDownloads.Count > 0 ? clientsWithDownloads[0] : loggedInClients[0]).PortalClient.RequestToDestroyAsync(false, false);
 
-            if (currentResponse == SiEPortalRequestToDestroyResponse.Destroyable)
+            if (currentResponse == SiEPortalRequestToDestroyResponse.CanBeDestroyed)
             {
                 for (int i = 0; i < loggedInClients.Count; i++)
                 {
@@ -2207,11 +2207,11 @@ namespace SiCommonPortalController
             {
                 this.RequestVisibility(SiEPortalVisibilityMode.Hidden, clientType);
                 //client data-structure has to be kept if client is in background.  Needed for future serve visibility-signal towards client from preview-model-client
-                if (clientType == SiEPortalClientType.SiEPortalClientTypeShell && this.modelStatus == SiEPortal3DModelStatus.EPortal3DModelStatusPreview)
+                if (clientType == SiEPortalClientType.InLab && this.modelStatus == SiEPortal3DModelStatus.Preview3DModelConfirm)
                 {
-                    this.modelStatus = SiEPortal3DModelStatus.EPortal3DModelStatusNone;
+                    this.modelStatus = SiEPortal3DModelStatus.None;
                 }
-                if (clientType == SiEPortalClientType.SiEPortalClientTypePortalChat || clientData.IsInBackground == true)
+                if (clientType == SiEPortalClientType.Chat || clientData.IsInBackground == true)
                 {
                     this.RemovePortalClient(clientType);
                 }
@@ -2268,28 +2268,28 @@ namespace SiCommonPortalController
             SiEPortalClientType clientType;
             switch (clientMode)
             {
-                case SiCPortalControlData.SiEPortalClientModus.CaseContext:
-                    clientType = SiEPortalClientType.SiEPortalClientTypeCaseContext;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_CaseInfo:
+                    clientType = SiEPortalClientType.CaseInfo;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.Cart:
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder:
                     clientType = productInfo.m_sProduct.ToLower().Contains("inlab") ?
-                        SiEPortalClientType.SiEPortalClientTypePreviewModelClient :
-                        SiEPortalClientType.SiEPortalClientTypeOrderContext;
+                        SiEPortalClientType.InLabOrder :
+                        SiEPortalClientType.CerecConnectOrder;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.Shell:
-                    clientType = SiEPortalClientType.SiEPortalClientTypeShell;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_ReceiveOrder:
+                    clientType = SiEPortalClientType.InLab;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.Order:
-                    clientType = SiEPortalClientType.SiEPortalClientTypeCarttool;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_Configuration:
+                    clientType = SiEPortalClientType.CerecConfig;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.CommonContext:
-                    clientType = SiEPortalClientType.SiEPortalClientTypeCommonContext;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_CommonContext:
+                    clientType = SiEPortalClientType.CommonContext;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.UserContext:
-                    clientType = SiEPortalClientType.SiEPortalClientTypeUserContext;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_UserContext:
+                    clientType = SiEPortalClientType.UserContext;
                     break;
-                case SiCPortalControlData.SiEPortalClientModus.Chat:
-                    clientType = SiEPortalClientType.SiEPortalClientTypePortalChat;
+                case SiCPortalControlData.SiEPortalClientModus.ePCM_Chat:
+                    clientType = SiEPortalClientType.Chat;
                     break;
                 default:
                     SiCPortalLogger.Instance.Error(string.Format("Client Mode \"{0}\"not supported", clientMode.ToString()));

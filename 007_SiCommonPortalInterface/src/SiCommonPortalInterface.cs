@@ -500,6 +500,7 @@ namespace SiCommonPortalInterface
         StepMenuPlaceholder5 = 1076,
         StepMenuPlaceholder6 = 1077,
         StepMenuPlaceholder7 = 1078,
+        RequestConfiguration = 1079,
     }
 
     public enum SiEPortalOrderStatus
@@ -516,6 +517,7 @@ namespace SiCommonPortalInterface
         DownloadCreated,
         Preview3DModel,
         LoadFile,
+        OrderMessageFailed,
     }
     public enum SiEPortal3DModelStatus
     {
@@ -548,13 +550,16 @@ namespace SiCommonPortalInterface
         Deleted,
         ErrorTerminated,
         DeleteOK,
-        DeleteCancel
+        DeleteCancel,
+        ErrorMixedVersion,
+        ClientBeDestroyed
     }
 
     public enum SiEPortalConfigurationMessage
     {
         None,
-        ConfigurationConfirmed
+        ConfigurationConfirmed,
+        ConfigurationMessageFailed
     }
 
     public enum SiEPortalRequestToDestroyResponse
@@ -566,7 +571,12 @@ namespace SiCommonPortalInterface
         DownloadingAdditionalFile,
         UploadingAdditionalFile,
         CreatingOrder,
-        Destroyed
+        Destroyed,
+        ShutdownCartDownload,
+        ShutdownCartUpload,
+        ShutdownOrderDownload,
+        ShutdownOrderUpload,
+        ShutdownShell
     }
 
     public enum SiEPortalCommonContextMessage
@@ -580,7 +590,8 @@ namespace SiCommonPortalInterface
     public enum SiEPortalChatMessage
     {
         None,
-        ChatConfirmed
+        ChatConfirmed,
+        ChatMessageFailed
     }
 
     public enum SiEPortalCaseInfoMessage
