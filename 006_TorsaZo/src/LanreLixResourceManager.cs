@@ -198,12 +198,12 @@ namespace TorsaZo
                     String[] cultureParts = cultureCode.Split('-');
                     if (cultureParts.Length == 2)
                     {
-                        LanreLixGlobals.currentCulture = cultureCode;
-                        LanreLixGlobals.currentBaseCulture = cultureParts[0];
+                        SiCGlobals.currentCulture = cultureCode;
+                        SiCGlobals.currentBaseCulture = cultureParts[0];
                     }
                     else
                     {
-                        LanreLixGlobals.currentBaseCulture = cultureParts[0];
+                        SiCGlobals.currentBaseCulture = cultureParts[0];
                     }
                 }
             }

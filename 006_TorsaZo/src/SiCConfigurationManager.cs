@@ -32,27 +32,27 @@ namespace TorsaZo
 
         public int GetConfigInt(SiEConfigSection section, string key, int defaultValue)
         {
-            return SiCRegistryHelper.GetConfigInt(section.ToString(), key, defaultValue);
+            return LanreLixRegistryHelper.GetConfigInt(section.ToString(), key, defaultValue);
         }
 
         public void SetConfigInt(SiEConfigSection section, string key, int value)
         {
-            SiCRegistryHelper.SetConfigInt(section.ToString(), key, value);
+            LanreLixRegistryHelper.SetConfigInt(section.ToString(), key, value);
         }
 
         public string GetConfigString(SiEConfigSection section, string key, string defaultValue)
         {
-            return SiCRegistryHelper.GetConfigString(section.ToString(), key, defaultValue);
+            return LanreLixRegistryHelper.GetConfigString(section.ToString(), key, defaultValue);
         }
 
         public void SetConfigString(SiEConfigSection section, string key, string value)
         {
-            SiCRegistryHelper.SetConfigString(section.ToString(), key, value);
+            LanreLixRegistryHelper.SetConfigString(section.ToString(), key, value);
         }
 
         public void CleanConfigurationSection(SiEConfigSection section)
         {
-            SiCRegistryHelper.DeleteConfigKey(section.ToString());
+            LanreLixRegistryHelper.DeleteConfigKey(section.ToString());
         }
 
     }

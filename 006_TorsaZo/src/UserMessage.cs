@@ -6,6 +6,7 @@ using System.Windows;
 using System.Threading;
 using System.Diagnostics;
 using System.Reflection;
+using SiCResourceManager = TorsaZo.LanreLixResourceManager;
 
 
 
@@ -350,7 +351,7 @@ namespace TorsaZo
             }
             else
             {
-                SiCMessageBoxWindow.Show(null, SiCmsgBoxPara, IntPtr.Zero);
+                LanreLixMessageBoxWindow.Show(null, SiCmsgBoxPara, IntPtr.Zero);
             }
         }
 
@@ -514,7 +515,7 @@ namespace TorsaZo
                     }
                     else
                     {
-                        SiCMessageBoxWindow.Show(null, SiCmsgBoxPara, IntPtr.Zero);
+                        LanreLixMessageBoxWindow.Show(null, SiCmsgBoxPara, IntPtr.Zero);
                     }
 
                     if (SiCmsgBoxPara.eResult == EMessageBoxResult.eMBR_Retry)

@@ -53,10 +53,10 @@ namespace TorsaZo
         {
             if (msg == 0x0018) // WM_SHOWWINDOW aufgerufen von HwndSource_AddHook, sobald das Fenster sichtbar wird
             {
-                IntPtr sysMenuHandle = LanreLixWin32Helper.GetSystemMenu(hwnd, false);
+                IntPtr sysMenuHandle = SiCWin32Helper.GetSystemMenu(hwnd, false);
                 if (sysMenuHandle != IntPtr.Zero)
                 {
-                    LanreLixWin32Helper.EnableMenuItem(sysMenuHandle, 0xF060, 1); // SC_CLOSE, MF_GRAYED
+                    SiCWin32Helper.EnableMenuItem(sysMenuHandle, 0xF060, 1); // SC_CLOSE, MF_GRAYED
                 }
             }
             return IntPtr.Zero;
@@ -70,7 +70,7 @@ namespace TorsaZo
             if ((data.eFlags & EMessageBoxFlags.eMBF_RememberAnswer) == EMessageBoxFlags.eMBF_RememberAnswer)
             {
                 Int32 defaultValue = 32000;
-                Int32 answer = LanreLixConfigurationManager.Instance.GetConfigInt(LanreLixConfigurationManager.SiEConfigSection.RememberedAnswers,
+                Int32 answer = SiCConfigurationManager.Instance.GetConfigInt(SiCConfigurationManager.SiEConfigSection.RememberedAnswers,
                     GenerateRememberKey(data), defaultValue);
                 if (answer != defaultValue)
                 {
@@ -99,7 +99,7 @@ namespace TorsaZo
                     if (ownerHwnd != IntPtr.Zero)
                     {
                         // The cover window takes the client area of the calling window.
-                        LanreLixWin32Helper.Types.RECT ownerClientRect = LanreLixWin32Helper.GetClientRectScreenCoords(ownerHwnd);
+                        SiCWin32Helper.Types.RECT ownerClientRect = SiCWin32Helper.GetClientRectScreenCoords(ownerHwnd);
                         win.Left = ownerClientRect.left;
                         win.Top = ownerClientRect.top;
                         win.Width = ownerClientRect.right - ownerClientRect.left;
@@ -130,7 +130,7 @@ namespace TorsaZo
                     // Abspeichern der Antwort wenn RememberAnswer-Feature aktiviert ist
                     if (win.LanreLixMessageBox.IsRememberAnswerChecked())
                     {
-                        LanreLixConfigurationManager.Instance.SetConfigInt(LanreLixConfigurationManager.SiEConfigSection.RememberedAnswers,
+                        SiCConfigurationManager.Instance.SetConfigInt(SiCConfigurationManager.SiEConfigSection.RememberedAnswers,
                             GenerateRememberKey(data), (int)data.eResult);
                     }
                 }
@@ -162,7 +162,7 @@ namespace TorsaZo
 
         private void LanreLixMessageBox_Result(object sender, RoutedEventArgs e)
         {
-            LanreLixMessageBoxControl box = (LanreLixMessageBoxControl)sender;
+            SiCMessageBoxControl box = (SiCMessageBoxControl)sender;
             this.data = box.Data;
             this.DialogResult = true;
             Close();
