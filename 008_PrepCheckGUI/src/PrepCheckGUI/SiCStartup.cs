@@ -14,6 +14,7 @@ using SiCommonGUI;
 using SiCommonGUI.Managers;
 using SiConfiguration;
 using FenraNo;
+using EColorSchemes = FenraNo.EColorSchemes;
 
 namespace PrepCheckGUI
 {

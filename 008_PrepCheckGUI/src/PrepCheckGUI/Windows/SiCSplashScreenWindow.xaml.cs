@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using SiCommonGUI.Consts;
+using SiConfiguration.Consts;
 
 namespace PrepCheckGUI.Windows
 {
@@ -313,7 +313,7 @@ namespace PrepCheckGUI.Windows
         {
             if (!closeCompleted)
             {
-                FormFadeOut.Begin();
+                FormFadeOut.Begin(this);
             }
         }
 
