@@ -36,6 +36,7 @@ namespace Evvovik.PortalClient
         private object guiContainer;
         private SiCPortalUserLoginData user;
         private object order;
+        private object additionalInformation;
 
         public SiEPortalClientType Type { get; set; }
 
@@ -63,6 +64,7 @@ namespace Evvovik.PortalClient
             {
                 this.order = order;
             }
+            this.additionalInformation = additionalInformation;
 
             if (loginData != null)
             {

@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using SiCommonPortalController;
 using SiCommonPortalInterface;
 using SiCommonPortalInterface.PortalOrder;
+using Tests.SiConfiguration;
 using Xunit;
 
 namespace Tests.PortalController
@@ -14,12 +19,25 @@ namespace Tests.PortalController
     {
     }
 
-    // Under Mono no portal client can be loaded (SiIPortalInterface names WPF's ResourceDictionary) and the registry
-    // fallback fails (SiCPortalRegistryHelper shows WPF message boxes): these tests cover what runs without WPF.
+    // The portal client is the stand-in (stubs/PortalClient), built to PortalClient/ beside the tests. Under Mono the
+    // PresentationFramework stand-in beside the tests lets the client and the registry helper load.
     [Collection("PortalController")]
     public class PortalControllerTests
     {
         private const string ClientFile = "Evvovik.PortalClient.dll";
+
+        // The controller joins its download folder and the client's file name with "\": on Linux one file name
+        // beside the folder. The stand-in client is put there once a run.
+        private static readonly string downloadFolder =
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PortalDownload");
+
+        static PortalControllerTests()
+        {
+            TemporaryRegistryHome.Use();
+            Directory.CreateDirectory(downloadFolder);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PortalClient", ClientFile),
+                downloadFolder + "\\" + ClientFile, true);
+        }
 
         // The controller looks for ConnectPortal beside its own assembly (the runner's shadow copy).
         private static readonly string connectPortal = Path.Combine(
@@ -29,6 +47,34 @@ namespace Tests.PortalController
         {
             return new SiCPortalController(
                 new SiCPortalControlData.IxnoRexComProductInfo { m_sProduct = product, m_sVersion = "1.0" });
+        }
+
+        // The controller starts its date-time client on the current task scheduler: built on an exclusive one, that
+        // start is over when a task queued after it runs.
+        private static async Task<SiCPortalController> startedController(string product)
+        {
+            var scheduler = new ConcurrentExclusiveSchedulerPair().ExclusiveScheduler;
+            var controller = await Task.Factory.StartNew(() => newController(product), CancellationToken.None,
+                TaskCreationOptions.None, scheduler);
+            await Task.Factory.StartNew(() => { }, CancellationToken.None, TaskCreationOptions.None, scheduler);
+            return controller;
+        }
+
+        private static SiEPortalControlMessage initializeFromDownloadFolder(SiCPortalController controller,
+            SiCPortalControlData.SiEPortalClientModus mode, string clientId)
+        {
+            var data = controlData(mode, clientId);
+            data.m_infoConfigGui.m_sDownloadFolderAssembly = downloadFolder;
+            return controller.Initialize(data, new SiCPortalEnvironmentData(), null);
+        }
+
+        // What the stand-in client of that type keeps from the controller's calls.
+        private static object kept(SiCPortalController controller, SiEPortalClientType type, string field)
+        {
+            var clients = (IEnumerable<SiCPortalClientData>)typeof(SiCPortalController)
+                .GetField("portalClientList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+            var client = clients.Single(c => c.ClientType == type).PortalClient;
+            return client.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
         }
 
         private static SiCPortalControlData controlData(SiCPortalControlData.SiEPortalClientModus mode, string clientId)
@@ -123,6 +169,34 @@ namespace Tests.PortalController
         }
 
         [Fact]
+        public async Task InitializeLoadsTheClientFromTheDownloadFolder()
+        {
+            var controller = await startedController("CEREC");
+
+            var message = initializeFromDownloadFolder(controller,
+                SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder, "order-1");
+
+            Assert.Equal(SiEPortalControlMessage.Initialized, message);
+            Assert.Equal("order-1", controller.GetPortalClientId(SiEPortalClientType.CerecConnectOrder));
+        }
+
+        [Fact]
+        public async Task OrderAndChatGoToTheClientsTheProductChooses()
+        {
+            var controller = await startedController("inLab");
+            initializeFromDownloadFolder(controller, SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder, "order-1");
+            initializeFromDownloadFolder(controller, SiCPortalControlData.SiEPortalClientModus.ePCM_Chat, "chat-1");
+            var order = new SiCPortalOrder();
+            var entry = new SiEPortalChatEntry();
+
+            Assert.Equal(SiEPortalOrderMessage.OrderCreated, await controller.CreateOrderAsync(order));
+            Assert.Equal(SiEPortalChatMessage.ChatConfirmed, await controller.SendChatEntryPointAsync(entry));
+
+            Assert.Same(order, kept(controller, SiEPortalClientType.InLabOrder, "order"));
+            Assert.Same(entry, kept(controller, SiEPortalClientType.Chat, "additionalInformation"));
+        }
+
+        [Fact]
         public void InitializeWithoutAClientInTheFoldersReportsAnError()
         {
             var controller = newController("CEREC");
@@ -151,14 +225,20 @@ namespace Tests.PortalController
         }
 
         [Fact]
-        public async Task DeletingAllClientsEmptiesTheController()
+        public async Task DeletingAllClientsDestroysTheLoadedOnesAndTheCaseClient()
         {
-            var controller = newController("CEREC");
+            var controller = await startedController("CEREC");
             controller.Initialize(controlData(SiCPortalControlData.SiEPortalClientModus.ePCM_CaseInfo, "case-1"),
                 new SiCPortalEnvironmentData(), null);
+            Assert.Equal(SiEPortalControlMessage.Initialized, initializeFromDownloadFolder(controller,
+                SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder, "order-1"));
+            Assert.Equal(SiEPortalControlMessage.Initialized, initializeFromDownloadFolder(controller,
+                SiCPortalControlData.SiEPortalClientModus.ePCM_Chat, "chat-1"));
 
             Assert.True(await controller.DeleteAllClientsAsync(new SiCPortalControlData()));
             Assert.Null(controller.GetPortalClientId(SiEPortalClientType.CaseInfo));
+            Assert.Null(controller.GetPortalClientId(SiEPortalClientType.CerecConnectOrder));
+            Assert.Null(controller.GetPortalClientId(SiEPortalClientType.Chat));
         }
 
         [Fact]
@@ -173,6 +253,14 @@ namespace Tests.PortalController
 
             Assert.Equal("User/Zoom=3", written);
             Assert.Equal("System/WebServiceURL", controller.GetConfigString(SiEPortalConfigScope.System, "WebServiceURL", ""));
+        }
+
+        [Fact]
+        public void WithoutAListeningHostConfigValuesAreKeptInTheRegistry()
+        {
+            newController("CEREC").SetConfigString(SiEPortalConfigScope.User, "LastUser", "anna");
+
+            Assert.Equal("anna", newController("CEREC").GetConfigString(SiEPortalConfigScope.User, "LastUser", ""));
         }
     }
 }

@@ -16,15 +16,11 @@ namespace Tests.SiConfiguration
     }
 
     /// <summary>
-    /// Gives each test a fresh configuration manager on a temporary settings root, the registry in a temporary
-    /// home, and sets the product the way InitInstance does after reading it from the executable's name (which
-    /// under a test runner is mono's or the test host's, an unknown product).
+    /// Points Mono's registry at a temporary home, once a run; Use() in a test class's static constructor.
     /// </summary>
-    public abstract class SiConfigurationTestBase : IDisposable
+    public static class TemporaryRegistryHome
     {
-        protected readonly string TempFolder = Path.Combine(Path.GetTempPath(), "siconfig-tests-" + Guid.NewGuid().ToString("N"));
-
-        static SiConfigurationTestBase()
+        static TemporaryRegistryHome()
         {
             // Mono keeps HKCU under $HOME/.mono/registry but reads HOME once, when the process starts; so the
             // registry store is pointed at a temporary home through Mono's own store paths.
@@ -39,6 +35,25 @@ namespace Tests.SiConfiguration
             Type keyHandler = typeof(object).Assembly.GetType("Microsoft.Win32.KeyHandler");
             keyHandler?.GetField("user_store", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Path.Combine(home, ".mono", "registry"));
             keyHandler?.GetField("machine_store", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Path.Combine(home, "machine-registry"));
+        }
+
+        public static void Use()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Gives each test a fresh configuration manager on a temporary settings root, the registry in a temporary
+    /// home, and sets the product the way InitInstance does after reading it from the executable's name (which
+    /// under a test runner is mono's or the test host's, an unknown product).
+    /// </summary>
+    public abstract class SiConfigurationTestBase : IDisposable
+    {
+        protected readonly string TempFolder = Path.Combine(Path.GetTempPath(), "siconfig-tests-" + Guid.NewGuid().ToString("N"));
+
+        static SiConfigurationTestBase()
+        {
+            TemporaryRegistryHome.Use();
         }
 
         protected SiConfigurationTestBase()
