@@ -3,22 +3,44 @@
  * - Handlers register the function pointer of their proxy per kind of message (RegisterProxy); the
  *   kind is the type of the proxy's first parameter: the native message struct (SiCRTMessage*), or
  *   the element enum for the (element, flag) proxies. Registering gives the handler its own native
- *   message (m_pMessage), into which its proxy copies each message that arrives.
+ *   message (m_pMessage), into which its proxy copies each message that arrives; for an (element,
+ *   flag) proxy the core fills that message itself before calling the proxy.
  * - Push calls every proxy registered for a message's kind, as the core does when it sends one.
+ *   Push(kind, data) sends a message of that kind carrying a managed value: every data message of
+ *   the stand-in holds its data block first, and every data block holds its value's handle first.
  * - The dialog, message box and work indicator managers register one request callback each
- *   (RegisterRequestCallback); Request calls it, as the core does when it needs an answer.
- * - Post takes GUI -> core messages and raises MessagePosted with a copy of each.
+ *   (RegisterRequestCallback); Request (or Notify) calls it, as the core does when it needs an
+ *   answer; Request(kind, data) / Notify(kind, data) pass a data block of that kind carrying a
+ *   managed value.
+ * - Post takes GUI -> core messages and raises MessagePosted with a copy of each; Post(kind, data)
+ *   posts a message of that kind carrying a managed value, which is valid while MessagePosted runs.
  */
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using msclr.interop;
 using VelleVan;
+using VelleVan.Consts;
 
 internal static unsafe class SiCRTCore
 {
+    /// <summary>A proxy registered by a handler.</summary>
+    private struct Registration
+    {
+        internal SiCAPIMessageHandlerBase Handler;
+        internal IntPtr Proxy;
+    }
+
     private static readonly object s_lock = new object();
-    private static readonly Dictionary<Type, List<IntPtr>> s_proxies = new Dictionary<Type, List<IntPtr>>();
+    private static readonly Dictionary<Type, List<Registration>> s_proxies = new Dictionary<Type, List<Registration>>();
     private static readonly Dictionary<Type, IntPtr> s_requestCallbacks = new Dictionary<Type, IntPtr>();
+
+    /// <summary>The message each element enum is sent in.</summary>
+    private static readonly Dictionary<Type, Type> s_elementMessages = new Dictionary<Type, Type>
+    {
+        { typeof(EWorkflowMessageMapLevel3Margin), typeof(SiCRTMessageGUIEnableWindowMarginLevel3) },
+        { typeof(EWorkflowMessageMapLevel3Restoration), typeof(SiCRTMessageGUIEnableWindowRestorationLevel3) },
+    };
 
     /// <summary>Raised with a copy of each message the GUI posts to the core.</summary>
     internal static event Action<object> MessagePosted;
@@ -33,19 +55,19 @@ internal static unsafe class SiCRTCore
     internal static bool RegisterProxy(SiCAPIMessageHandlerBase handler, Delegate proxy, IntPtr ipProxy)
     {
         Type kind = MessageKindOf(proxy);
-        if (handler.GetMessage() == null && !kind.IsEnum)
+        if (handler.GetMessage() == null)
         {
-            handler.SetMessage(NewMessage(kind));
+            handler.SetMessage(NewMessage(kind.IsEnum ? s_elementMessages[kind] : kind));
         }
         lock (s_lock)
         {
-            List<IntPtr> proxies;
+            List<Registration> proxies;
             if (!s_proxies.TryGetValue(kind, out proxies))
             {
-                proxies = new List<IntPtr>();
+                proxies = new List<Registration>();
                 s_proxies.Add(kind, proxies);
             }
-            proxies.Add(ipProxy);
+            proxies.Add(new Registration { Handler = handler, Proxy = ipProxy });
         }
         return true;
     }
@@ -54,42 +76,67 @@ internal static unsafe class SiCRTCore
     {
         lock (s_lock)
         {
-            List<IntPtr> proxies;
+            List<Registration> proxies;
             if (s_proxies.TryGetValue(MessageKindOf(proxy), out proxies))
             {
-                proxies.Remove(ipProxy);
+                proxies.RemoveAll(registration => registration.Proxy == ipProxy);
             }
         }
     }
 
-    private static IntPtr[] ProxiesOf(Type kind)
+    private static Registration[] ProxiesOf(Type kind)
     {
         lock (s_lock)
         {
-            List<IntPtr> proxies;
-            return s_proxies.TryGetValue(kind, out proxies) ? proxies.ToArray() : new IntPtr[0];
+            List<Registration> proxies;
+            return s_proxies.TryGetValue(kind, out proxies) ? proxies.ToArray() : new Registration[0];
         }
     }
 
     /// <summary>Sends a native message to every proxy registered for its kind; returns how many got it.</summary>
     internal static int Push<TMessage>(TMessage* message) where TMessage : unmanaged
     {
-        IntPtr[] proxies = ProxiesOf(typeof(TMessage));
-        foreach (IntPtr proxy in proxies)
+        return Push(typeof(TMessage), (void*)message);
+    }
+
+    private static int Push(Type kind, void* message)
+    {
+        Registration[] proxies = ProxiesOf(kind);
+        foreach (Registration registration in proxies)
         {
-            ((delegate* unmanaged[Stdcall]<void*, void>)proxy)(message);
+            ((delegate* unmanaged[Stdcall]<void*, void>)registration.Proxy)(message);
         }
         return proxies.Length;
     }
 
-    /// <summary>Sends an (element, flag) message to every proxy registered for the element's enum.</summary>
+    /// <summary>Sends a message of the given kind carrying the managed value; returns how many got it.</summary>
+    internal static int Push(Type kind, object data)
+    {
+        void* message = NewDataBlock(kind, data);
+        try
+        {
+            return Push(kind, message);
+        }
+        finally
+        {
+            DeleteDataBlock(message);
+        }
+    }
+
+    /// <summary>Sends an (element, flag) message to every proxy registered for the element's enum:
+    /// fills the handler's message with both, then calls its proxy with them.</summary>
     internal static int Push<TElement>(TElement eElement, bool bEnable) where TElement : struct, Enum
     {
-        IntPtr[] proxies = ProxiesOf(typeof(TElement));
+        Type messageKind = s_elementMessages[typeof(TElement)];
+        Registration[] proxies = ProxiesOf(typeof(TElement));
         int iElement = Convert.ToInt32(eElement);
-        foreach (IntPtr proxy in proxies)
+        byte bFlag = bEnable ? (byte)1 : (byte)0;
+        foreach (Registration registration in proxies)
         {
-            ((delegate* unmanaged[Stdcall]<int, byte, void>)proxy)(iElement, bEnable ? (byte)1 : (byte)0);
+            IntPtr message = new IntPtr(registration.Handler.GetMessage());
+            Marshal.WriteInt64(message, Marshal.OffsetOf(messageKind, "m_eElement").ToInt32(), iElement);
+            Marshal.WriteByte(message, Marshal.OffsetOf(messageKind, "m_bEnableWindow").ToInt32(), bFlag);
+            ((delegate* unmanaged[Stdcall]<int, byte, void>)registration.Proxy)(iElement, bFlag);
         }
         return proxies.Length;
     }
@@ -109,6 +156,20 @@ internal static unsafe class SiCRTCore
     internal static void DeleteMessage(SiCRTMessageBase* message)
     {
         Marshal.FreeHGlobal(new IntPtr(message));
+    }
+
+    /// <summary>A message or data block of the given kind holding the handle of a managed value.</summary>
+    private static void* NewDataBlock(Type kind, object data)
+    {
+        SiCRTMessageBase* block = NewMessage(kind);
+        *(IntPtr*)block = NativeData.Wrap(data);
+        return block;
+    }
+
+    private static void DeleteDataBlock(void* block)
+    {
+        NativeData.Release(ref *(IntPtr*)block);
+        DeleteMessage((SiCRTMessageBase*)block);
     }
 
     /// <summary>Sets the callback the core calls for requests of one kind (the native request data type).</summary>
@@ -132,7 +193,12 @@ internal static unsafe class SiCRTCore
     /// <summary>Asks the GUI through the request callback of the data's kind; -1 when none is set.</summary>
     internal static int Request<TData>(TData* data) where TData : unmanaged
     {
-        IntPtr callback = RequestCallbackOf(typeof(TData));
+        return Request(typeof(TData), (void*)data);
+    }
+
+    private static int Request(Type kind, void* data)
+    {
+        IntPtr callback = RequestCallbackOf(kind);
         if (callback == IntPtr.Zero)
         {
             return -1;
@@ -140,16 +206,49 @@ internal static unsafe class SiCRTCore
         return ((delegate* unmanaged[Stdcall]<void*, int>)callback)(data);
     }
 
+    /// <summary>Asks the GUI with a data block of the given kind carrying the managed value.</summary>
+    internal static int Request(Type kind, object data)
+    {
+        void* block = NewDataBlock(kind, data);
+        try
+        {
+            return Request(kind, block);
+        }
+        finally
+        {
+            DeleteDataBlock(block);
+        }
+    }
+
     /// <summary>Tells the GUI through the request callback of the data's kind; false when none is set.</summary>
     internal static bool Notify<TData>(TData* data) where TData : unmanaged
     {
-        IntPtr callback = RequestCallbackOf(typeof(TData));
+        return Notify(typeof(TData), (void*)data);
+    }
+
+    private static bool Notify(Type kind, void* data)
+    {
+        IntPtr callback = RequestCallbackOf(kind);
         if (callback == IntPtr.Zero)
         {
             return false;
         }
         ((delegate* unmanaged[Stdcall]<void*, void>)callback)(data);
         return true;
+    }
+
+    /// <summary>Tells the GUI with a data block of the given kind carrying the managed value.</summary>
+    internal static bool Notify(Type kind, object data)
+    {
+        void* block = NewDataBlock(kind, data);
+        try
+        {
+            return Notify(kind, block);
+        }
+        finally
+        {
+            DeleteDataBlock(block);
+        }
     }
 
     /// <summary>Takes a message the GUI posts.</summary>
@@ -159,6 +258,24 @@ internal static unsafe class SiCRTCore
         if (posted != null)
         {
             posted(*message);
+        }
+    }
+
+    /// <summary>Takes a message of the given kind that the GUI posts with a managed value.</summary>
+    internal static void Post(Type kind, object data)
+    {
+        void* message = NewDataBlock(kind, data);
+        try
+        {
+            Action<object> posted = MessagePosted;
+            if (posted != null)
+            {
+                posted(Marshal.PtrToStructure(new IntPtr(message), kind));
+            }
+        }
+        finally
+        {
+            DeleteDataBlock(message);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace VelleVan
 ///<summary>
 ///EnableWindowMarginLevel3 message interface
 ///</summary> 
-public class SiCAPIMessageGUIEnableWindowMarginLevel3 
+public partial class SiCAPIMessageGUIEnableWindowMarginLevel3 
    : SiCAPIMessageHandler<Consts.SiSWorkflowMessageLevel3MarginData>
 { 
   //**************************************************************
@@ -67,7 +67,7 @@ public class SiCAPIMessageGUIEnableWindowMarginLevel3
 ///<summary>
 ///EnableWindowRestorationLevel3 message interface
 ///</summary> 
-public class SiCAPIMessageGUIEnableWindowRestorationLevel3 
+public partial class SiCAPIMessageGUIEnableWindowRestorationLevel3 
    : SiCAPIMessageHandler<Consts.SiSWorkflowMessageLevel3RestorationData>
 { 
   //**************************************************************

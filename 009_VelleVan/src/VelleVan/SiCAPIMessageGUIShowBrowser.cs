@@ -3,7 +3,7 @@ using VelleVan.Consts;
 
 namespace VelleVan
 {
-    public unsafe class SiCAPIMessageGUIShowBrowser : SiCAPIMessageHandler<Consts.SiSShowBrowserInfo>
+    public unsafe partial class SiCAPIMessageGUIShowBrowser : SiCAPIMessageHandler<Consts.SiSShowBrowserInfo>
     {
         public override void Post(Object obj)
         {

@@ -4,7 +4,7 @@ using VelleVan.Consts;
 namespace VelleVan
 {
     // Incoming message is received in delegation class.
-    public class SiCAPIMessageGUIShowMagazinInputLevel3 : SiCAPIMessageHandler<SiSDMUMagazineType>
+    public partial class SiCAPIMessageGUIShowMagazinInputLevel3 : SiCAPIMessageHandler<SiSDMUMagazineType>
     {
         public override void Post(object obj)
         {

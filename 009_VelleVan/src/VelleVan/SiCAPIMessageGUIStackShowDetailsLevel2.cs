@@ -4,7 +4,7 @@ using VelleVan.Consts;
 namespace VelleVan
 {
     // Incoming message is received in delegation class.
-    public class SiCAPIMessageGUIStackShowDetailsLevel2 : SiCAPIMessageHandler<SiSStackOrderInfo>
+    public partial class SiCAPIMessageGUIStackShowDetailsLevel2 : SiCAPIMessageHandler<SiSStackOrderInfo>
     {
         public override void Post(object obj)
         {

@@ -24,7 +24,7 @@ namespace VelleVan.Consts
 
 namespace VelleVan
 {
-    public class SiCAPIMessageGUIDockbarMenu : SiCAPIMessageHandler<VelleVan.Consts.SiSMessageGUIDockbarMenuData>
+    public partial class SiCAPIMessageGUIDockbarMenu : SiCAPIMessageHandler<VelleVan.Consts.SiSMessageGUIDockbarMenuData>
     {
         #region data dispatch
         public override void Post(object obj)

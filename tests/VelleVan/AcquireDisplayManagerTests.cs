@@ -1,0 +1,45 @@
+using System;
+using VelleVan.Acquire;
+using VelleVan.Consts;
+using Xunit;
+
+namespace Tests.VelleVan
+{
+    public class AcquireDisplayManagerTests
+    {
+        private sealed class Display : SiIAPIAcquireDisplay, SiIAPIImageDisplay
+        {
+            private bool m_bVisible;
+
+            public bool Visible
+            {
+                get { return m_bVisible; }
+                set { m_bVisible = value; VisibleChanged?.Invoke(this, EventArgs.Empty); }
+            }
+
+            public event EventHandler VisibleChanged;
+        }
+
+        [Fact]
+        public void ADisplaySetForATargetIsFoundAndItsLiveViewVisibilityFollowed()
+        {
+            SiCAPIAcquireDisplayManager manager = SiCAPIAcquireDisplayManager.Instance;
+            SiEDisplayTarget target = (SiEDisplayTarget)3;
+            Display display = new Display();
+
+            manager.SetDisplays(target, display, display, true);
+            SiIAPIAcquireDisplay found = manager.GetAcquireDisplay(target);
+            display.Visible = true;
+            bool visibleWhileShown = manager.IsAnyLiveViewVisible;
+            display.Visible = false;
+            bool visibleWhenHidden = manager.IsAnyLiveViewVisible;
+            bool removed = manager.RemoveDisplays(target);
+
+            Assert.Same(display, found);
+            Assert.True(visibleWhileShown);
+            Assert.False(visibleWhenHidden);
+            Assert.True(removed);
+            Assert.Null(manager.GetImageDisplay(target));
+        }
+    }
+}
