@@ -77,6 +77,9 @@ namespace SiCommonGUI
             AddHandler(CommandManager.CanExecuteEvent, new CanExecuteRoutedEventHandler(OnActionCanExecute), true);
 
             Loaded += OnCommonMainWindowLoaded;
+
+            // The core's message box requests open the message box window over this window, on its thread.
+            SiCAPIMessageBoxRegistryManager.Instance.RegisterProxyCallback(data => { Dispatcher.Invoke(() => TorsaZo.LanreLixMessageBoxWindow.Show(this, data, IntPtr.Zero)); return (int)data.eResult; });
         }
 
         #region Layers
