@@ -348,6 +348,7 @@ namespace SiCommonPortalController
                                 this.AddEventHandlers(retVal.PortalClient);
 
                                 retVal.ClientType = clientType;
+                                retVal.PortalClient.Type = clientType;
                                 retVal.PortalClientId = controlData.m_sPortalClientId;
 
 

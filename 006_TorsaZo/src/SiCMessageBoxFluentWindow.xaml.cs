@@ -12,6 +12,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Input;
+using VelleVan.Consts;
+using FenraNo.Helpers;
 
 namespace TorsaZo
 {

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
+using FenraNo.CustomControls;
 using SiESeparatorFillStrategy = FenraNo.CustomControls.Shapes.SiEArrowFillStrategy;
 
 namespace TorsaZo

@@ -10,6 +10,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
+using FenraNo.Converter;
 
 namespace TorsaZo
 {

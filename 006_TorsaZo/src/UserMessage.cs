@@ -6,6 +6,7 @@ using System.Windows;
 using System.Threading;
 using System.Diagnostics;
 using System.Reflection;
+using VelleVan.Consts;
 using SiCResourceManager = TorsaZo.LanreLixResourceManager;
 
 

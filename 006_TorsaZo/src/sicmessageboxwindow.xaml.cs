@@ -2,6 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Input;
+using VelleVan.Consts;
+using FenraNo.Helpers;
 
 namespace TorsaZo
 {

@@ -41,7 +41,7 @@ namespace FenraNo
 
         /// <summary>
         /// Makes the scheme and the style current. The program's entry passes false for the last argument and the
-        /// launcher application true; what it stands for is not in the repo, so it is accepted and not used.
+        /// launcher application true; nothing here reads it, so it is accepted and not used.
         /// </summary>
         public static void SelectTheme(EColorSchemes colorScheme, EControlStyle controlStyle, bool flag)
         {

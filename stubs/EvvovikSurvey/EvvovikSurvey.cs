@@ -14,11 +14,8 @@ namespace Evvovik.Survey
         // The folder that stands in for the survey server's upload store.
         public static readonly string ServerFolder = Path.Combine(Path.GetTempPath(), "EvvovikSurveyServer");
 
-        private static Assembly dataAssembly;
-
         public static void Initialize(Assembly surveyDataAssembly)
         {
-            dataAssembly = surveyDataAssembly;
         }
 
         // Shows the survey on its own STA thread with its own Dispatcher, so a caller that blocks until the

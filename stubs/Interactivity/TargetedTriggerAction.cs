@@ -12,25 +12,6 @@ namespace System.Windows.Interactivity
             get { return _associatedObject; }
         }
 
-        public void Attach(DependencyObject dependencyObject)
-        {
-            _associatedObject = dependencyObject;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            OnDetaching();
-            _associatedObject = null;
-        }
-
-        /// <summary>Runs the action, as the trigger that holds it does when it fires.</summary>
-        public void CallInvoke(object parameter)
-        {
-            if (_associatedObject != null)
-                Invoke(parameter);
-        }
-
         protected abstract void Invoke(object parameter);
 
         protected virtual void OnAttached()

@@ -94,11 +94,6 @@ internal static unsafe class SiCRTCore
     }
 
     /// <summary>Sends a native message to every proxy registered for its kind; returns how many got it.</summary>
-    internal static int Push<TMessage>(TMessage* message) where TMessage : unmanaged
-    {
-        return Push(typeof(TMessage), (void*)message);
-    }
-
     private static int Push(Type kind, void* message)
     {
         Registration[] proxies = ProxiesOf(kind);
@@ -191,11 +186,6 @@ internal static unsafe class SiCRTCore
     }
 
     /// <summary>Asks the GUI through the request callback of the data's kind; -1 when none is set.</summary>
-    internal static int Request<TData>(TData* data) where TData : unmanaged
-    {
-        return Request(typeof(TData), (void*)data);
-    }
-
     private static int Request(Type kind, void* data)
     {
         IntPtr callback = RequestCallbackOf(kind);
@@ -221,11 +211,6 @@ internal static unsafe class SiCRTCore
     }
 
     /// <summary>Tells the GUI through the request callback of the data's kind; false when none is set.</summary>
-    internal static bool Notify<TData>(TData* data) where TData : unmanaged
-    {
-        return Notify(typeof(TData), (void*)data);
-    }
-
     private static bool Notify(Type kind, void* data)
     {
         IntPtr callback = RequestCallbackOf(kind);

@@ -68,12 +68,17 @@ namespace Tests.PortalController
             return controller.Initialize(data, new SiCPortalEnvironmentData(), null);
         }
 
-        // What the stand-in client of that type keeps from the controller's calls.
-        private static object kept(SiCPortalController controller, SiEPortalClientType type, string field)
+        private static SiIPortalInterface loadedClient(SiCPortalController controller, SiEPortalClientType type)
         {
             var clients = (IEnumerable<SiCPortalClientData>)typeof(SiCPortalController)
                 .GetField("portalClientList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
-            var client = clients.Single(c => c.ClientType == type).PortalClient;
+            return clients.Single(c => c.ClientType == type).PortalClient;
+        }
+
+        // What the stand-in client of that type keeps from the controller's calls.
+        private static object kept(SiCPortalController controller, SiEPortalClientType type, string field)
+        {
+            var client = loadedClient(controller, type);
             return client.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
         }
 
@@ -178,6 +183,8 @@ namespace Tests.PortalController
 
             Assert.Equal(SiEPortalControlMessage.Initialized, message);
             Assert.Equal("order-1", controller.GetPortalClientId(SiEPortalClientType.CerecConnectOrder));
+            // The client names itself by this type in the events it raises.
+            Assert.Equal(SiEPortalClientType.CerecConnectOrder, loadedClient(controller, SiEPortalClientType.CerecConnectOrder).Type);
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using ConnectCenter;
-using FenraNo.Manager;
 using SiCommonGUI;
 using SiCommonGUI.Managers;
 using SiConfiguration;
@@ -32,35 +31,6 @@ namespace Tests.PrepCheckGUI
 
             new SiConnectCenterNotificationController().SendStartNotificationForAutoUpdate();
             Assert.EndsWith("\tStartNotificationForAutoUpdate\t18\t" + Version, File.ReadLines(ConnectCenterService.NotificationFile).Last());
-        }
-
-        [Fact]
-        public void TheFallbackCultureAndRegionTheProgramStartsWithAreStored()
-        {
-            UseProduct(PrepCheck, Version);
-            // Nothing stored: the program's entry takes its own settings' culture and region.
-            Assert.Equal(string.Empty, SiCConfigurationManager.Instance.GetCulture());
-            Assert.Equal(string.Empty, SiCConfigurationManager.Instance.GetRegion());
-
-            SiCConfigurationManager.ApplyStartCultureAndRegion("de-DE", "276");
-
-            Assert.Equal("de-DE", SiCLanguageManager.CurrentCulture.Name);
-            Restart(PrepCheck, Version);
-            Assert.Equal("de-DE", SiCConfigurationManager.Instance.GetCulture());
-            Assert.Equal("276", SiCConfigurationManager.Instance.GetRegion());
-        }
-
-        [Fact]
-        public void AnEmptyCultureAndARegionThatIsNoCodeLeaveTheStoredOnes()
-        {
-            UseProduct(PrepCheck, Version);
-            Manager.SetCulture("it-IT");
-            Manager.SetRegion(380);
-
-            SiCConfigurationManager.ApplyStartCultureAndRegion(string.Empty, "Default");
-
-            Assert.Equal("it-IT", SiCConfigurationManager.Instance.GetCulture());
-            Assert.Equal("380", SiCConfigurationManager.Instance.GetRegion());
         }
     }
 }

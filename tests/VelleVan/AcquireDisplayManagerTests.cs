@@ -41,5 +41,25 @@ namespace Tests.VelleVan
             Assert.True(removed);
             Assert.Null(manager.GetImageDisplay(target));
         }
+
+        [Fact]
+        public void GetDisplaysHandsBackTheDisplaysSetForATarget()
+        {
+            SiCAPIAcquireDisplayManager manager = SiCAPIAcquireDisplayManager.Instance;
+            SiEDisplayTarget target = (SiEDisplayTarget)4;
+            Display acquire = new Display();
+            Display image = new Display();
+            manager.SetDisplays(target, acquire, image, false);
+
+            bool found = manager.GetDisplays(target, out SiIAPIAcquireDisplay acquireFound, out SiIAPIImageDisplay imageFound);
+            manager.RemoveDisplays(target);
+            bool foundAfterRemove = manager.GetDisplays(target, out SiIAPIAcquireDisplay acquireAfterRemove, out _);
+
+            Assert.True(found);
+            Assert.Same(acquire, acquireFound);
+            Assert.Same(image, imageFound);
+            Assert.False(foundAfterRemove);
+            Assert.Null(acquireAfterRemove);
+        }
     }
 }

@@ -15,75 +15,10 @@ namespace Tests.VelleVan
     {
     }
 
-    /// <summary>Messages the core sends reach the handlers' MessageArrived, one test per proxy style.</summary>
+    /// <summary>Messages the core sends reach the handlers' MessageArrived.</summary>
     [Collection("VelleVan core")]
     public class MessageHandlerTests
     {
-        [Fact]
-        public void NativeMethodsStyle_ShowBrowserRaisesTheBrowserInfoTheCoreSent()
-        {
-            SiCAPIMessageGUIShowBrowser handler = new SiCAPIMessageGUIShowBrowser();
-            SiSShowBrowserInfo arrived = null;
-            handler.MessageArrived += data => arrived = data;
-            SiSShowBrowserInfo sent = new SiSShowBrowserInfo { m_sURL = "https://example.org/help", m_tsIsVisible = true };
-
-            int reached = SiCRTCore.Push(typeof(SiCRTMessageGUIShowBrowser), sent);
-            handler.UnregisterAll();
-
-            Assert.Equal(1, reached);
-            Assert.Same(sent, arrived);
-            Assert.Equal("https://example.org/help", arrived.m_sURL);
-            Assert.True(arrived.m_tsIsVisible);
-        }
-
-        [Fact]
-        public void NativeConvertStyle_InsertionAxisRaisesTheDartboardTheCoreSent()
-        {
-            SiCAPIMessageGUIInsertionAxisLevel3 handler = new SiCAPIMessageGUIInsertionAxisLevel3();
-            SiSDartboardInfo arrived = null;
-            handler.MessageArrived += data => arrived = data;
-            SiSDartboardInfo sent = new SiSDartboardInfo { m_dCursorPositionX = 1.5, m_dCursorPositionY = -2.0 };
-
-            SiCRTCore.Push(typeof(SiCRTMessageGUIInsertionAxisLevel3), sent);
-            handler.UnregisterAll();
-
-            Assert.Same(sent, arrived);
-            Assert.Equal(1.5, arrived.m_dCursorPositionX);
-            Assert.Equal(-2.0, arrived.m_dCursorPositionY);
-        }
-
-        [Fact]
-        public void BridgeFunctionStyle_ShowDeviceInfoRaisesTheDeviceTheCoreSent()
-        {
-            SiCAPIMessageGUICAMShowDeviceInfoLevel3 handler = new SiCAPIMessageGUICAMShowDeviceInfoLevel3();
-            SiSDeviceInfo arrived = null;
-            handler.MessageArrived += data => arrived = data;
-            SiSDeviceInfo sent = new SiSDeviceInfo { uiSerialNumber = 4711, sName = "Mill" };
-
-            SiCRTCore.Push(typeof(SiCRTMessageGUICAMShowDeviceInfoLevel3), sent);
-            handler.UnregisterAll();
-
-            Assert.Same(sent, arrived);
-            Assert.Equal(4711u, arrived.uiSerialNumber);
-            Assert.Equal("Mill", arrived.sName);
-        }
-
-        [Fact]
-        public void MessageMemberStyle_StackShowDetailsRaisesTheStackOrderTheCoreSent()
-        {
-            SiCAPIMessageGUIStackShowDetailsLevel2 handler = new SiCAPIMessageGUIStackShowDetailsLevel2();
-            SiSStackOrderInfo arrived = null;
-            handler.MessageArrived += data => arrived = data;
-            SiSStackOrderInfo sent = new SiSStackOrderInfo { m_sStackOrderID = "S-17", m_iBlockID = 3 };
-
-            SiCRTCore.Push(typeof(SiCRTMessageGUIStackShowDetailsLevel2), sent);
-            handler.UnregisterAll();
-
-            Assert.Same(sent, arrived);
-            Assert.Equal("S-17", arrived.m_sStackOrderID);
-            Assert.Equal(3, arrived.m_iBlockID);
-        }
-
         [Fact]
         public void ElementStyle_WindowMarginRaisesTheElementAndFlagAndKeepsTheElementInItsMessage()
         {

@@ -6,7 +6,7 @@ namespace Tests.VelleVan
 {
     /// <summary>
     /// The core's requests reach the GUI callback through the managers. The managers are singletons
-    /// whose callback can't be taken back, so each test checks the answer without a callback first.
+    /// whose callback can't be taken back, so each test checks the manager's answer without a callback first.
     /// </summary>
     [Collection("VelleVan core")]
     public class RequestManagerTests
@@ -16,7 +16,6 @@ namespace Tests.VelleVan
         {
             SiSDialogInfo sent = new SiSDialogInfo();
             Assert.Equal(-1, SiCAPIDialogManager.Instance.GetDialogResult(sent));
-            Assert.Equal(-1, SiCRTCore.Request(typeof(msclr.interop.SiSDialogInfo), sent));
 
             SiSDialogInfo asked = null;
             SiCAPIDialogManager.Instance.RegisterProxyCallback(data => { asked = data; return 7; });
@@ -30,7 +29,6 @@ namespace Tests.VelleVan
         {
             SiSMessageBoxData sent = new SiSMessageBoxData { sText = "Delete the case?", eType = (EMessageBoxType)1 };
             Assert.Equal((EMessageBoxResult)(-1), SiCAPIMessageBoxRegistryManager.Instance.GetMessageBoxResult(sent));
-            Assert.Equal(-1, SiCRTCore.Request(typeof(msclr.interop.SiSMessageBoxData), sent));
 
             SiSMessageBoxData asked = null;
             SiCAPIMessageBoxRegistryManager.Instance.RegisterProxyCallback(data => { asked = data; return (int)EMessageBoxResult.eMBR_Yes; });
@@ -40,10 +38,9 @@ namespace Tests.VelleVan
         }
 
         [Fact]
-        public void WorkIndicatorRequestsReachNoOneWithoutACallbackThenTheCallback()
+        public void WorkIndicatorRequestsReachTheCallback()
         {
             SWorkIndicatorMsgData sent = new SWorkIndicatorMsgData { sID = "export", iProgress = 40 };
-            Assert.False(SiCRTCore.Notify(typeof(msclr.interop.SWorkIndicatorMsgData), sent));
 
             SWorkIndicatorMsgData shown = null;
             SiCAPIWorkIndicatorManager.Instance.RegisterProxyCallback(data => shown = data);

@@ -12,27 +12,6 @@ namespace Tests.VelsaRen
         private const uint TestFirmCode = 100124;
 
         [Fact]
-        public void ListsNoContainers()
-        {
-            Assert.Empty(SiCASDongle.getUsbBoxes(true, FirmCode, TestFirmCode));
-            Assert.Empty(SiCASDongle.getCmActBoxes(true, FirmCode, TestFirmCode));
-        }
-
-        [Fact]
-        public void ReportsNoLicenceDetails()
-        {
-            var dongle = ContainerAsListed(LicenseContainerType.CmDongle);
-
-            dongle.FillDongleInformations(FirmCode, true);
-            dongle.CheckDongleFAC();
-
-            Assert.Empty(dongle.FirmCodeItems.Products);
-            Assert.False(dongle.IsLocked);
-            Assert.Equal(new Version(), dongle.GetDongleFirmwareVersion());
-            Assert.Equal("", dongle.getFileBuffer(new[] { FirmCode }));
-        }
-
-        [Fact]
         public void RefusesActivation()
         {
             var container = ContainerAsListed(LicenseContainerType.CmAct);

@@ -226,8 +226,10 @@ namespace VelleVan.Acquire
 			return null;
 		}
 
-		public Boolean GetDisplays(SiEDisplayTarget target, [Out] SiIAPIAcquireDisplay clrAcquireDisplay, [Out] SiIAPIImageDisplay clrImageDisplay)
+		public Boolean GetDisplays(SiEDisplayTarget target, [Out] out SiIAPIAcquireDisplay clrAcquireDisplay, [Out] out SiIAPIImageDisplay clrImageDisplay)
 		{
+			clrAcquireDisplay = null;
+			clrImageDisplay = null;
 			if (null == m_items)
 			{
 				return false;

@@ -1,5 +1,5 @@
 /*
- * The release methods of the marshalling holders whose other part is in the first commit: each
+ * The release methods of the marshalling holders whose other part stands in their own files: each
  * deletes the native copy the holder owns (toPtr), as ShortcutActionDataHolder does, and clears it.
  */
 namespace msclr.interop
