@@ -97,6 +97,7 @@ namespace DALRONORAnalytics
             };
 
             p.Start();
+            p.Dispose();
         }
 
     }
