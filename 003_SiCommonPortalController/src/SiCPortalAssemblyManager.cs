@@ -43,6 +43,10 @@ namespace SiCommonPortalController
             try
             {
                 this.assemblyFileName = assemblyFileName;
+                if (string.IsNullOrEmpty(connectPortalFolder))
+                {
+                    return;
+                }
 
                 if (!Directory.Exists(connectPortalFolder))
                 {
