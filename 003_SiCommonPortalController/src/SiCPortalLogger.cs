@@ -109,8 +109,8 @@ namespace SiCommonPortalController
                 args = new object[] { };
             }
             SiCLogger.Debug(
-                string.Format(Convert.ToString(logMessage), args) + visualizeException(ex)
-            );
+                string.Format(Convert.ToString(logMessage), args) + visualizeException(ex),
+                callerMember, callerFile, callerLine);
         }
 
         public void InfoFormat(object logMessage, object[] args, Exception ex = null,
@@ -123,8 +123,8 @@ namespace SiCommonPortalController
                 args = new object[] { };
             }
             SiCLogger.Info(
-                string.Format(logMessage.ToString(), args) + visualizeException(ex)
-            );
+                string.Format(logMessage.ToString(), args) + visualizeException(ex),
+                callerMember, callerFile, callerLine);
         }
 
         public void WarnFormat(object logMessage, object[] args, Exception ex = null,
@@ -137,8 +137,8 @@ namespace SiCommonPortalController
                 args = new object[] { };
             }
             SiCLogger.Warning(
-                string.Format(logMessage.ToString(), args) + visualizeException(ex)
-            );
+                string.Format(logMessage.ToString(), args) + visualizeException(ex),
+                callerMember, callerFile, callerLine);
         }
 
         public void ErrorFormat(object logMessage, object[] args, Exception ex = null,
@@ -151,8 +151,8 @@ namespace SiCommonPortalController
                 args = new object[] { };
             }
             SiCLogger.Error(
-                string.Format(logMessage.ToString(), args) + visualizeException(ex)
-            );
+                string.Format(logMessage.ToString(), args) + visualizeException(ex),
+                callerMember, callerFile, callerLine);
         }
 
         public void FatalFormat(object logMessage, object[] args, Exception ex = null,
@@ -165,8 +165,8 @@ namespace SiCommonPortalController
                 args = new object[] { };
             }
             SiCLogger.Fatal(
-                string.Format(logMessage.ToString(), args) + visualizeException(ex)
-            );
+                string.Format(logMessage.ToString(), args) + visualizeException(ex),
+                callerMember, callerFile, callerLine);
         }
 
         private string visualizeException(Exception ex)
