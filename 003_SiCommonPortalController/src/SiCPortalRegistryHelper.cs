@@ -92,7 +92,7 @@ namespace SiCommonPortalController
             var rk = GetKey(Registry.CurrentUser, basePath, true, false);
             if (rk != null)
             {
-                rk.DeleteSubKeyTree(key);
+                rk.DeleteSubKeyTree(key, false);
                 rk.Close();
             }
         }
@@ -101,7 +101,7 @@ namespace SiCommonPortalController
         {
             if (rk == null) return null;
 
-            object res = null;
+            object res = defaultValue;
             try
             {
                 res = rk.GetValue(name, defaultValue, options);
@@ -141,6 +141,7 @@ namespace SiCommonPortalController
                     key = CreateKey(parentKey, subKey, writeAccess);
                 }
 
+                if (parentKey != baseKey) parentKey.Close();
                 if (key == null) return null;
                 parentKey = key;
             }
