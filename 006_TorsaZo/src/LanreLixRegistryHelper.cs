@@ -68,7 +68,7 @@ namespace TorsaZo
             RegistryKey baseRk = LanreLixRegistryHelper.GetKey(Registry.CurrentUser, _basePath, true, false);
             if (baseRk != null)
             {
-                baseRk.DeleteSubKeyTree(key);
+                baseRk.DeleteSubKeyTree(key, false);
                 baseRk.Close();
             }
         }
@@ -79,7 +79,7 @@ namespace TorsaZo
             {
                 return null;
             }
-            object value = null;
+            object value = defaultValue;
             try
             {
                 value = rk.GetValue(name, defaultValue, options);
@@ -125,8 +125,10 @@ namespace TorsaZo
                 }
                 if (rk == null)
                 {
+                    if (parent != baseKey) parent.Close();
                     return rk;
                 }
+                if (parent != baseKey) parent.Close();
                 parent = rk;
             }
             return rk;
