@@ -311,6 +311,7 @@ namespace TorsaZo
             // Focusing the control itself first keeps keyboard focus inside it, so the KeyUp
             // handler can still see ESC when no button can take focus.
             Focus();
+            ShowButtons();
             #region DefaultButton
             if ((Data.eType & EMessageBoxType.eMBT_DefaultButton2) == EMessageBoxType.eMBT_DefaultButton2)
             {
