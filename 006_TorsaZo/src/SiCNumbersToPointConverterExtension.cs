@@ -58,7 +58,7 @@ namespace TorsaZo
         private static double ConvertToDouble(object obj)
         {
             double result = 0.0f;
-            if (obj.Equals(DependencyProperty.UnsetValue))
+            if (obj == null || obj.Equals(DependencyProperty.UnsetValue))
                 return result;
             try
             {
