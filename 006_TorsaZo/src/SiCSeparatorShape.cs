@@ -184,6 +184,7 @@ namespace TorsaZo
             if (sender is SiCSeparatorShape s && args.NewValue != null)
             {
                 s.CoerceValue(StrokeThicknessProperty);         // => Berechnung der zu setzenden StrokeThickness
+                s.CoerceValue(MaxGlowRadiusProperty);           // => Glow-Anpassung mit Flat-Stil
                 s.CoerceValue(MarginProperty);                  // => Neuberechnung des Margins
                 s.CoerceValue(FillProperty);                    // => StrokeColor bestimmen
             }
