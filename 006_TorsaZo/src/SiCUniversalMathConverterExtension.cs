@@ -158,11 +158,6 @@ namespace TorsaZo
         {
             object result = DependencyProperty.UnsetValue;
 
-            // Dots in the parameter text become commas before either branch reads it, so 0.5
-            // arrives as the string 0,5.
-            if (parameter != null)
-                parameter = parameter.ToString().Replace('.', ',');
-
             if (value is Thickness)
             {
                 ThicknessConverter thicknessConverter = new ThicknessConverter();
@@ -208,9 +203,9 @@ namespace TorsaZo
             }
             else if (IsNumber(value) == true && IsNumber(parameter) == true)
             {
-                // Parsed with the current culture after the dot-to-comma change above; value 12
+                // Parsed with invariant rules, commas read as the decimal mark; value 12
                 // with parameter 3 under Division gives 4.0.
-                var op = double.Parse(parameter.ToString());
+                var op = double.Parse(parameter.ToString().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
 
                 switch (CurrentMathOperator)
                 {
@@ -280,7 +275,7 @@ namespace TorsaZo
             {
                 // The number handed back is a double whatever type the source holds, e.g. int 9
                 // under Multiplication by 3 returns 3.0.
-                var op = double.Parse(parameter.ToString());
+                var op = double.Parse(parameter.ToString().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
 
                 switch (CurrentMathOperator)
                 {
