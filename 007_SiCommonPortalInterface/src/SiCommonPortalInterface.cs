@@ -368,7 +368,7 @@ namespace SiCommonPortalInterface
             int hErrorMessage = ErrorMessage == null ? 0 : ErrorMessage.GetHashCode();
 
             return hUsername ^ hPasswordHash ^
-                   hUserRole ^ hRememberPassword ^
+                   hRememberPassword ^
                    hSuccess ^ hErrorMessage;
         }
 
@@ -377,12 +377,29 @@ namespace SiCommonPortalInterface
             StringBuilder blob = new StringBuilder();
             blob.Append("{");
             blob.Append(string.Format("\"version\": {0},", version));
-            blob.Append(string.Format("\"username\": \"{0}\",", Username));
-            blob.Append(string.Format("\"passwordHash\": \"{0}\",", PasswordHash));
+            blob.Append(string.Format("\"username\": \"{0}\",", EscapeJson(Username)));
+            blob.Append(string.Format("\"passwordHash\": \"{0}\",", EscapeJson(PasswordHash)));
             blob.Append(string.Format("\"rememberPassword\": {0}", RememberPassword.ToString().ToLower()));
             blob.Append("}");
 
             return blob.ToString();
+        }
+
+        private static string EscapeJson(string value)
+        {
+            if (value == null)
+                return string.Empty;
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value)
+            {
+                if (c == '"' || c == '\\')
+                    sb.Append('\\').Append(c);
+                else if (c < 0x20)
+                    sb.Append(string.Format("\\u{0:x4}", (int)c));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
     }
 
