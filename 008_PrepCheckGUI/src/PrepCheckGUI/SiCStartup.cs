@@ -1,7 +1,7 @@
 /*
  * Runs as the process entry point. It sets the product and theme, initializes configuration with a
  * version string and reads a launcher ID from the arguments. While the splash screen runs, the
- * process is at real-time priority. Only when ShowSplashScreen returns true does it return to
+ * process is at above-normal priority. Only when ShowSplashScreen returns true does it return to
  * normal priority, resolve region and culture and run SiCApp.
  */
 using System;
@@ -62,7 +62,7 @@ namespace PrepCheckGUI
                 }
             }
 
-            Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.RealTime;
+            Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.AboveNormal;
 
             // When this returns false, Main returns without starting the application.
             if (SiCSplashScreenWindow.ShowSplashScreen(SiCConfigurationManagerBase.Instance.GetCulture()))
