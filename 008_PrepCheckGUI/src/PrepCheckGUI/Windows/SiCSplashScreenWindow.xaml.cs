@@ -114,6 +114,7 @@ namespace PrepCheckGUI.Windows
         public static bool ShowSplashScreen(string cultureString = "en")
         {
             if (_SplashScreen != null) { return false; }
+            _SplashScreenInitAborted = false;
 
             // prepare thread and start splash-screen
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
