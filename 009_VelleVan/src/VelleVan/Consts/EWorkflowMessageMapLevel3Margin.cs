@@ -34,6 +34,6 @@ namespace VelleVan.Consts
         eWMML3M_ActivatePreparationAnalysis,                //! activates/deactivates the preparation analysis if available
         eWMML3M_AfterTool,                                  //! end of tool messages
         eWMML3M_UnlockTools,                                //! unlock all tools
-        eWMML3M_NumMessages                        = 28     //! number of messages 
+        eWMML3M_NumMessages                        = 30     //! number of messages 
     };
 }
