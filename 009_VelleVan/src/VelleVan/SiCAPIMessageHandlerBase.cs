@@ -90,11 +90,14 @@ namespace VelleVan
           // use.
           _gchProxy = GCHandle.Alloc(_proxy);
           _ipProxy = Marshal.GetFunctionPointerForDelegate(_proxy);
-          if (_ipProxy != IntPtr.Zero)
+          if (_ipProxy != IntPtr.Zero && RegisterProxyCallback())
           {
-            return RegisterProxyCallback();
+            return true;
           }
+          _ipProxy = IntPtr.Zero;
+          _gchProxy.Free();
         }
+        _proxy = null;
         return false;
       }
       return true;
