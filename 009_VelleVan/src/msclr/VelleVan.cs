@@ -163,6 +163,7 @@ namespace VelleVan
                 messageArrived = (MsgDelegate) System.Delegate.Combine(messageArrived, value);
                 if (messageArrived != null && !RegisterImpl())
                 {
+                    messageArrived = (MsgDelegate) System.Delegate.Remove(messageArrived, value);
                     throw new System.InvalidOperationException("Register to RT failed");
                 }
             }
