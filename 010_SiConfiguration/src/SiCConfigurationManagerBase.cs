@@ -1308,9 +1308,9 @@ namespace SiConfiguration
             }
 
             string directoryName = Path.GetFileName(directory);
-            // Checks only that an x.y.z pattern appears somewhere in the folder name; the equality
-            // test skips the running version's own folder.
-            if (Regex.IsMatch(directoryName, @"\d+\.\d+\.\d+") && directoryName != currentVersion)
+            // Checks that the folder name is exactly an x.y.z pattern; the equality test skips the
+            // running version's own folder.
+            if (Regex.IsMatch(directoryName, @"^\d+\.\d+\.\d+$") && directoryName != currentVersion)
             {
                 // Both names must split into exactly three numbers for the comparison below to
                 // apply.
