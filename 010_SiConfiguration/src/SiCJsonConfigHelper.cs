@@ -241,6 +241,10 @@ namespace SiConfiguration
             if (jsonConfiguration.ContainsKey(scope))
             {
                 jsonConfiguration.Remove(scope);
+                foreach (var key in configurationCache.Keys.Where(x => x.StartsWith($"{scope}/")).ToArray())
+                {
+                    configurationCache.Remove(key);
+                }
             }
 
             // An empty file, such as one just created by GetScopeStream, yields an empty root
@@ -285,6 +289,9 @@ namespace SiConfiguration
             // The path is built the same way as in GetScopeStream so that both refer to the same
             // file.
             var fileName = $"{ConfigurationFilePath}\\{TranslateScopeToConfigFileName(scope)}";
+            // Throws KeyNotFoundException when this scope was never read or created, which
+            // Deinitialize catches.
+            var configObject = jsonConfiguration[scope];
             // Opening and closing at once ensures the directory and file exist before they are
             // truncated and rewritten.
             var fileStream = GetScopeStream(scope);
@@ -297,21 +304,24 @@ namespace SiConfiguration
             // the old content.
             fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
 
-            List<Type> knownTypes = new List<Type>
+            try
             {
-                typeof (SiCConfigurationArray),
-                typeof (SiCConfigurationValue)
-            };
+                List<Type> knownTypes = new List<Type>
+                {
+                    typeof (SiCConfigurationArray),
+                    typeof (SiCConfigurationValue)
+                };
 
-            var serializer = new DataContractJsonSerializer(typeof(SiCConfigurationObject), knownTypes);
+                var serializer = new DataContractJsonSerializer(typeof(SiCConfigurationObject), knownTypes);
 
-            // Throws KeyNotFoundException when this scope was never read or created, which
-            // Deinitialize catches.
-            var configObject = jsonConfiguration[scope];
-            serializer.WriteObject(fileStream, configObject);
+                serializer.WriteObject(fileStream, configObject);
 
-            fileStream.Flush();
-            fileStream.Dispose();
+                fileStream.Flush();
+            }
+            finally
+            {
+                fileStream.Dispose();
+            }
             fileStream = null;
 
             //Need to call GC to release all open streams that no longer have references.
