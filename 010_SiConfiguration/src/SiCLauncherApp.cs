@@ -180,12 +180,13 @@ namespace SiConfiguration
 		/// <returns>Whether the current OS is Windows 10</returns>
 		public static bool IsWindows10()
 		{
-			var reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
+			using (var reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
+			{
+				if (reg == null)
+					return false;
 
-			if (reg == null)
-				return false;
-
-			return reg.GetValue("ProductName").ToString().StartsWith("Windows 10");
+				return reg.GetValue("ProductName").ToString().StartsWith("Windows 10");
+			}
 		}
 	}
 }
