@@ -18,6 +18,7 @@ namespace SiConfiguration
   {
     #region Private fields
     private readonly RoutedUICommand _buttonClickCommand = new RoutedUICommand("ButtonClickCommand", "ButtonClickCommand", typeof(SiCFirstStartDialogWindow));
+    private CommandBinding _buttonClickBinding;
     #endregion
 
     #region Properties
@@ -46,7 +47,8 @@ namespace SiConfiguration
     /// <param name="e">Event-Argumente</param>
     private void OnLoaded(object sender, RoutedEventArgs e)
     {
-      this.CommandBindings.Add(new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand));
+      this._buttonClickBinding = new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand);
+      this.CommandBindings.Add(this._buttonClickBinding);
     }
   
     /// <summary>
@@ -56,7 +58,7 @@ namespace SiConfiguration
     /// <param name="e">Event-Argumente</param>
     private void OnUnloaded(object sender, RoutedEventArgs e)
     {
-      this.CommandBindings.Remove(new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand));
+      this.CommandBindings.Remove(this._buttonClickBinding);
     }
 
     /// <summary>
