@@ -92,10 +92,9 @@ namespace SiConfiguration
 
 			if (useCache)
 			{
-				// The cache key uses scope, path and name only and not the chosen base path, so
-				// the same path read from the common and the product location shares one cache
-				// entry.
-				if (GetCachedInt(scope, path, name, ref value))
+				// The cache key includes the chosen base path, so the same path read from the
+				// common and the product location keeps separate cache entries.
+				if (GetCachedInt(scope, subPath + path, name, ref value))
 				{
 					return value;
 				}
@@ -107,15 +106,15 @@ namespace SiConfiguration
 
 			if (rk != null)
 			{
-				// GetValue returns defaultValue when the value name is absent, and its result is
-				// cast straight to int.
-				value = (int)GetValue(rk, name, defaultValue);
+				// GetValue returns defaultValue when the value name is absent, and a result that
+				// is not an int falls back to the default.
+				value = (GetValue(rk, name, defaultValue) as int?) ?? defaultValue;
 				rk.Close();
 			}
 
 			// The result is cached even when it is only the default, so later cached reads skip
 			// the registry until SetConfigInt runs or a read passes useCache false.
-			SetCachedInt(scope, path, name, value);
+			SetCachedInt(scope, subPath + path, name, value);
 
 			return value;
 		}
@@ -143,7 +142,7 @@ namespace SiConfiguration
 
 			// The cache is updated even when the key could not be opened or the write failed,
 			// since SetValue ignores errors.
-			SetCachedInt(scope, path, name, value);
+			SetCachedInt(scope, subPath + path, name, value);
 		}
 
 		/// <summary>
@@ -162,7 +161,7 @@ namespace SiConfiguration
 
 			if (useCache)
 			{
-				if (GetCachedString(scope, path, name, ref value))
+				if (GetCachedString(scope, subPath + path, name, ref value))
 				{
 					return value;
 				}
@@ -178,7 +177,7 @@ namespace SiConfiguration
 			}
 
 			// As in the integer variant, defaults and nulls are cached too.
-			SetCachedString(scope, path, name, value);
+			SetCachedString(scope, subPath + path, name, value);
 
 			return value;
 		}
@@ -203,7 +202,7 @@ namespace SiConfiguration
 			}
 
 			// The cache takes the new value whether or not the registry write succeeded.
-			SetCachedString(scope, path, name, value);
+			SetCachedString(scope, subPath + path, name, value);
 		}
 
 		/// <summary>
@@ -227,6 +226,7 @@ namespace SiConfiguration
 				{
 					retval = true;
 				}
+				rk.Close();
 			}
 
 			return retval;
@@ -266,6 +266,7 @@ namespace SiConfiguration
 						retval = true;
 					}
 				}
+				rk.Close();
 			}
 
 			return retval;
@@ -500,10 +501,18 @@ namespace SiConfiguration
 				}
 				if (rk == null)
 				{
+					if (parentRk != baseKey)
+					{
+						parentRk.Close();
+					}
 					return null;
 				}
 				// Each opened segment becomes the parent of the next, and the last segment is
 				// returned.
+				if (parentRk != baseKey)
+				{
+					parentRk.Close();
+				}
 				parentRk = rk;
 			}
 
