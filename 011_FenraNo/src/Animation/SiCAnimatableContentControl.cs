@@ -263,6 +263,7 @@ namespace FenraNo.Animation
                              value == null) && _closeDelay != TimeSpan.Zero)
                         {
                             sac.CurrentAnimatationState = SiEAnimatationState.InCloseDelay;
+                            sac.StopTimer();
                             sac._closeDelayTimer = new DispatcherTimer {Interval = _closeDelay};
                             sac._closeDelayTimer.Tick += sac.CloseDelayTimer_Tick;
                             sac._closeDelayTimer.Start();
@@ -465,13 +466,13 @@ namespace FenraNo.Animation
         /// </summary>
         public void Child_IsOpenChanged(object sender, EventArgs e)
         {
-            // Whether or not a child is still closed, each IsOpenChanged event leads to exactly
-            // one FinishInAnimation call.
+            // While an open or close animation runs, the step finishes only once every child has
+            // reached the target IsOpen state.
             foreach (SiIOpenAnimation _element in _animatableDic.Values)
             {
-                if (!_element.IsOpen)
+                if ((CurrentAnimatationState == SiEAnimatationState.InOpenAnimation && !_element.IsOpen) ||
+                    (CurrentAnimatationState == SiEAnimatationState.InCloseAnimation && _element.IsOpen))
                 {
-                    FinishInAnimation();
                     return;
                 }
             }
