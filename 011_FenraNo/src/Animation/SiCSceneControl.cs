@@ -126,9 +126,9 @@ namespace FenraNo.Animation
                 storyBoard.Children.Clear();
 
                 var animation = new ObjectAnimationUsingKeyFrames();
-                // The animation finds its target by the control's Name, looked up from the control
-                // passed to Begin, and sets Image.Source on it.
-                Storyboard.SetTargetName(animation, obj.Name);
+                // The animation targets the control itself, so no Name is needed, and sets
+                // Image.Source on it.
+                Storyboard.SetTarget(animation, obj);
                 Storyboard.SetTargetProperty(animation, new PropertyPath(Image.SourceProperty));
                 int frameNumber = 0;
                 foreach (var frame in ((SiCSceneFrames)e.NewValue).Frames)
