@@ -31,6 +31,10 @@ namespace FenraNo.Animation
         {
             // Begin with isControllable true is needed for the later Seek and Pause calls to reach
             // the clocks. A null storyboard skips this, and UpdateTimeSpan then does nothing.
+            if (e.OldValue != null)
+            {
+                ((Storyboard)e.OldValue).Remove((FrameworkElement)(SiCStoryBoardController)d);
+            }
             if (e.NewValue != null)
             {
                 ((Storyboard)e.NewValue).Begin((FrameworkElement)(SiCStoryBoardController)d, true);
