@@ -227,7 +227,7 @@ namespace FenraNo.Arc
                 UIElement uie = children[i];
                 if (uie != null)
                 {
-                    if (!(uie.Visibility == Visibility.Collapsed || GetArcPosition(uie) == SiEArcPosition.Ignore))
+                    if (!(uie.Visibility == Visibility.Collapsed || GetArcPositionInternal(this, uie) == SiEArcPosition.Ignore))
                     {
                         double v = GetDesiredSweepAngleInternal(uie, _sweepAuto);
                         if (!SiCArcGeometry.IsNaN(v))
