@@ -86,9 +86,9 @@ namespace FenraNo.Arc
             if (obj is SiSArcSegment)
             {
                 SiSArcSegment seg = (SiSArcSegment)obj;
-                if (_startAngle != seg._startAngle)
+                if (!_startAngle.Equals(seg._startAngle))
                     return false;
-                if (_sweepAngle != seg._sweepAngle)
+                if (!_sweepAngle.Equals(seg._sweepAngle))
                     return false;
                 if (_inlineSize != seg._inlineSize)
                     return false;
