@@ -468,6 +468,10 @@ namespace FenraNo.Attached
 			bool isRootElement = GetIsRootElement(element);
 			if (isRootElement)
 			{
+				foreach (var oldRootGroup in _groups.Values.Where(g => g != null && g.RootElement == element).ToList())
+				{
+					oldRootGroup.RootElement = null;
+				}
 				SiCPositionerGroup group = GetGroup(groupId, addIfNotExisting: true);
 				group.RootElement = element;
 			}
