@@ -49,6 +49,7 @@ namespace FenraNo.Attached
         {
             if( selectAllTextBox != null )
             {
+                selectAllTextBox.Loaded -= selectAllTextBox_Loaded;
                 selectAllTextBox.Unloaded += selectAllTextBox_Unloaded;
                 selectAllTextBox.GotKeyboardFocus += selectAllTextBox_GotKeyboardFocus;
                 selectAllTextBox.LostKeyboardFocus += selectAllTextBox_LostKeyboardFocus;
@@ -73,7 +74,20 @@ namespace FenraNo.Attached
         // ensure that the events are unregistered when the TextBox unloads
         private static void selectAllTextBox_Unloaded(object sender, RoutedEventArgs e)
         {
-            UnregisterSelectAllEvents(sender as TextBox);
+            var textBox = sender as TextBox;
+            UnregisterSelectAllEvents(textBox);
+            if (textBox != null)
+                textBox.Loaded += selectAllTextBox_Loaded;
+        }
+
+        // restore the events when the TextBox loads again
+        private static void selectAllTextBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var textBox = sender as TextBox;
+            if (textBox == null) return;
+            textBox.Loaded -= selectAllTextBox_Loaded;
+            if (GetSelectsAllOnFocus(textBox))
+                RegisterSelectAllEvents(textBox);
         }
 
         private static void selectAllTextBox_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
@@ -169,6 +183,7 @@ namespace FenraNo.Attached
         {
             enterKeyTextBox.PreviewKeyUp += enterKeyTextBox_PreviewKeyUp;
             enterKeyTextBox.KeyUp += enterKeyTextBox_KeyUp;
+            enterKeyTextBox.Loaded -= enterKeyTextBox_Loaded;
             enterKeyTextBox.Unloaded += enterKeyTextBox_Unloaded;
         }
 
@@ -184,7 +199,20 @@ namespace FenraNo.Attached
         // ensure that the events are unregistered when the TextBox unloads
         private static void enterKeyTextBox_Unloaded(object sender, RoutedEventArgs e)
         {
-            UnregisterEnterKeyEvents(sender as TextBox);
+            var textBox = sender as TextBox;
+            if (textBox == null) return;
+            UnregisterEnterKeyEvents(textBox);
+            textBox.Loaded += enterKeyTextBox_Loaded;
+        }
+
+        // restore the events when the TextBox loads again
+        private static void enterKeyTextBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            var textBox = sender as TextBox;
+            if (textBox == null) return;
+            textBox.Loaded -= enterKeyTextBox_Loaded;
+            if (GetUpdatesBindingSourceOnEnterKey(textBox))
+                RegisterEnterKeyEvents(textBox);
         }
 
         // Update our binding source on enter key press
