@@ -408,6 +408,8 @@ namespace FenraNo.BackgroundEffect
             base.OnVisualParentChanged(oldParent);
             if (renderTargets != null && oldParent != null && this.VisualParent == null)
             {
+                Visual visual = this.Visual;
+                OnVisualChanged(visual, null);
                 if (renderTargets.Remove(this))
                 {
                     OnRenderTargetsChanged(EventArgs.Empty);
@@ -415,6 +417,8 @@ namespace FenraNo.BackgroundEffect
             }
             else if (this.VisualParent != null && !RenderTargets.Contains(this))
             {
+                Visual visual = this.Visual;
+                OnVisualChanged(visual, visual);
                 renderTargets.Add(this);
                 OnRenderTargetsChanged(EventArgs.Empty);
             }
