@@ -180,6 +180,12 @@ namespace FenraNo.BackgroundEffect
             }
             TargetProperty = prop;
             TargetObject = target;
+            var fe = target as FrameworkElement;
+            if (fe != null)
+            {
+                fe.Loaded += fe_Loaded;
+                fe.Unloaded += fe_Unloaded;
+            }
             if (UpdateVisualBinding())
             {
                 return true;
@@ -247,6 +253,30 @@ namespace FenraNo.BackgroundEffect
         private void SiCRenderTarget_RenderTargetsChanged(object sender, EventArgs e)
         {
             UpdateVisualBinding();
+        }
+
+        /// <summary>
+        /// Stops listening to render target changes while the target is unloaded.
+        /// </summary>
+        private void fe_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (bindingSource == EVisualBindingSource.RenderTarget)
+            {
+                SiCRenderTarget.RenderTargetsChanged -= SiCRenderTarget_RenderTargetsChanged;
+            }
+        }
+
+        /// <summary>
+        /// Resumes listening to render target changes when the target is loaded again.
+        /// </summary>
+        private void fe_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (bindingSource == EVisualBindingSource.RenderTarget)
+            {
+                SiCRenderTarget.RenderTargetsChanged -= SiCRenderTarget_RenderTargetsChanged;
+                SiCRenderTarget.RenderTargetsChanged += SiCRenderTarget_RenderTargetsChanged;
+                UpdateVisualBinding();
+            }
         }
 
         /// <summary>
