@@ -68,7 +68,7 @@ namespace FenraNo.Base
                     else if (typeof(SiIDataMerger).IsAssignableFrom(defaultValueType))
                     {
                         var merger = (SiIDataMerger)Activator.CreateInstance(defaultValueType);
-                        merger.Initialize(defaultValueType);
+                        merger.Initialize(fieldType);
                         return merger.Data;
                     }
                 }
@@ -199,11 +199,11 @@ namespace FenraNo.Base
                 if (fieldValueDic != null)
                 {
                     object merger;
-                    if (fieldValueDic.TryGetValue(SiCDynamicObject.DataMergerKey, out merger))
+                    if (value != null && fieldValueDic.TryGetValue(SiCDynamicObject.DataMergerKey, out merger))
                     {
                         ((SiIDataMerger)merger).Update(value);
                     }
-                    else
+                    else if (value != null)
                     {
                         Update(value, fieldValueDic);
                     }
@@ -410,7 +410,7 @@ namespace FenraNo.Base
                 if (!string.IsNullOrEmpty(propName))
                 {
                     var val = Convert.ToUInt64(Enum.Parse(type, name));
-                    var aSet = (enumUlong & val) == enumUlong;
+                    var aSet = val == 0 ? enumUlong == 0 : (enumUlong & val) == val;
                     dic[propName] = aSet;
                 }
             }
