@@ -60,11 +60,43 @@ namespace FenraNo.Base
         {
             base.OnItemsChanged(e);
 
-            // A Reset means the child list was rebuilt, so all tracked selections are dropped. The
-            // other actions leave the selected list unchanged here.
+            // A Reset means the child list was rebuilt, so the selected list is rebuilt from the
+            // children. The other actions drop removed children and take in added children that
+            // are selected.
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
                 _selectedItems.Clear();
+                foreach (var item in Items)
+                {
+                    if (item.IsSelected)
+                    {
+                        _selectedItems.Add(item);
+                    }
+                }
+            }
+            else
+            {
+                if (e.OldItems != null)
+                {
+                    foreach (var oldItem in e.OldItems)
+                    {
+                        if (oldItem is TItem)
+                        {
+                            _selectedItems.Remove((TItem) oldItem);
+                        }
+                    }
+                }
+
+                if (e.NewItems != null)
+                {
+                    foreach (var newItem in e.NewItems)
+                    {
+                        if (newItem is TItem && ((TItem) newItem).IsSelected && !_selectedItems.Contains((TItem) newItem))
+                        {
+                            _selectedItems.Add((TItem) newItem);
+                        }
+                    }
+                }
             }
         }
 
