@@ -516,6 +516,11 @@ namespace FenraNo.Behaviors
                     _rootManager = null;
                 }
 
+                if (_newFocus == this)
+                {
+                    _newFocus = null;
+                }
+
                 _attachObject = null;
             }
 
