@@ -7,7 +7,7 @@ namespace FenraNo.Behaviors
     public class SiCGoToParameterStateAction : TargetedTriggerAction<FrameworkElement>
     {
         public static readonly DependencyProperty UseTransitionsProperty = DependencyProperty.Register("UseTransitions", typeof(bool), typeof(SiCGoToParameterStateAction), new PropertyMetadata(true));
-        public static readonly DependencyProperty StateNameProperty = DependencyProperty.Register("StateName", typeof(string), typeof(SiCGoToParameterStateAction), new PropertyMetadata(string.Empty));
+        public static readonly DependencyProperty StateNameProperty = DependencyProperty.Register("DefaultStateName", typeof(string), typeof(SiCGoToParameterStateAction), new PropertyMetadata(string.Empty));
 
         public bool UseTransitions
         {
