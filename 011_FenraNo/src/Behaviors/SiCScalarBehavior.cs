@@ -78,7 +78,7 @@ namespace FenraNo.Behaviors
 
 			behavior.factorProperty = null;
 
-			behavior.SetFactorInternal((double)behavior.GetValue(behavior.FactorProperty));
+			behavior.SetFactorInternal((double)(behavior.AssociatedObject != null ? (DependencyObject)behavior.AssociatedObject : behavior).GetValue(behavior.FactorProperty));
 		}
 
 		private double factor;
