@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 
@@ -82,7 +83,9 @@ namespace FenraNo.Collections
             INotifyCollectionChanged newObservable = args.NewValue as INotifyCollectionChanged;
 
             // neue enumerable Collection
-            IEnumerable<object> enumerable = args.NewValue as IEnumerable<object>;
+            IEnumerable<object> enumerable = args.NewValue is IEnumerable
+                ? ((IEnumerable)args.NewValue).Cast<object>()
+                : null;
 
             // alten CollectionChanged-Handler entfernen
             if (oldObservable != null)
@@ -150,12 +153,7 @@ namespace FenraNo.Collections
                 if (e.Action == NotifyCollectionChangedAction.Reset)
                 {
                     observableSource.Clear();
-                }
-
-                // neue Daten
-                if (e.NewItems != null)
-                {
-                    foreach (var element in e.NewItems)
+                    foreach (var element in (IEnumerable)sender)
                     {
                         observableSource.Add(element);
                     }
@@ -166,7 +164,23 @@ namespace FenraNo.Collections
                 {
                     foreach (var element in e.OldItems)
                     {
-                        observableSource.Remove(element);
+                        if (e.OldStartingIndex >= 0)
+                            observableSource.RemoveAt(e.OldStartingIndex);
+                        else
+                            observableSource.Remove(element);
+                    }
+                }
+
+                // neue Daten
+                if (e.NewItems != null)
+                {
+                    int index = e.NewStartingIndex;
+                    foreach (var element in e.NewItems)
+                    {
+                        if (index >= 0)
+                            observableSource.Insert(index++, element);
+                        else
+                            observableSource.Add(element);
                     }
                 }
             }
