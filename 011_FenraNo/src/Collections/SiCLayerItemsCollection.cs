@@ -70,6 +70,15 @@ namespace FenraNo.Collections
          base.OnCollectionChanged(e);
       }
 
+      protected override void ClearItems()
+      {
+         foreach (UIElement item in this)
+         {
+            layerSource.RemoveLogicalChild(item);
+         }
+         base.ClearItems();
+      }
+
       private void ClearLayers()
       {
          IList<IList> layers = layerSource.Layers;
