@@ -61,6 +61,21 @@ namespace FenraNo.Collections
             HandleItemsChanged(_originalItems, null);
         }
 
+        private void HandleReset()
+        {
+            var activeItem = _activeItem;
+            foreach (var item in _subscribedItems.ToList())
+            {
+                HandleItemRemoved(item);
+            }
+            HandleItemsChanged(_originalItems, _originalItems);
+            _cachedFlatItems = null;
+            if (activeItem != null && _subscribedItems.Contains(activeItem))
+            {
+                _activeItem = activeItem;
+            }
+        }
+
         private void HandleItemsChanged(IEnumerable oldItems, IEnumerable newItems)
         {
             HandleItemsRemoved(oldItems);
@@ -68,11 +83,16 @@ namespace FenraNo.Collections
         }
 
         /// <summary>
-        /// Both lists are processed for a Replace. A Reset carries no item lists, so neither branch
-        /// does anything for it.
+        /// Both lists are processed for a Replace. A Reset carries no item lists, so every known
+        /// item is detached and the current tree is attached again.
         /// </summary>
         private void items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                HandleReset();
+                return;
+            }
             HandleItemsAdded(e.NewItems);
             HandleItemsRemoved(e.OldItems);
         }
@@ -123,6 +143,7 @@ namespace FenraNo.Collections
             if (addedItem != null)
             {
                 addedItem.SelectionRequested += item_SelectionRequested;
+                _subscribedItems.Add(addedItem);
 
                 // Sub items may be null; HandleItemsAdded skips null.
                 var subItems = addedItem.GetSubItems();
@@ -137,6 +158,7 @@ namespace FenraNo.Collections
             if (removedItem != null)
             {
                 removedItem.SelectionRequested -= item_SelectionRequested;
+                _subscribedItems.Remove(removedItem);
 
                 var subItems = removedItem.GetSubItems();
                 HandleItemsRemoved(subItems);
@@ -357,5 +379,9 @@ namespace FenraNo.Collections
         /// Flat list in depth-first order, or null when it must be rebuilt.
         /// </summary>
         private IEnumerable<SiIMultiSelectableItem> _cachedFlatItems;
+        /// <summary>
+        /// Items whose SelectionRequested event is currently handled.
+        /// </summary>
+        private readonly HashSet<SiIMultiSelectableItem> _subscribedItems = new HashSet<SiIMultiSelectableItem>();
     }
 }
