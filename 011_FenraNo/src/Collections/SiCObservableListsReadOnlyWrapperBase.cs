@@ -23,7 +23,7 @@ namespace FenraNo.Collections
         {
             if (lists == null)
             {
-                throw new InvalidEnumArgumentException("lists");
+                throw new ArgumentNullException("lists");
             }
             this._lists = lists;
 
@@ -129,14 +129,11 @@ namespace FenraNo.Collections
                     _notifyLists.Clear();
                     foreach (var o in _lists)
                     {
-                        foreach (var c in GetList(o))
+                        var nl = GetList(o) as INotifyCollectionChanged;
+                        if (nl != null && !_notifyLists.Contains(nl))
                         {
-                            var nl = c as INotifyCollectionChanged;
-                            if (nl != null && !_notifyLists.Contains(nl))
-                            {
-                                nl.CollectionChanged += this.OnItemsCollectionChanged;
-                                _notifyLists.Add(nl);
-                            }
+                            nl.CollectionChanged += this.OnItemsCollectionChanged;
+                            _notifyLists.Add(nl);
                         }
                     }
                     OnPropertyChanged("Count");
@@ -155,7 +152,7 @@ namespace FenraNo.Collections
                         oldIndex = this.CountTo(e.OldStartingIndex);
                         if (e.NewStartingIndex >= 0 && e.NewStartingIndex < e.OldStartingIndex)
                         {
-                            oldIndex -= this.GetList(this._lists[e.NewStartingIndex + 1]).Count;
+                            oldIndex += this.GetList(this._lists[e.OldStartingIndex]).Count - this.GetList(this._lists[e.NewStartingIndex]).Count;
                         }
                     }
                     var count = this.GetList(this._lists[e.NewStartingIndex]).Count;
@@ -199,7 +196,7 @@ namespace FenraNo.Collections
                 foreach (object ot in oldLists)
                 {
                     var list = GetList(ot);
-                    ConnectItemsList(list);
+                    DisconnectItemsList(list);
                     foreach (var v in list)
                     {
                         oldCollection[copyOldStartingIndex++] = v;
@@ -277,7 +274,7 @@ namespace FenraNo.Collections
         private void DisconnectItemsList(IList list)
         {
             var notifyCollectionChanged = list as INotifyCollectionChanged;
-            if (notifyCollectionChanged != null && !_notifyLists.Contains(notifyCollectionChanged))
+            if (notifyCollectionChanged != null && _notifyLists.Contains(notifyCollectionChanged))
             {
                 notifyCollectionChanged.CollectionChanged -= OnItemsCollectionChanged;
                 _notifyLists.Remove(notifyCollectionChanged);
