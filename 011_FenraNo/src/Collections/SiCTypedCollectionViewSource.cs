@@ -10,6 +10,7 @@
 using FenraNo.Base;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
@@ -54,6 +55,11 @@ namespace FenraNo.Collections
         /// This is the local variable for the old current item position
         /// </summary>
         private int _oldCurrentPosition;
+
+        /// <summary>
+        /// This is the local member for the view that carries the current-item handler.
+        /// </summary>
+        private ICollectionView _currentView;
 
         #endregion
 
@@ -100,9 +106,9 @@ namespace FenraNo.Collections
             // -1 is the position a view reports when no item is current, so the first event
             // reports an old index of -1 and a default old item.
             _oldCurrentPosition = -1;
-            // The handler is attached only here, so it exists only when a view was already built
-            // from a non-null source passed to the constructor.
-            if (View != null)
+            // The handler follows each new view through OnPropertyChanged; it is attached here only
+            // when no view has received it yet.
+            if (View != null && _currentView == null)
                 View.CurrentChanged += View_CurrentChanged;
         }
         #endregion
@@ -144,6 +150,24 @@ namespace FenraNo.Collections
             // not a sequence of the element type throws ArgumentException naming Source.
             if (newSource != null && !(newSource is IEnumerable<TCurrentType>))
                 throw new ArgumentException(TypeViolatingMessage, PropSource);
+            _source = newSource as IEnumerable<TCurrentType>;
+        }
+
+        /// <summary>
+        /// Moves the current-item handler to each new view.
+        /// </summary>
+        /// <param name="e">Event args</param>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == ViewProperty)
+            {
+                if (_currentView != null)
+                    _currentView.CurrentChanged -= View_CurrentChanged;
+                _currentView = e.NewValue as ICollectionView;
+                if (_currentView != null)
+                    _currentView.CurrentChanged += View_CurrentChanged;
+            }
         }
 
         /// <summary>
@@ -182,9 +206,9 @@ namespace FenraNo.Collections
             {
                 (_oldCurrentItem as SiISelectable).IsSelected = false;
             }
-            // For reference types a null current item casts to null; any item that is not a
+            // A null current item gives default(TCurrentType); any item that is not a
             // TCurrentType makes the cast throw.
-            var newCurrentItem = (TCurrentType)View.CurrentItem;
+            var newCurrentItem = View.CurrentItem == null ? default(TCurrentType) : (TCurrentType)View.CurrentItem;
             if (newCurrentItem is SiISelectable)
             {
                 (newCurrentItem as SiISelectable).IsSelected = true;
