@@ -172,6 +172,10 @@ public abstract class SiCContextGroupBase : INotifyPropertyChanged
 		if (num)
 		{
 			node.ContextGroup = null;
+			if (_wantedAsSelected == node)
+			{
+				_wantedAsSelected = null;
+			}
 			if (node.Anchor != null)
 			{
 				node.Anchor.ContextNode = null;
