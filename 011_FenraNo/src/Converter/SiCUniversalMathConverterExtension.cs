@@ -24,7 +24,7 @@ public class SiCUniversalMathConverterExtension : MarkupExtension, IValueConvert
 			{
 				result = true;
 			}
-			else if ((double.TryParse(value.ToString(), out var _)))
+			else if ((double.TryParse(value.ToString().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var _)))
 			{
 				result = true;
 			}
@@ -178,7 +178,7 @@ public class SiCUniversalMathConverterExtension : MarkupExtension, IValueConvert
 		object obj = DependencyProperty.UnsetValue;
 		if (parameter != null)
 		{
-			parameter = parameter.ToString().Replace('.', ',');
+			parameter = parameter.ToString();
 		}
 		if (value is Thickness)
 		{
@@ -216,7 +216,7 @@ public class SiCUniversalMathConverterExtension : MarkupExtension, IValueConvert
 		}
 		else if (IsNumber(value) && IsNumber(parameter))
 		{
-			double rightOperand = double.Parse(parameter.ToString());
+			double rightOperand = double.Parse(parameter.ToString().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
 			switch (CurrentMathOperator)
 			{
 			case SiEMathOperator.Addition:
@@ -275,7 +275,7 @@ public class SiCUniversalMathConverterExtension : MarkupExtension, IValueConvert
 		}
 		else if (IsNumber(value) && IsNumber(parameter))
 		{
-			double rightOperand = double.Parse(parameter.ToString());
+			double rightOperand = double.Parse(parameter.ToString().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
 			switch (CurrentMathOperator)
 			{
 			case SiEMathOperator.Addition:
