@@ -307,6 +307,8 @@ namespace FenraNo.CustomControls.Shapes {
 
             if (shape != null) {
                 shape.CoerceValue(SiCArrowButtonShape.MarginProperty);
+                shape.ShapeGeometry = null;
+                shape.InvalidateMeasure();
             }
         }
 
