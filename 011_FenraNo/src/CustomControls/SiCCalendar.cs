@@ -52,6 +52,15 @@ namespace FenraNo.CustomControls
         public void AddBlackoutDatesBeforeDate(DateTime? currentDate)
         {
             this.BlackoutDates.Clear();
+            // Ausgewählte Daten vor dem ersten selektierbaren Datum werden abgewählt.
+            DateTime limit = (currentDate ?? DateTime.Today).Date;
+            for (int i = this.SelectedDates.Count - 1; i >= 0; i--)
+            {
+                if (this.SelectedDates[i].Date < limit)
+                {
+                    this.SelectedDates.RemoveAt(i);
+                }
+            }
             // Wenn ein Blackoutdates angegeben ist, dann wird dieses Datum für die Einschränkungen genommen, 
             // ansonsten wird das das aktuelle Datum genommen.
             if (currentDate != null&&currentDate.HasValue)
