@@ -216,11 +216,15 @@ namespace FenraNo.CustomControls
                 if (this._oldBlurIdCache != null)
                 {
                     this._ownerCache.SetValue(SiCEffectLayerManager.EffectLayerSourceIDProperty, this._oldBlurIdCache);
+                }
+                else
+                {
+                    this._ownerCache.ClearValue(SiCEffectLayerManager.EffectLayerSourceIDProperty);
+                }
 
-                    if (VisualTreeHelper.GetChild(this._ownerCache, 0) is FrameworkElement tmpOwnerVisual)
-                    {
-                        tmpOwnerVisual.ClipToBounds = this._oldClipToBoundsCache;
-                    }
+                if (VisualTreeHelper.GetChild(this._ownerCache, 0) is FrameworkElement tmpOwnerVisual)
+                {
+                    tmpOwnerVisual.ClipToBounds = this._oldClipToBoundsCache;
                 }
             }
 
