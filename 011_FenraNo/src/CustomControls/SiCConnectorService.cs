@@ -97,6 +97,12 @@ namespace FenraNo.CustomControls
 		private static void TargetIdPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
 		{
 			FrameworkElement connector = sender as FrameworkElement;
+			if (connector != null && args.OldValue != null && _targets.ContainsKey(args.OldValue))
+			{
+				_targets[args.OldValue].Remove(connector);
+				if (_targets[args.OldValue].Count == 0)
+					_targets.Remove(args.OldValue);
+			}
 			if (connector != null && args.NewValue != null)
 			{
 				if (!_targets.ContainsKey(args.NewValue))
@@ -133,6 +139,13 @@ namespace FenraNo.CustomControls
 		private static void SourceIdPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
 		{
 			FrameworkElement connector = sender as FrameworkElement;
+			if (connector != null && args.OldValue != null && _sources.ContainsKey(args.OldValue))
+			{
+				_sources[args.OldValue].Remove(connector);
+				if (_sources[args.OldValue].Count == 0)
+					_sources.Remove(args.OldValue);
+				InvalidateConnection(args.OldValue);
+			}
 			if (connector != null && args.NewValue != null)
 			{
 				if (!_sources.ContainsKey(args.NewValue))
@@ -209,6 +222,16 @@ namespace FenraNo.CustomControls
 			}
 		}
 
+		private static void RestoreConnector(FrameworkElement connector, object id, Dictionary<object, List<FrameworkElement>> keyValuePairs)
+		{
+			if (id == null)
+				return;
+			if (!keyValuePairs.ContainsKey(id))
+				keyValuePairs.Add(id, new List<FrameworkElement>());
+			if (!keyValuePairs[id].Contains(connector))
+				keyValuePairs[id].Add(connector);
+		}
+
 		private static void InvalidateConnection(object id)
 		{
 			if (_targets.ContainsKey(id) && _sources.ContainsKey(id))
@@ -283,9 +306,8 @@ namespace FenraNo.CustomControls
 		{
 			var control = sender as FrameworkElement;
 
-			control.Loaded -= Source_Loaded;
-			control.SizeChanged -= Source_SizeChanged;
-			control.Unloaded -= Connector_Unloaded;
+			RemoveConnector(control, true);
+			RemoveConnector(control, false);
 		}
 
 		static void Target_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -300,11 +322,17 @@ namespace FenraNo.CustomControls
 
 		static void Target_Loaded(object sender, RoutedEventArgs e)
 		{
+			FrameworkElement control = sender as FrameworkElement;
+			RestoreConnector(control, control.GetValue(TargetIdProperty), _targets);
+			RestoreConnector(control, control.GetValue(SourceIdProperty), _sources);
 			InvalidateConnection(sender as FrameworkElement, true);
 		}
 
 		static void Source_Loaded(object sender, RoutedEventArgs e)
 		{
+			FrameworkElement control = sender as FrameworkElement;
+			RestoreConnector(control, control.GetValue(TargetIdProperty), _targets);
+			RestoreConnector(control, control.GetValue(SourceIdProperty), _sources);
 			InvalidateConnection(sender as FrameworkElement, false);
 		}
 
