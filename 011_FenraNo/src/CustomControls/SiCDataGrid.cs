@@ -419,7 +419,7 @@ namespace FenraNo.CustomControls
         dataGrid._editRow = dataGrid.GetSelectedRow(dataGrid);
         if (dataGrid._editRow == null)
         {
-          dataGrid._editRow = dataGrid.GetRow(dataGrid, 1);
+          dataGrid._editRow = dataGrid.GetRow(dataGrid, 0);
         }
       }
 
@@ -476,6 +476,7 @@ namespace FenraNo.CustomControls
     /// </summary>
     public SiCDataGrid()
     {
+      SetCurrentValue(GroupStyleWrapperProperty, new ObservableCollection<GroupStyle>());
       Loaded += SiCDataGrid_Loaded;
       Unloaded += SiCDataGrid_Unloaded;
     }
@@ -509,11 +510,11 @@ namespace FenraNo.CustomControls
     private bool SortColumn(DataGridColumn column, SiIColumnComparer columnComparer, bool switchDirection = true)
     {
       bool sorted = false;
-      if (column.SortDirection != null)
+      if (column.SortDirection != null || switchDirection)
       {
-        if (column.SortDirection != null)
+        if (column.SortDirection != null || switchDirection)
         {
-          var sortDirection = column.SortDirection.Value;
+          var sortDirection = column.SortDirection ?? ListSortDirection.Ascending;
 
           if (switchDirection)
           {
@@ -579,6 +580,10 @@ namespace FenraNo.CustomControls
               actionColumn.HasAdditionalActionOnTheRight = false;
             }
           }
+          else
+          {
+            actionColumn.HasAdditionalActionOnTheRight = false;
+          }
         }
       }
     }
@@ -616,7 +621,7 @@ namespace FenraNo.CustomControls
     /// <returns>Serialisiertes Object</returns>
     private string SerializeObjectToXML<T>(T item)
     {
-      var xmlSerializer = XmlSerializer.FromTypes(new[] { typeof(T) })[0];
+      var xmlSerializer = new XmlSerializer(typeof(T));
       using (var stringWriter = new StringWriter())
       {
         // Serialize to Xml
@@ -635,7 +640,7 @@ namespace FenraNo.CustomControls
     /// <returns>Deserialisiertes Object.</returns>
     private T DeserializeFromXml<T>(string xml)
     {
-      var xmlSerializer = XmlSerializer.FromTypes(new[] { typeof(T) })[0];
+      var xmlSerializer = new XmlSerializer(typeof(T));
       T deserializedEntries;
       using (TextReader textReader = new StringReader(xml))
       {
@@ -724,7 +729,7 @@ namespace FenraNo.CustomControls
 
         if (presenter == null)
         {
-          grid.ScrollIntoView(row, grid.Columns[column]);
+          grid.ScrollIntoView(row.Item, grid.Columns[column]);
           presenter = GetVisualChild<DataGridCellsPresenter>(row);
         }
 
