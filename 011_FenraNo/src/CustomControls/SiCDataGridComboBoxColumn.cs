@@ -90,7 +90,7 @@ namespace FenraNo.CustomControls
 
         protected override bool OnCoerceIsReadOnly(bool baseValue)
         {
-            if (SiCDataGridHelper.IsOneWay(this._itemsSourceBinding))
+            if (SiCDataGridHelper.IsOneWay(this.SelectedValueBinding))
             {
                 return true;
             }
