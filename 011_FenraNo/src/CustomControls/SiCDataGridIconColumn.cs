@@ -107,7 +107,7 @@ namespace FenraNo.CustomControls
             imageCrop.Stretch = Stretch.Uniform;
             imageCrop.Name = "currentImage";
             imageCrop.SetValue(SiCFrameworkElementService.PreventVisualEnabledStackingProperty, true);
-            imageCrop.Visibility = Visibility.Collapsed;
+            imageCrop.Visibility = Visibility.Visible;
             if (ContentImageSourceBinding != null)
             {
                 SiCDataGridHelper.ApplyBinding(imageCrop, Image.SourceProperty, ContentImageSourceBinding);
@@ -159,7 +159,6 @@ namespace FenraNo.CustomControls
             Setter setter2 = new Setter(UIElement.VisibilityProperty, Visibility.Visible, pathCrop.Name);
             multiTrigger.Setters.Add(setter1);
             multiTrigger.Setters.Add(setter2);
-            panel.Triggers.Add(multiTrigger);
             return panel;
         }
 
