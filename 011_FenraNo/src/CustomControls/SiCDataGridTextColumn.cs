@@ -12,7 +12,7 @@ namespace FenraNo.CustomControls
         #region Properties
         public static readonly DependencyProperty CurrentColumnComparerProperty =
           DependencyProperty.Register(
-            "ColumnComparer",
+            "CurrentColumnComparer",
             typeof(IComparer),
             typeof(SiCDataGridTextColumn));
 
