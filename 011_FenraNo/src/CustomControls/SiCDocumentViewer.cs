@@ -17,6 +17,8 @@ namespace FenraNo.CustomControls
         public static readonly DependencyProperty CurrentDocumentLoadBehaviorProperty;
         public static readonly DependencyProperty SourceProperty;
 
+        private XpsDocument xpsDocument;
+
         public static readonly DependencyProperty PrintToolTipTextProperty;
         public static readonly DependencyProperty SaveToolTipTextProperty;
         public static readonly DependencyProperty IncreaseZoomToolTipTextProperty;
@@ -69,7 +71,11 @@ namespace FenraNo.CustomControls
             {
                 XpsDocument xpsDoc = new XpsDocument(value.ToString(), FileAccess.Read);
                 docViewer.SetCurrentValue(DocumentViewerBase.DocumentProperty, xpsDoc.GetFixedDocumentSequence());
-                xpsDoc.Close();
+                if (docViewer.xpsDocument != null)
+                {
+                    docViewer.xpsDocument.Close();
+                }
+                docViewer.xpsDocument = xpsDoc;
             }
         }
 
@@ -179,7 +185,7 @@ namespace FenraNo.CustomControls
             }
             if (args.Command == ApplicationCommands.Save)
             {
-                args.CanExecute = (Document == null ? false : true);
+                args.CanExecute = ((Document == null || Source == null) ? false : true);
             }
         }
 
@@ -203,7 +209,7 @@ namespace FenraNo.CustomControls
         {
             String extension = System.IO.Path.GetExtension(Source.OriginalString);
             String fileName = System.IO.Path.GetFileName(Source.OriginalString);
-            String path = System.IO.Path.GetFullPath(Source.OriginalString);
+            String path = Source.IsAbsoluteUri ? Source.LocalPath : System.IO.Path.GetFullPath(Source.OriginalString);
 
             Microsoft.Win32.SaveFileDialog saveFileDlg = new Microsoft.Win32.SaveFileDialog();
             saveFileDlg.DefaultExt = string.Format("{0}", extension);
@@ -212,9 +218,10 @@ namespace FenraNo.CustomControls
 
             if (saveFileDlg.ShowDialog() == true && System.IO.File.Exists(path) && !string.IsNullOrEmpty(saveFileDlg.FileName))
             {
-                FileStream fileStream = new FileStream(saveFileDlg.FileName, FileMode.Create);
-                System.IO.Packaging.Package package = System.IO.Packaging.Package.Open(fileStream, FileMode.Create);
-                XpsDocument xpsDoc = new XpsDocument(package, System.IO.Packaging.CompressionOption.Normal);
+                using (FileStream fileStream = new FileStream(saveFileDlg.FileName, FileMode.Create))
+                using (System.IO.Packaging.Package package = System.IO.Packaging.Package.Open(fileStream, FileMode.Create))
+                using (XpsDocument xpsDoc = new XpsDocument(package, System.IO.Packaging.CompressionOption.Normal))
+                {
                 DocumentPaginator paginator = Document.DocumentPaginator;
                 paginator.ComputePageCount();
                 System.Windows.Xps.Serialization.XpsSerializationManager serializationMgr = new System.Windows.Xps.Serialization.XpsSerializationManager(new System.Windows.Xps.Serialization.XpsPackagingPolicy(xpsDoc), false);
@@ -223,6 +230,7 @@ namespace FenraNo.CustomControls
                 xpsDoc.Close();
                 package.Close();
                 fileStream.Close();
+                }
             }
         }
 
