@@ -322,7 +322,7 @@ namespace FenraNo.CustomControls
                         }
                         HasFloatingWindow = true;
                         FloatingWindow.Show();
-                        if (isMouseDragging)
+                        if (isMouseDragging && Mouse.LeftButton == MouseButtonState.Pressed)
                         {
                             // start moving this window immediately, the user will still
                             // drag the floating window...
