@@ -205,7 +205,7 @@ namespace FenraNo.CustomControls {
 
         private static void IsDockAreaDropElementForPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
             var element = sender as FrameworkElement;
-            if (element != null && args.NewValue is string) {
+            if (element != null && (args.NewValue == null || args.NewValue is string)) {
                 var newValue = (string)args.NewValue;
 
                 if (!string.IsNullOrWhiteSpace(newValue)) {
@@ -516,6 +516,7 @@ namespace FenraNo.CustomControls {
                 Owner.SizeChanged -= Owner_SizeChanged;
             }
 
+            _fadedOutTimer.Stop();
             _fadedOutTimer.Elapsed -= OnFadedOutTimerElapsed;
 
             RefreshAllBackgroundBlurring();
@@ -994,6 +995,9 @@ namespace FenraNo.CustomControls {
         }
 
         private bool IsElementUnderThisWindow(FrameworkElement element) {
+            if (PresentationSource.FromVisual(element) == null) {
+                return false;
+            }
             Point pnt = element.PointToScreen(new Point(0, 0));
             pnt.X = pnt.X / SiCEffectsHelper.SystemDpiFactors.X;
             pnt.Y = pnt.Y / SiCEffectsHelper.SystemDpiFactors.Y;
@@ -1103,7 +1107,7 @@ namespace FenraNo.CustomControls {
         protected override void OnClosing(CancelEventArgs e) {
             base.OnClosing(e);
             var source = PresentationSource.FromVisual(this) as HwndSource;
-            if (source != null) source.RemoveHook(WndProc);
+            if (source != null && !e.Cancel) source.RemoveHook(WndProc);
         }
 
         private void DockIfPossible() {
