@@ -187,6 +187,10 @@ namespace FenraNo.CustomControls
                         }
                     }
                 }
+                else if (args.NewValue == null)
+                {
+                    myControl.InvalidateItems(0);
+                }
             }
         }
 
@@ -362,7 +366,7 @@ namespace FenraNo.CustomControls
 
         void OnIncreaseZoomCommandCanExecuted(object sender, CanExecuteRoutedEventArgs args)
         {
-            if (Zoomfactor <= MaxZoomfactor)
+            if (Zoomfactor < MaxZoomfactor)
             {
                 args.CanExecute = true;
             }
@@ -423,10 +427,10 @@ namespace FenraNo.CustomControls
 
             if (saveFileDialog.ShowDialog() == true)
             {
-                System.IO.Stream    stream  = new System.IO.FileStream(saveFileDialog.FileName, System.IO.FileMode.Create);
-
-                System.IO.Packaging.Package     package = System.IO.Packaging.Package.Open(stream, System.IO.FileMode.Create);
-                XpsDocument                     xdoc    = new XpsDocument(package, System.IO.Packaging.CompressionOption.Normal);
+                using (System.IO.Stream    stream  = new System.IO.FileStream(saveFileDialog.FileName, System.IO.FileMode.Create))
+                using (System.IO.Packaging.Package     package = System.IO.Packaging.Package.Open(stream, System.IO.FileMode.Create))
+                using (XpsDocument                     xdoc    = new XpsDocument(package, System.IO.Packaging.CompressionOption.Normal))
+                {
                 DocumentPaginator               pag     = ((IDocumentPaginatorSource)Document).DocumentPaginator;
                 pag.ComputePageCount();
 
@@ -435,6 +439,7 @@ namespace FenraNo.CustomControls
                 xdoc.Close();
                 package.Close();
                 stream.Close();
+                }
             }
         }
 
@@ -511,6 +516,12 @@ namespace FenraNo.CustomControls
             CommandBindings.Add(new CommandBinding(SaveCommand, OnSaveCommandExecute, OnSaveCommandCanExecuted));
 
             CommandBindings.Add(new CommandBinding(FitToWidthCommand, OnFitToWidthCommandExecute, OnFitToWidthCommandCanExecuted));
+
+            if (_flowDocumentViewerHelper == null)
+            {
+                _flowDocumentViewerHelper = new SiCFlowDocumentViewerHelper();
+                _flowDocumentViewerHelper.Attach(this, _scrollContent, this.GetTemplateChild("PART_ViewportContent") as FrameworkElement);
+            }
         }
 
         private void SiCFlowDocumentViewer_Unloaded(object sender, RoutedEventArgs e)
