@@ -135,7 +135,7 @@ namespace FenraNo.CustomControls
             // "photo.PNG".
             string Extension = System.IO.Path.GetExtension(path.UriSource.OriginalString);
             string File = System.IO.Path.GetFileName(path.UriSource.OriginalString);
-            string FullPath = System.IO.Path.GetFullPath(path.UriSource.OriginalString);
+            string FullPath = path.UriSource.IsAbsoluteUri ? path.UriSource.OriginalString : System.IO.Path.GetFullPath(path.UriSource.OriginalString);
 
             var Dialog = new Microsoft.Win32.SaveFileDialog()
             {
@@ -151,6 +151,8 @@ namespace FenraNo.CustomControls
                 // FileMode.Create replaces an existing file of that name. The file is created
                 // before it is known whether a decoder can be built.
                 var SaveStream = new FileStream(Dialog.FileName, FileMode.Create);
+                try
+                {
                 BitmapDecoder ImageDecoder = null;
 
                 // StreamSource takes precedence over UriSource when both are set. Decoding again
@@ -177,9 +179,13 @@ namespace FenraNo.CustomControls
                     ImageEncoder.Save(SaveStream);
                 }
                 
+                }
+                finally
+                {
                 // The stream is closed whether or not anything was encoded. When no decoder or
                 // codec info was available, the new file stays empty.
                 SaveStream.Close();
+                }
             }
         }
         #endregion
