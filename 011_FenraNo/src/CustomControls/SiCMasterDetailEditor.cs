@@ -292,9 +292,9 @@ namespace FenraNo.CustomControls
 		{
 			var editor = sender as SiCMasterDetailEditor;
 
-			if (editor != null && args.NewValue != null && editor._detailViewboxContent != null)
+			if (editor != null && editor._detailViewboxContent != null)
 			{
-				editor._detailViewboxContent.Style = editor.TryFindResource(args.NewValue) as Style;
+				editor._detailViewboxContent.Style = args.NewValue != null ? editor.TryFindResource(args.NewValue) as Style : null;
 			}
 		}
         #endregion DetailStyleResourceKey
@@ -364,7 +364,7 @@ namespace FenraNo.CustomControls
         /// <summary>
         /// Initializes a new instance of the <see cref="SiCMasterDetailEditor"/> class.
         /// </summary>
-        public SiCMasterDetailEditor()
+        public SiCMasterDetailEditor() : this(null)
         {
         }
 
