@@ -271,7 +271,10 @@ namespace FenraNo.CustomControls
             {
                 IsPlaying = true;
                 IsPausing = false;
-                _positionRefreshTimer.Start();
+                if (NaturalDuration.HasTimeSpan)
+                {
+                    _positionRefreshTimer.Start();
+                }
                 base.Play();
 
                 if (PlayExecuted != null)
@@ -306,7 +309,10 @@ namespace FenraNo.CustomControls
                 var isPlaying = IsPlaying;
                 if (isPlaying)
                 {
-                    _positionRefreshTimer.Stop();
+                    if (_positionRefreshTimer != null)
+                    {
+                        _positionRefreshTimer.Stop();
+                    }
                     base.Pause();
                 }
 
@@ -322,7 +328,10 @@ namespace FenraNo.CustomControls
                 //if media was playing we play it again.
                 if (isPlaying)
                 {
-                    _positionRefreshTimer.Start();
+                    if (_positionRefreshTimer != null)
+                    {
+                        _positionRefreshTimer.Start();
+                    }
                     base.Play();
                 }
 
@@ -341,7 +350,10 @@ namespace FenraNo.CustomControls
                 var isPlaying = IsPlaying;
                 if (isPlaying)
                 {
-                    _positionRefreshTimer.Stop();
+                    if (_positionRefreshTimer != null)
+                    {
+                        _positionRefreshTimer.Stop();
+                    }
                     base.Pause();
                 }
 
@@ -357,7 +369,10 @@ namespace FenraNo.CustomControls
                 //if media was playing we play it again.
                 if (isPlaying)
                 {
-                    _positionRefreshTimer.Start();
+                    if (_positionRefreshTimer != null)
+                    {
+                        _positionRefreshTimer.Start();
+                    }
                     base.Play();
                 }
 
@@ -393,7 +408,10 @@ namespace FenraNo.CustomControls
             //stops the player if it is playing.
             if (isTimerStarted || isPausing)
             {
-                base.Stop();
+                if (LoadedBehavior == MediaState.Manual || UnloadedBehavior == MediaState.Manual)
+                {
+                    base.Stop();
+                }
                 if (StopExecuted != null)
                 {
                     if (sendEvent)
@@ -496,6 +514,11 @@ namespace FenraNo.CustomControls
             {
                 IsPlaying = false;
                 IsPausing = false;
+            }
+
+            if (IsPlaying && _positionRefreshTimer != null)
+            {
+                _positionRefreshTimer.Start();
             }
         }
 
