@@ -77,6 +77,7 @@ namespace FenraNo.CustomControls
         public SiCMediaPlayer()
         {
             Unloaded += SiCMediaPlayer_Unloaded;
+            Loaded += SiCMediaPlayer_Loaded;
         }
 
         static SiCMediaPlayer()
@@ -139,9 +140,10 @@ namespace FenraNo.CustomControls
         private void Save()
         {
             //configuring params for the saving dialog.
-            string ext = Path.GetExtension(Source.OriginalString);
-            string fileName = Path.GetFileName(Source.OriginalString);
-            string fullPath = Path.GetFullPath(Source.OriginalString);
+            string sourcePath = Source.IsAbsoluteUri ? Source.LocalPath : Source.OriginalString;
+            string ext = Path.GetExtension(sourcePath);
+            string fileName = Path.GetFileName(sourcePath);
+            string fullPath = Path.GetFullPath(sourcePath);
             SaveFileDialog dialog =
                 new SaveFileDialog
                 {
@@ -153,6 +155,7 @@ namespace FenraNo.CustomControls
             //shows it and if positiv saves the file with its original extension.
             bool? result = dialog.ShowDialog();
             if (result == true 
+                && (!Source.IsAbsoluteUri || Source.IsFile)
                 && File.Exists(fullPath) 
                 && !String.IsNullOrEmpty(dialog.FileName))
             {
@@ -193,6 +196,18 @@ namespace FenraNo.CustomControls
         }
 
         #region events
+
+        private void SiCMediaPlayer_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (_mediaSlider != null)
+            {
+                //re-add the events for dragging the slider element.
+                _mediaSlider.PreviewMouseDown -= MediaSlider_PreviewMouseDown;
+                _mediaSlider.PreviewMouseUp -= MediaSlider_PreviewMouseUp;
+                _mediaSlider.PreviewMouseDown += MediaSlider_PreviewMouseDown;
+                _mediaSlider.PreviewMouseUp += MediaSlider_PreviewMouseUp;
+            }
+        }
 
         void SiCMediaPlayer_Unloaded(object sender, RoutedEventArgs e)
         {
