@@ -292,13 +292,20 @@ namespace FenraNo.CustomControls
         private void SiCModalWindow_Unloaded(object sender, RoutedEventArgs e)
         {
             this.SetValue(SiCWindowService.SuppressesLockProperty, false);
-            if (Owner != null && _oldBlurIdCache != null)
+            if (Owner != null)
             {
                 this.Owner.LocationChanged -= new EventHandler(Owner_LocationChanged);
                 this.Owner.SizeChanged -= new SizeChangedEventHandler(Owner_SizeChanged);
                 DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(Window.WindowStyleProperty, typeof(Window));
                 dpd.RemoveValueChanged(this.Owner, new EventHandler(Owner_WindowStyleChanged));
-                Owner.SetValue(PritaTia.Behavior.SiCEffectLayerManager.EffectLayerSourceIDProperty, _oldBlurIdCache);
+                if (_oldBlurIdCache != null)
+                {
+                    Owner.SetValue(PritaTia.Behavior.SiCEffectLayerManager.EffectLayerSourceIDProperty, _oldBlurIdCache);
+                }
+                else
+                {
+                    Owner.ClearValue(PritaTia.Behavior.SiCEffectLayerManager.EffectLayerSourceIDProperty);
+                }
 
                 FrameworkElement rootselement = VisualTreeHelper.GetChild(Owner, 0) as FrameworkElement;
                 if (rootselement != null)
@@ -317,7 +324,7 @@ namespace FenraNo.CustomControls
         private void Owner_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             SiCModalWindow wnd = sender as SiCModalWindow;
-            if (wnd != null)
+            if (wnd != null && ReferenceEquals(wnd, this))
             {
                 wnd.Close();
                 if (wnd.Owner != null)
