@@ -77,6 +77,7 @@ namespace FenraNo.CustomControls
             while (this.Children.Count > 0 && hideElement != false)
             {
                 int minPriority = int.MaxValue;
+                bool elementHidden = false;
                 foreach (UIElement element in this.Children)
                 {
                     if (element.IsVisible)
@@ -105,12 +106,13 @@ namespace FenraNo.CustomControls
                                 desiredValue -= element.DesiredSize.Height;
                             }
                             HideElement(element);
+                            elementHidden = true;
                             break;
                         }
                     }
                 }
 
-                if (desiredValue <= maxValue)
+                if (desiredValue <= maxValue || !elementHidden)
                 {
                     hideElement = false;
                 }
@@ -125,9 +127,10 @@ namespace FenraNo.CustomControls
                 collapsedLists.Add(element);
                 if (IsAnimatingEnabled)
                 {
-                    fadeInStoryboardInformation = new Tuple<Storyboard, UIElement, double, Visibility>(new Storyboard(), element, 0, Visibility.Collapsed);
+                    fadeInStoryboardInformation = new Tuple<Storyboard, UIElement, double, Visibility>(new Storyboard(), element, 0, IsCollapsingEnabled ? Visibility.Collapsed : element.Visibility);
                     fadeInStoryboardInformation.Item1.FillBehavior = FillBehavior.Stop;
-                    fadeInStoryboardInformation.Item1.Completed += FadeInAnimation_Completed;
+                    var storyboardInformation = fadeInStoryboardInformation;
+                    fadeInStoryboardInformation.Item1.Completed += (s, args) => { fadeInStoryboardInformation = storyboardInformation; FadeInAnimation_Completed(s, args); };
                     isAnimationInProgress = true;
 
                     DoubleAnimation animation = new DoubleAnimation(element.Opacity, 0, new Duration(TimeSpan.FromSeconds(AnimationDuration)));
@@ -172,6 +175,10 @@ namespace FenraNo.CustomControls
                     {
                         collapsedLists.Remove(elementSize.Item1);
                         visibility = (Visibility)elementSize.Item1.GetValue(OverriddenVisibilityProperty);
+                        if (visibility != Visibility.Visible)
+                        {
+                            elementSize.Item1.Opacity = elementSize.Item3;
+                        }
                     }
                 }
                 while (visibility != Visibility.Visible && elementSize != null && collapsedElementsStack.Count > 0);
@@ -197,7 +204,8 @@ namespace FenraNo.CustomControls
                     {
                         fadeInStoryboardInformation = new Tuple<Storyboard, UIElement, double, Visibility>(new Storyboard(), elementSize.Item1, 1, Visibility.Visible);
                         fadeInStoryboardInformation.Item1.FillBehavior = FillBehavior.Stop;
-                        fadeInStoryboardInformation.Item1.Completed += FadeInAnimation_Completed;
+                        var storyboardInformation = fadeInStoryboardInformation;
+                        fadeInStoryboardInformation.Item1.Completed += (s, args) => { fadeInStoryboardInformation = storyboardInformation; FadeInAnimation_Completed(s, args); };
                         isAnimationInProgress = true;
 
                         DoubleAnimation animation = new DoubleAnimation(0, elementSize.Item3, new Duration(TimeSpan.FromSeconds(AnimationDuration)));
