@@ -453,7 +453,7 @@ namespace FenraNo.CustomControls
             {
                 percWidgth = Math.Abs(value - this.Minimum) / width;
             }
-            else if (this.Minimum < 0 && this.Maximum < 0)
+            else if (this.Minimum < 0 && this.Maximum <= 0)
             {
                 percWidgth = Math.Abs(value - this.Minimum) / width;
             }
@@ -515,7 +515,7 @@ namespace FenraNo.CustomControls
 
                             if (textBlock.ActualWidth != 0 && double.IsNaN(textBlock.ActualWidth) == false && double.IsInfinity(textBlock.ActualWidth) == false)
                             {
-                                var rightBorder = percWidth * _tickTextCanvas.ActualWidth + textBlock.ActualWidth;
+                                var rightBorder = percWidth * _tickTextCanvas.ActualWidth + textBlock.ActualWidth / 2.0;
 
                                 left -= textBlock.ActualWidth / 2.0;
 
@@ -618,7 +618,7 @@ namespace FenraNo.CustomControls
                 if (dif != 0.0)
                 {
                     var percWidth = ActualWidth / dif;
-                    result = percWidth * DefaultValue;
+                    result = percWidth * (DefaultValue - Minimum);
                 }
             }
 
@@ -639,7 +639,7 @@ namespace FenraNo.CustomControls
                         }
                         break;
                     case SiESliderState.ValueChanged:
-                        if (CurrentSliderState == SiESliderState.Unknown)
+                        if (CurrentSliderState == SiESliderState.Unknown || CurrentSliderState == SiESliderState.Started)
                         {
                             state = false;
                         }
