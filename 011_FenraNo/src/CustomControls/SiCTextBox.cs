@@ -235,9 +235,10 @@ namespace FenraNo.CustomControls
             this.SetCurrentValue(TextBox.TextProperty, this.Text.Trim());
 
             RoutedCommand routedCommand = Command as RoutedCommand;
-            if (routedCommand != null && routedCommand.CanExecute(CommandParameter, CommandTarget))
+            if (routedCommand != null)
             {
-                routedCommand.Execute(CommandParameter, CommandTarget);
+                if (routedCommand.CanExecute(CommandParameter, CommandTarget))
+                    routedCommand.Execute(CommandParameter, CommandTarget);
                 return;
             }
 
