@@ -14,6 +14,17 @@ namespace FenraNo.CustomControls
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(SiCToggleButtonContainer), new FrameworkPropertyMetadata(typeof(SiCToggleButtonContainer)));
         }
 
+        public SiCToggleButtonContainer()
+        {
+            ItemContainerGenerator.StatusChanged += OnGeneratorStatusChanged;
+        }
+
+        private void OnGeneratorStatusChanged(object sender, EventArgs e)
+        {
+            if (ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
+                InvalidateItemPosition();
+        }
+
         public static readonly DependencyProperty IsThreeStateProperty =
             DependencyProperty.Register("IsThreeState",
             typeof(bool),
@@ -123,6 +134,17 @@ namespace FenraNo.CustomControls
 
         #region Functions
 
+        private bool IsButtonIdUsed(object id)
+        {
+            for (int j = 0; j < Items.Count; j++)
+            {
+                DependencyObject other = Items[j] as SiCToggleButton ?? ItemContainerGenerator.ContainerFromItem(Items[j]);
+                if (other != null && Equals(other.GetValue(ButtonIdProperty), id))
+                    return true;
+            }
+            return false;
+        }
+
         private void InvalidateItemPosition()
         {
             bool firstNotCollapsedFound = false;
@@ -142,7 +164,12 @@ namespace FenraNo.CustomControls
                     }
                     button.SetValue(CustomControls.Shapes.SiCArrowButtonShape.HasEndArrowProperty, true);
                     if (button.GetValue(ButtonIdProperty) == null)
-                        button.SetValue(ButtonIdProperty, i);
+                    {
+                        int id = i;
+                        while (IsButtonIdUsed(id))
+                            id++;
+                        button.SetValue(ButtonIdProperty, id);
+                    }
                 }
             }
 
