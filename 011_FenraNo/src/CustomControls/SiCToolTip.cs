@@ -116,7 +116,7 @@ namespace FenraNo.CustomControls
                     }
                     else
                     {
-                        element.Opacity = (double)element.GetValue(SiCToolTipService.DimOpacityProperty);
+                        element.BeginAnimation(FrameworkElement.OpacityProperty, new DoubleAnimation(toOpacity, new Duration(TimeSpan.Zero)));
                     }
                 }
             }
@@ -133,7 +133,7 @@ namespace FenraNo.CustomControls
                     bool animationEnabled = (bool)element.GetValue(SiCToolTipService.IsDimAnimatedProperty);
                     if (!animationEnabled)
                     {
-                        element.ClearValue(FrameworkElement.OpacityProperty);
+                        element.BeginAnimation(FrameworkElement.OpacityProperty, null);
                     }
                 }
             }
