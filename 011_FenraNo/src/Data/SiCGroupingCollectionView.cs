@@ -85,6 +85,7 @@ namespace FenraNo.Data
 			_observedCollection = collectionToObserve;
 			this.GroupPropertyGetter = groupPropertyGetter;
 			_observedCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(m_observedCollection_CollectionChanged);
+			this.HandleItemsAdded(_observedCollection);
 		}
 
 
@@ -113,7 +114,7 @@ namespace FenraNo.Data
 		}
 
 		/// <summary>
-		/// Verarbeitet Add / Remove / Reset der beobachteten Collection.
+		/// Verarbeitet Add / Remove / Replace / Reset der beobachteten Collection.
 		/// </summary>
 		void m_observedCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
@@ -121,6 +122,7 @@ namespace FenraNo.Data
 			{
 				case NotifyCollectionChangedAction.Add: { this.HandleItemsAdded(e.NewItems); } break;
 				case NotifyCollectionChangedAction.Remove: { this.HandleItemsRemoved(e.OldItems); } break;
+				case NotifyCollectionChangedAction.Replace: { this.HandleItemsRemoved(e.OldItems); this.HandleItemsAdded(e.NewItems); } break;
 				case NotifyCollectionChangedAction.Reset: { this.HandleReset(); } break;
 				default:
 					break;
