@@ -243,6 +243,10 @@ namespace FenraNo.DataTemplateSelectors
                             || !(typeObject is Type) || !filterItemType.IsAssignableFrom((Type)typeObject))
                             return false;
                     }
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
 
