@@ -40,12 +40,12 @@ namespace FenraNo.Decorators
 
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
-			RegisterEvents(StateSourceElement);
+			RegisterEvents(GetStateSourceElement());
 		}
 
 		private void OnUnloaded(object sender, RoutedEventArgs e)
 		{
-			UnregisterEvents(StateSourceElement);
+			UnregisterEvents(GetStateSourceElement());
 		}
 
 		private DependencyPropertyDescriptor s_isSelectedDescriptor =
@@ -219,17 +219,18 @@ namespace FenraNo.Decorators
 
 			//Gruppe 'FocusStates'
 			var focusState = FocusState;
-			if (focusState == EVisualFocusStates.Automatic && GetStateSourceElement(ref child, ref flag) && !child.IsFocused)
+			if (focusState == EVisualFocusStates.Automatic)
 			{
-				focusState = EVisualFocusStates.Focused;
+				focusState = GetStateSourceElement(ref child, ref flag) && child.IsFocused ? EVisualFocusStates.Focused : EVisualFocusStates.Unfocused;
 			}
 			GotoState("" + focusState, useTransactions);
 
 			//Gruppe CheckStates
 			var checkState = CheckState;
-			if (checkState == EVisualCheckStates.Automatic && GetStateSourceElement(ref child, ref flag))
+			if (checkState == EVisualCheckStates.Automatic)
 			{
-				var togglebutton = child as ToggleButton;
+				checkState = EVisualCheckStates.Unchecked;
+				var togglebutton = GetStateSourceElement(ref child, ref flag) ? child as ToggleButton : null;
 				if (togglebutton != null)
 				{
 					if (togglebutton.IsChecked == null)
