@@ -170,7 +170,9 @@ namespace FenraNo.Diagnostics
             }
             catch (Exception)
             {
-                return string.Format(format, args, string.Empty, string.Empty, string.Empty);
+                object[] padded = new object[(args == null ? 0 : args.Length) + 3];
+                if (args != null) args.CopyTo(padded, 0);
+                return string.Format(format, padded);
             }
         }
 
@@ -198,6 +200,8 @@ namespace FenraNo.Diagnostics
                     return SiELogLevel.Warning;
                 case SiEDebugReason.Error:
                     return SiELogLevel.Error;
+                case SiEDebugReason.Fatal:
+                    return SiELogLevel.Fatal;
                 default:
                     return SiELogLevel.Trace;
             }
