@@ -22,7 +22,8 @@ namespace FenraNo.Diagnostics
       bool gotoStateCore = base.GoToStateCore(control, stateGroupsRoot, stateName, group, state, useTransitions);
       if (SiCLogger.IsDevelopmentLoggingEnabled)
       {
-        SiCDebugHelper.SetTraceLevel(this, SiEDebugReason.Debug);
+        if (SiCDebugHelper.GetTraceLevel(this) > SiEDebugReason.Debug)
+          SiCDebugHelper.SetTraceLevel(this, SiEDebugReason.Debug);
         if (SiCDebugHelper.GetTraceLevel(this) <= SiEDebugReason.Debug)
         {
           StringBuilder stringBuilder = new StringBuilder();
