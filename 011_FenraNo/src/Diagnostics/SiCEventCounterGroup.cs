@@ -163,15 +163,18 @@ namespace FenraNo.Diagnostics
 
     private void MesureTimes()
     {
+      List<SiCSampleCollection> counters;
       lock (_lockObject)
       {
+        if (_timer == null) return;
         double milliseconds = _measureInterval.TotalMilliseconds;
         double num3 = _timeFactor;
         _timeFactor = _calcInterval.TotalMilliseconds / milliseconds;
         if (_timer.Interval != milliseconds) _timer.Interval = milliseconds;
         for (int i = 0; i < _counters.Count; i++) _counters[i].CalcSnapShot(num3);
+        counters = new List<SiCSampleCollection>(_counters);
       }
-      for (int j = 0; j < _counters.Count; j++) _counters[j].OnSnapShot(true);
+      for (int j = 0; j < counters.Count; j++) counters[j].OnSnapShot(true);
       OnMeasure();
     }
 
@@ -190,7 +193,11 @@ namespace FenraNo.Diagnostics
     {
       Enabled = false;
       _disposed = true;
-      _timer = null;
+      lock (_lockObject)
+      {
+        if (_timer != null) _timer.Dispose();
+        _timer = null;
+      }
       PropertyChanged = null;
     }
 
