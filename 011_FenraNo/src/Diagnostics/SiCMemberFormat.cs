@@ -51,7 +51,7 @@ namespace FenraNo.Diagnostics
 
         public override string ToString()
         {
-            return MemberToString(_obj, _memberTypes, _join, null, _post, _memberNames, null);
+            return MemberToString(_obj, _memberTypes, _join, null, _post, _memberNames, _valueFilter);
         }
 
         public static string MemberToString(object obj, MemberTypes memberTypes, string join, string pre, string post, string[] memberNames = null, Func<object, bool> valueFilter=null)
@@ -96,6 +96,8 @@ namespace FenraNo.Diagnostics
                         break;
                     case MemberTypes.Property:
                         PropertyInfo propertyInfo = (PropertyInfo)info;
+                        if (propertyInfo.GetIndexParameters().Length > 0)
+                            break;
                         text = propertyInfo.Name;
                         value = propertyInfo.GetValue(obj, null);
                         break;
