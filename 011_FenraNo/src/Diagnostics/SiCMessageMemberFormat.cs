@@ -225,6 +225,14 @@ namespace FenraNo.Diagnostics
             {
                 var delimiter = pre;
 
+                if(obj.GetType().IsPrimitive || obj is string)
+                {
+                    sb.Append(pre);
+                    AppendValue(sb, obj);
+                    sb.Append(post);
+                    return;
+                }
+
                 // Extract user defined type members and values. Note that next
                 // to using reflection, there is no difference between a user-
                 // type, and a built-in type.
@@ -251,8 +259,11 @@ namespace FenraNo.Diagnostics
                             // Extract the member representation in tuple form
                             // (memberName, memberValue)
                             var pInfo = (PropertyInfo)curMember;
-                            memberName = pInfo.Name;
-                            memberValue = pInfo.GetValue(obj, null);
+                            if(pInfo.GetIndexParameters().Length == 0)
+                            {
+                                memberName = pInfo.Name;
+                                memberValue = pInfo.GetValue(obj, null);
+                            }
                         }
 
                         if((memberName != null) &&
@@ -290,6 +301,7 @@ namespace FenraNo.Diagnostics
                                         nextJoin,
                                         nextJoin,
                                         post);
+                                    delimiter = join;
                                 }
                                 else
                                 {
