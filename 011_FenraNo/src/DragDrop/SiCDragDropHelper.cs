@@ -204,7 +204,7 @@ namespace FenraNo.DragDrop
 				{
 					if (_MulipleSelectionList.Count > 1)
 					{
-						foreach (UIElement elem in _MulipleSelectionList)
+						foreach (object elem in _MulipleSelectionList)
 						{
 							if (elem.Equals( droppedElement ))
 							{
@@ -217,14 +217,14 @@ namespace FenraNo.DragDrop
 				{
 					if (sender is FrameworkElement)
 					{
-						_MulipleSelectionList = GetMultipleSelectionList( (DependencyObject)((FrameworkElement)sender).DataContext );
+						_MulipleSelectionList = ((FrameworkElement)sender).DataContext is DependencyObject ? GetMultipleSelectionList( (DependencyObject)((FrameworkElement)sender).DataContext ) : null;
 						if (_MulipleSelectionList != null)
 						{
 							if (_MulipleSelectionList.Count > 1)
 							{
 								foreach (object obj in _MulipleSelectionList)
 								{
-									if (obj.Equals( droppedElement ) || ((ListViewItem)sender).DataContext.Equals( obj ))
+									if (obj.Equals( droppedElement ) || ((FrameworkElement)sender).DataContext.Equals( obj ))
 									{
 										_adorner = new SiCDefaultDragDropAdorner( (UIElement)sender , true );
 									}
@@ -288,11 +288,11 @@ namespace FenraNo.DragDrop
 					if (bounds.Contains( e.GetPosition( _adornerLayer ) ))
 					{
 						var target = (uiElement is SiIDragDropTarget) ? (uiElement as SiIDragDropTarget) : null;
-						if (!dragTargets.Contains( target ))
+						if (!_currentDragTargets.Contains( target ))
 						{
 							target.OnDragEnter() ;
-							dragTargets.Add( uiElement as SiIDragDropTarget );
 						}
+						dragTargets.Add( uiElement as SiIDragDropTarget );
 
 						if (_dragData != null && ((SiIDragDropTarget) uiElement).CanDrop( _dragData ))
 						{
@@ -327,7 +327,7 @@ namespace FenraNo.DragDrop
 				case SiEDropState.CanDrop:
 					try
 					{
-						Vector targetPoint = Point.Subtract( e.GetPosition( _adorner ) , e.GetPosition( (Control)_dragTarget ) );
+						Vector targetPoint = Point.Subtract( e.GetPosition( _adorner ) , e.GetPosition( (IInputElement)_dragTarget ) );
 						Storyboard storyboard = _adorner.Resources[dictDropStateStoryboards[SiEDropState.CanDrop]] as Storyboard;
 						if (storyboard != null)
 						{
