@@ -63,7 +63,7 @@ namespace FenraNo.Geometry2D
             startPoint = arc.Point;
             newSegment = new ArcSegment(startP,
                                         arc.Size,
-                                        -arc.RotationAngle,
+                                        arc.RotationAngle,
                                         arc.IsLargeArc,
                                         arc.SweepDirection == SweepDirection.Clockwise ? SweepDirection.Counterclockwise : SweepDirection.Clockwise,
                                         pathSegment.IsStroked);
@@ -87,17 +87,17 @@ namespace FenraNo.Geometry2D
          }
          else if (pathSegment is PolyBezierSegment)
          {
-            newSegment = new PolyBezierSegment(InvertPointCollection(((PolyBezierSegment)pathSegment).Points, ref startP),
+            newSegment = new PolyBezierSegment(InvertPointCollection(((PolyBezierSegment)pathSegment).Points, ref startPoint),
                                                pathSegment.IsStroked);
          }
          else if (pathSegment is PolyLineSegment)
          {
-            newSegment = new PolyLineSegment(InvertPointCollection(((PolyLineSegment)pathSegment).Points, ref startP),
+            newSegment = new PolyLineSegment(InvertPointCollection(((PolyLineSegment)pathSegment).Points, ref startPoint),
                                              pathSegment.IsStroked);
          }
          else if (pathSegment is PolyQuadraticBezierSegment)
          {
-            newSegment = new PolyQuadraticBezierSegment(InvertPointCollection(((PolyQuadraticBezierSegment)pathSegment).Points, ref startP),
+            newSegment = new PolyQuadraticBezierSegment(InvertPointCollection(((PolyQuadraticBezierSegment)pathSegment).Points, ref startPoint),
                                                         pathSegment.IsStroked);
          }
          else
@@ -118,14 +118,14 @@ namespace FenraNo.Geometry2D
          PointCollection inv = new PointCollection(count);
          if (count > 0)
          {
-            inv.Add(endPoint);
-            int lastIndex = count - 1;
+            int lastIndex = count - 2;
             while (lastIndex >= 0)
             {
                inv.Add(pointCollection[lastIndex]);
                lastIndex--;
             }
-            endPoint = pointCollection[0];
+            inv.Add(endPoint);
+            endPoint = pointCollection[count - 1];
          }
          return inv;
       }
