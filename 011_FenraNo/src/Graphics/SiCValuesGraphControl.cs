@@ -34,7 +34,7 @@ namespace FenraNo.Graphics
             SiCValuesGraphControl con = (SiCValuesGraphControl)sender;
             if (con._defaultList == null)
             {
-                con._defaultList = new ObservableCollection<double>();
+                con._defaultList = new List<double>();
             }
             return con._defaultList;
         }
