@@ -21,7 +21,7 @@ namespace FenraNo.Graphics {
          if (pen == null) {
             pen = new System.Windows.Media.Pen(Brushes.Black, 1.0);
          }
-         int count = values.Count;
+         int count = Math.Min(values.Count, maxValues);
          double min, max;
          Calc(values, out min, out max);
          if (min == max) {
@@ -30,10 +30,10 @@ namespace FenraNo.Graphics {
          double scale = rc.Height / (max - min);
          double dx = rc.Width / ((double)maxValues);
          double x = rc.X;
-         Point ptFrom = new Point(x, rc.Y + (values[0] - min) * scale);
+         Point ptFrom = new Point(x, rc.Bottom - (values[0] - min) * scale);
          for (int i = 1; i < count; i++) {
             x += dx;
-            Point ptTo = new Point(x, rc.Y + (values[i] - min) * scale);
+            Point ptTo = new Point(x, rc.Bottom - (values[i] - min) * scale);
             dc.DrawLine(pen, ptFrom, ptTo);
             ptFrom = ptTo;
          }
