@@ -190,7 +190,7 @@ namespace FenraNo.InputControls {
 
             string[] parts = Text.Split('.');
 
-            for (int i = 0; i < parts.Length; i++) {
+            for (int i = 0; i < parts.Length && i < ip.Length; i++) {
                 isValid = true;
 
                 foreach (char c in parts[i]) {
@@ -267,7 +267,7 @@ namespace FenraNo.InputControls {
         }
 
         protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e) {
-            base.OnKeyDown(e);
+            base.OnPreviewKeyDown(e);
 
             if (e.Key == System.Windows.Input.Key.OemPeriod) { //the "Oem-period" is the .
                 _focusedTextbox = getFocusedUiElement() as TextBox;
@@ -375,7 +375,7 @@ namespace FenraNo.InputControls {
                 base.OnMouseUp(e);
                 Point p = e.GetPosition(this);
 
-                if (p.X < this.Width && p.X > 0) {
+                if (p.X < this.ActualWidth && p.X > 0) {
                     sector ret = getSector(p.X);
 
                     switch (ret) {
