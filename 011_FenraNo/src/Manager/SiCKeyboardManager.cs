@@ -501,6 +501,7 @@ namespace FenraNo.Manager
             {
                 _pressedKeys.Clear();
             }
+            StopKeyPressedTimeoutTimer();
         }
 
         /// <summary>
