@@ -65,9 +65,17 @@ namespace FenraNo.Markup
             lock (handeldAssemblies)
             {
                 AppDomain.CurrentDomain.AssemblyLoad += this.CurrentDomain_AssemblyLoad;
-                foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                try
                 {
-                    AddAssemblyRecursive(assembly);
+                    foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        AddAssemblyRecursive(assembly);
+                    }
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
                 }
             }
         }
