@@ -96,7 +96,7 @@ namespace FenraNo.Markup {
             binding.RelativeSource = BindingParameters.RelativeSource;
          if (binding.Converter == null && Converter != null)
             binding.Converter = Converter;
-         if (binding.FallbackValue == null && FallbackValue != null)
+         if ((binding.FallbackValue == null || binding.FallbackValue == DependencyProperty.UnsetValue) && FallbackValue != null)
             binding.FallbackValue = FallbackValue;
          if (binding.Source == null && Source != null)
             binding.Source = Source;
