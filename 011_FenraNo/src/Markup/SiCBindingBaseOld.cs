@@ -86,7 +86,7 @@ namespace FenraNo.Markup {
             binding.RelativeSource = BindingParameters.RelativeSource;
          if (binding.Converter == null && Converter != null)
             binding.Converter = Converter;
-         if (binding.FallbackValue == null && FallbackValue != null)
+         if (binding.FallbackValue == DependencyProperty.UnsetValue && FallbackValue != DependencyProperty.UnsetValue)
             binding.FallbackValue = FallbackValue;
          if (binding.Source == null && Source != null)
             binding.Source = Source;
