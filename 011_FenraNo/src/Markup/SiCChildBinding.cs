@@ -26,7 +26,7 @@ namespace FenraNo.Markup {
          var parent = Source as FrameworkElement;
          if (Source != null && parent == null)
             throw new InvalidOperationException(String.Format("Source '{0}' is not a FrameworkElement", Source));
-         parent = targetObject as FrameworkElement;
+         parent = parent ?? targetObject as FrameworkElement;
          if (targetObject != null && parent == null)
             throw new InvalidOperationException(String.Format("Binding-TargetObject '{0}' is not a FrameworkElement", targetObject));
          var expr = new SiCChildBindingExpression(parent, ElementName);
