@@ -73,6 +73,8 @@ namespace FenraNo.Markup
 					{
 						target.TextChanged += target_TextChanged;
 					}
+
+					HasText = !string.IsNullOrEmpty( target?.Text );
 				}
 			}
 
