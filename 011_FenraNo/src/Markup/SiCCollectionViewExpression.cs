@@ -97,6 +97,7 @@ namespace FenraNo.Markup {
       }
 
       internal object GetResult(object filterValue) {
+         UpdateSelection(filterValue);
          var collectionView = CollectionView;
          if (collectionView == null) {
             return null;
