@@ -69,9 +69,8 @@ namespace FenraNo.Markup
             if (targetType == null)
                 throw new ArgumentNullException("targetType");
             // The parameter must be null, an instance of this type, or an ObjectDataProvider whose
-            // ObjectInstance is one; anything else throws ArgumentException. The check only
-            // validates the parameter, and the lookup below reads this instance's Dictionary and
-            // DefaultValue.
+            // ObjectInstance is one; anything else throws ArgumentException. The lookup below
+            // reads the Dictionary and DefaultValue of that resolved instance.
             if (parameter == null)
                 parameter = this;
             if (parameter is ObjectDataProvider)
@@ -81,17 +80,17 @@ namespace FenraNo.Markup
                 throw new ArgumentException("Wrong Type", "parameter");
 
             object result = null;
-            IDictionary dict = Dictionary;
+            IDictionary dict = t.Dictionary;
             // The non-generic IDictionary indexer gives null for a missing key in Hashtable and
             // Dictionary, e.g. {1: "Red"} yields "Red" for 1 and null for 2.
-            if (dict != null)
+            if (dict != null && value != null)
                 result = dict[value];
             // A key that is stored with a null value is treated like a missing key and also yields
             // DefaultValue.
             if (result != null)
                 return result;
             // DefaultValue is default(TValue) until set, i.e. null for the object-based subclass.
-            return DefaultValue;
+            return t.DefaultValue;
         }
 
         /// <summary>
