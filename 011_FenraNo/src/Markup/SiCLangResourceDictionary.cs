@@ -47,7 +47,7 @@ namespace FenraNo.Markup {
             if (_delimiter == "/") {
                szunified = Path.GetDirectoryName(szunified) + "/{0}/" + Path.GetFileName(szunified);
             } else {
-               szunified = Path.GetFileNameWithoutExtension(szunified) + delimiter + "{0}" + Path.GetExtension(szunified);
+               szunified = szunified.Substring(0, szunified.Length - Path.GetFileName(szunified).Length) + Path.GetFileNameWithoutExtension(szunified) + delimiter + "{0}" + Path.GetExtension(szunified);
             }
             CultureInfo ci = CultureInfo.CurrentUICulture;
             UriKind uriKind = uri.IsAbsoluteUri ? UriKind.Absolute : UriKind.Relative;
