@@ -24,7 +24,7 @@ namespace FenraNo.Markup
 
 			if (list != null)
 			{
-				if (Item is System.Collections.IEnumerable)
+				if (Item is System.Collections.IEnumerable && !(Item is string))
 				{
 					foreach (object i in (Item as System.Collections.IEnumerable))
 						list.Add( i );
