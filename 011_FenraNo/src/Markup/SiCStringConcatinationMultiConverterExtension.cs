@@ -13,11 +13,12 @@ namespace FenraNo.Markup {
 
       public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
          StringBuilder sb = new StringBuilder();
-         foreach (object value in values) {
+         for (int i = 0; i < values.Length; i++) {
+            object value = values[i];
             if (value is string) {
                sb.Append((string)value);
             }
-            if (values[values.Length - 1] != value) {
+            if (i != values.Length - 1) {
                sb.Append(parameter);
             }
          }
