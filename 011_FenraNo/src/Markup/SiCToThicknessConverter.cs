@@ -42,6 +42,7 @@ namespace FenraNo.Markup
                     if (val.Length == 0)
                         continue;
                     var c = val[0];
+                    _stringArray[i] = null;
                     if (c == '.' || char.IsDigit(c) || val.ToLowerInvariant() == "auto")
                         _numArray[i] = (double)_lengthConverter.ConvertFrom(null, CultureInfo.InvariantCulture, val);
                     else
