@@ -23,7 +23,7 @@ namespace FenraNo.Markup
         /// <summary>
         /// Gets or sets TryStaticResourceExtension ResourceKey.
         /// </summary>
-        [ConstructorArgument("resourceId")]
+        [ConstructorArgument("resourceKey")]
         public object ResourceKey { get; set; }
   
         public override object ProvideValue(IServiceProvider serviceProvider)
