@@ -55,6 +55,7 @@ namespace FenraNo.Position
         if (_selectedDescriptorList!=null)
           foreach (KeyValuePair<object, DependencyPropertyDescriptor> desc in _selectedDescriptorList)
           {
+            desc.Value.RemoveValueChanged(desc.Key,IsSelectedChanged);
             desc.Value.AddValueChanged(desc.Key,IsSelectedChanged);
             if ((bool)desc.Value.GetValue(desc.Key) && ContextNode!=null && ContextNode.IsViewSelected)
               ContextNode.IsSelected = true;
@@ -222,6 +223,8 @@ namespace FenraNo.Position
       ItemsControl itemsControl = sender as ItemsControl;
       if (itemsControl != null && itemsControl.IsVisible && itemsControl.ActualWidth > 0)
       {
+        foreach (KeyValuePair<object, DependencyPropertyDescriptor> desc in _selectedDescriptorList)
+          desc.Value.RemoveValueChanged(desc.Key,IsSelectedChanged);
         _selectedDescriptorList.Clear();
         FindDependencyPropertyDescriptor((FrameworkElement)_associatedElement);
         UpdateRegistration(_associatedElement);
@@ -291,6 +294,7 @@ namespace FenraNo.Position
           element.Loaded-=AssociatedElementLoaded;
           element.Unloaded-=AssociatedElementLoaded;
           element.IsVisibleChanged -= SiCPositionAnchor_IsVisibleChanged;
+          element.SizeChanged -= SiCPositionAnchor_SizeChanged;
         }
         UpdateRegistration(associatedElement);
         _selectedDescriptorList.Clear();
