@@ -247,11 +247,11 @@ namespace FenraNo
             if (IsNaN(constraint.Width) || IsNaN(boundingSize.Width))
                 boundingSize.Width = Double.PositiveInfinity;
             else
-                boundingSize.Width = constraint.Width - boundingSize.Width;
+                boundingSize.Width = Math.Max(constraint.Width - boundingSize.Width, 0);
             if (IsNaN(constraint.Height) || IsNaN(boundingSize.Height))
                 boundingSize.Height = Double.PositiveInfinity;
             else
-                boundingSize.Height = constraint.Height - boundingSize.Height;
+                boundingSize.Height = Math.Max(constraint.Height - boundingSize.Height, 0);
             // Decorator measures the child against the reduced size and returns its desired size;
             // the inset is not added back, so from here on the size is the child's own.
             boundingSize = base.MeasureOverride(boundingSize);
@@ -315,12 +315,12 @@ namespace FenraNo
             if (IsNaN(boundingMargin.Left) || IsNaN(boundingMargin.Right))
                 availableWidth = Double.NaN;
             else
-                availableWidth = arrangeSize.Width - boundingMargin.Left - boundingMargin.Right;
+                availableWidth = Math.Max(arrangeSize.Width - boundingMargin.Left - boundingMargin.Right, 0);
             double availableHeight;
             if (IsNaN(boundingMargin.Top) || IsNaN(boundingMargin.Bottom))
                 availableHeight = Double.NaN;
             else
-                availableHeight = arrangeSize.Height - boundingMargin.Top - boundingMargin.Bottom;
+                availableHeight = Math.Max(arrangeSize.Height - boundingMargin.Top - boundingMargin.Bottom, 0);
             // Starts from the size the child asked for during measure.
             Size actualSize = child.DesiredSize;
             double offsetX = 0, offsetY = 0;
