@@ -29,6 +29,44 @@ namespace FenraNo
         private DependencyPropertyDescriptor horizontalAligmentDescriptor;
         private DependencyPropertyDescriptor verticalAligmentDescriptor;
 
+        public SiCCenterPanel()
+        {
+            Loaded += OnPanelLoaded;
+            Unloaded += OnPanelUnloaded;
+        }
+
+        private void OnPanelLoaded(object sender, RoutedEventArgs e)
+        {
+            SetChildSubscriptions(true);
+        }
+
+        private void OnPanelUnloaded(object sender, RoutedEventArgs e)
+        {
+            SetChildSubscriptions(false);
+        }
+
+        private void SetChildSubscriptions(bool subscribe)
+        {
+            if (horizontalAligmentDescriptor == null)
+            {
+                return;
+            }
+            foreach (object child in InternalChildren)
+            {
+                FrameworkElement element = child as FrameworkElement;
+                if (element != null)
+                {
+                    horizontalAligmentDescriptor.RemoveValueChanged(element, OnChildAligmentChanged);
+                    verticalAligmentDescriptor.RemoveValueChanged(element, OnChildAligmentChanged);
+                    if (subscribe)
+                    {
+                        horizontalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
+                        verticalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
+                    }
+                }
+            }
+        }
+
         #region Properties
 
         [System.ComponentModel.Category("Layout")]
@@ -91,8 +129,11 @@ namespace FenraNo
                     horizontalAligmentDescriptor = DependencyPropertyDescriptor.FromProperty(HorizontalAlignmentProperty, typeof(FrameworkElement));
                     verticalAligmentDescriptor = DependencyPropertyDescriptor.FromProperty(VerticalAlignmentProperty, typeof(FrameworkElement));
                 }
-                horizontalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
-                verticalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
+                if (IsLoaded)
+                {
+                    horizontalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
+                    verticalAligmentDescriptor.AddValueChanged(element, OnChildAligmentChanged);
+                }
             }
         }
 
