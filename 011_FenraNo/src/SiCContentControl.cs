@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,6 +14,14 @@ namespace FenraNo
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(
               typeof(SiCContentControl), new FrameworkPropertyMetadata(typeof(SiCContentControl))
               );
+        }
+
+        public SiCContentControl()
+        {
+            // The Visibility of the content is followed only while loaded, so that the descriptor
+            // holds no reference to a control that is gone.
+            Loaded += (s, e) => { TrackVisibility(Content as UIElement, true); CheckContentVisible(); };
+            Unloaded += (s, e) => TrackVisibility(Content as UIElement, false);
         }
         #endregion
 
@@ -73,14 +83,35 @@ namespace FenraNo
             if (oldUIE != null)
             {
                 oldUIE.IsVisibleChanged -= uie_IsVisibleChanged;
+                TrackVisibility(oldUIE, false);
             }
 
             UIElement newUIE = newContent as UIElement;
             if (newUIE != null)
             {
                 newUIE.IsVisibleChanged += uie_IsVisibleChanged;
+                TrackVisibility(newUIE, IsLoaded);
             }
 
+            CheckContentVisible();
+        }
+
+        private void TrackVisibility(UIElement uie, bool track)
+        {
+            if (uie == null)
+            {
+                return;
+            }
+            var descriptor = DependencyPropertyDescriptor.FromProperty(UIElement.VisibilityProperty, typeof(UIElement));
+            descriptor.RemoveValueChanged(uie, uie_VisibilityChanged);
+            if (track)
+            {
+                descriptor.AddValueChanged(uie, uie_VisibilityChanged);
+            }
+        }
+
+        private void uie_VisibilityChanged(object sender, EventArgs e)
+        {
             CheckContentVisible();
         }
 
