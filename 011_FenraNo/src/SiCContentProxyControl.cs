@@ -279,7 +279,7 @@ namespace FenraNo
                     hasChangedHandler = false;
 
                     transform = newValue as Transform;
-                    if (transform != null)
+                    if (transform != null && !transform.IsFrozen)
                     {
                         transform.Changed += new EventHandler(Transform_Changed);
                         hasChangedHandler = true;
