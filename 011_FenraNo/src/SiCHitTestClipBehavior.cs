@@ -79,7 +79,7 @@ namespace FenraNo
         static void ClipPropertyNamePropertyChanged (DependencyObject sender, DependencyPropertyChangedEventArgs args)
            {
             SiCHitTestClipBehavior clip = sender as SiCHitTestClipBehavior;
-            if (clip != null && clip.clipGeo != null)
+            if (clip != null)
                {
                 clip.ResetClipGeometry ();
                 }
@@ -92,6 +92,7 @@ namespace FenraNo
             this.clipGeo = null;
             this.clipProperty = null;
             this.propertyInfo = null;
+            this.clipSource = null;
             }
 
         Geometry GetClip ()
