@@ -102,7 +102,8 @@ namespace FenraNo
 
             if (this.ItemTemplate != null)
                {
-                return this.ItemTemplate.DataType as Type;
+                var dataType = this.ItemTemplate.DataType as Type;
+                return (dataType != null && typeof(UIElement).IsAssignableFrom (dataType)) ? dataType : null;
                 }
 
             return null;
@@ -141,6 +142,7 @@ namespace FenraNo
 
         protected override void OnSelectionChanged (SelectionChangedEventArgs e)
            {
+            this.EndStoryboard (false);
             int removedIndex = -1;
             int addedIndex = -1;
 
