@@ -55,6 +55,8 @@ namespace FenraNo
 							}
 						}
 					}
+					if (groupName != null)
+						return groupName;
 					groupName = CreateGroupName();
 					SiCItemsSourceHelper.SetGroupName(dpo, level, groupName);
 					return groupName;
