@@ -289,7 +289,7 @@ namespace FenraNo
 
       if (IsSubmenuOpenOnMouseEnter && IsMouseCaptureWithin) {
         var element = InputHitTest(point);
-        if (element == null || element != this && !IsAncestorOf((Visual)element)) {
+        if (element == null || element != this && element is Visual && !IsAncestorOf((Visual)element)) {
           var item = Mouse.Captured as SiCMenuItem;
           if (item == null || item != null && item.IsNotSliding)
             Mouse.Capture(null);
