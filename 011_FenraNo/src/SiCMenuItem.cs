@@ -276,7 +276,7 @@ namespace FenraNo
 		private void CurrentSliderStateChanged()
 		{
 			//IsNotSliding
-			if (CurrentSliderState == SiESliderState.ValueChanged || CurrentSliderState == SiESliderState.Unknown) {
+			if (CurrentSliderState == SiESliderState.ValueChanged || CurrentSliderState == SiESliderState.Started) {
 				
 				IsNotSliding = false;
 			} else {
