@@ -53,7 +53,7 @@ namespace FenraNo
 
         private DependencyProperty GetProperty (Type type, string name)
            {
-            FieldInfo propInfo = type.GetField (name);
+            FieldInfo propInfo = type.GetField (name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy);
             if (propInfo == null)
                {
                 throw new InvalidOperationException (string.Format ("Type {0} has not a DependecyProperty '{1}'.", type.FullName, name));
@@ -84,7 +84,20 @@ namespace FenraNo
         private Exception GetProperty (ref DependencyObject baseObject, out DependencyProperty resultProp, string [] name, int index, bool thrown)
            {
             DependencyObject obj1 = baseObject;
-            DependencyProperty prop = this.GetProperty (obj1.GetType (), name [index]);
+            DependencyProperty prop;
+            try
+               {
+                prop = this.GetProperty (obj1.GetType (), name [index]);
+                }
+            catch (InvalidOperationException ex)
+               {
+                if (thrown)
+                   {
+                    throw;
+                    }
+                resultProp = null;
+                return ex;
+                }
             index++;
             if (name.Length <= index)
                {
