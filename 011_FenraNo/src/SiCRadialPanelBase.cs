@@ -100,9 +100,11 @@ namespace FenraNo
 
         protected override Size MeasureOverride(Size availableSize)
         {
+            elementsDirty = true;
             if (RadialChildren.Count == 0)
             {
-                return availableSize;
+                return new Size(Double.IsInfinity(availableSize.Width) ? 0 : availableSize.Width,
+                                Double.IsInfinity(availableSize.Height) ? 0 : availableSize.Height);
             }
             return Make(availableSize, true);
         }
@@ -122,7 +124,7 @@ namespace FenraNo
             Rect bounds;
             if (measure)
             {
-                bounds = new Rect();
+                bounds = Rect.Empty;
             }
             else
             {
