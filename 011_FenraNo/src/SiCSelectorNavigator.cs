@@ -544,7 +544,11 @@ namespace FenraNo
 		private void RegisterEnabledListener()
 		{
 			Selector selector = Selector;
-			if (selector == null) return;
+			if (selector == null)
+			{
+				UnregisterEnabledListener();
+				return;
+			}
 
 			int index = selector.SelectedIndex;
 
@@ -577,11 +581,21 @@ namespace FenraNo
 
 		private EnabledHelper RegisterHelper(EnabledHelper oldHelper, int index)
 		{
-			if (index < 0) return null;
+			if (index < 0)
+			{
+				if (oldHelper != null)
+					oldHelper.Destroy();
+				return null;
+			}
 
 			object item = GetItem(index);
 
-			if (item == null) return null;
+			if (item == null)
+			{
+				if (oldHelper != null)
+					oldHelper.Destroy();
+				return null;
+			}
 
 			EnabledHelper helper = new DependencyEnabledHelper(this, item);
 			if (!helper.IsInit)
