@@ -488,9 +488,9 @@ namespace FenraNo
             if (obj is Visual3D)
                 return (DependencyObject)obj;
             if (obj is FrameworkContentElement)
-                return ((FrameworkContentElement)obj).Parent as Visual;
+                return GetVisualOf(((FrameworkContentElement)obj).Parent);
             if (obj is ContentElement)
-                return ContentOperations.GetParent((ContentElement)obj) as Visual;
+                return GetVisualOf(ContentOperations.GetParent((ContentElement)obj));
 
             return null;
         }
