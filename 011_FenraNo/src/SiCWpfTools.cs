@@ -115,7 +115,7 @@ namespace FenraNo {
             Style s = (Style)source;
             Type t = s.TargetType;
             if (t != null) {
-               Control uie = (Control)Activator.CreateInstance(t); 
+               FrameworkElement uie = (FrameworkElement)Activator.CreateInstance(t); 
                uie.Style = s;
                return uie;
                            }
