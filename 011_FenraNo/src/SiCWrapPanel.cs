@@ -15,7 +15,7 @@ namespace FenraNo {
       /// Identifies the DirectionProperty dependency property.
       /// </summary>
       public static readonly DependencyProperty DirectionProperty = DependencyProperty.Register("WrapDirection", typeof(SiERectPosition), typeof(SiCWrapPanel), 
-         new FrameworkPropertyMetadata(SiERectPosition.TopLeft) 
+         new FrameworkPropertyMetadata(SiERectPosition.TopLeft, FrameworkPropertyMetadataOptions.AffectsArrange) 
                                                                                                );
 
 
