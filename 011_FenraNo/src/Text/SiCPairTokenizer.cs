@@ -86,7 +86,7 @@ namespace FenraNo.Text
                     {
                         end = index;
                         index = Trim(index);
-                        if (str[index] == pairSeparator)
+                        if (index < endIndex && str[index] == pairSeparator)
                         {
                             this.index = index + 1;
                             return str.Substring(start, end - start);
