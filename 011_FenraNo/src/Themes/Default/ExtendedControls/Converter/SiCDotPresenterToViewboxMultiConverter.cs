@@ -17,6 +17,9 @@ namespace FenraNo.Themes.Default.ExtendedControls.Converter
             if (values.Length != 4)
                 return DependencyProperty.UnsetValue;
             
+            if (!(values[1] is double) || !(values[2] is double))
+                return DependencyProperty.UnsetValue;
+            
             double width = (double)values[1];
             double height = (double)values[2];
             
