@@ -94,10 +94,10 @@ namespace FenraNo.ThreadingUI
 			if(_contentType == null)
 				return null;
 
-			var control = (FrameworkElement)Activator.CreateInstance(_contentType);
+			var control = (Visual)Activator.CreateInstance(_contentType);
 			var style = _contentStyle;
-			if(style != null)
-				control.Style = style;
+			if(style != null && control is FrameworkElement)
+				((FrameworkElement)control).Style = style;
 			if(_setters != null)
 				ProcessSetters(control, _setters);
 
