@@ -43,12 +43,14 @@ namespace FenraNo.ThreadingUI
 
         private void ApplyVisibilityToContent()
         {
-            if (_threadedHelper != null && _threadedHelper.ContentDispatcher != null)
-                _threadedHelper.ContentDispatcher.BeginInvoke(new Action(() =>
+            Visibility visibility = this.Visibility;
+            var helper = _threadedHelper;
+            if (helper != null && helper.ContentDispatcher != null)
+                helper.ContentDispatcher.BeginInvoke(new Action(() =>
                 {
-                    UIElement uiElem = this._threadedHelper.ContentVisual as UIElement;
+                    UIElement uiElem = helper.ContentVisual as UIElement;
                     if (uiElem != null)
-                        uiElem.Visibility = this.Visibility;
+                        uiElem.Visibility = visibility;
                 }), DispatcherPriority.ApplicationIdle);
         }
 
@@ -378,7 +380,10 @@ namespace FenraNo.ThreadingUI
 
             private void DoArrange(Size finalSize)
             {
-                UIElement element = _source.RootVisual as UIElement;
+                var source = _source;
+                if (source == null)
+                    return;
+                UIElement element = source.RootVisual as UIElement;
                 if (element != null)
                     element.Arrange(new Rect(finalSize));
             }
