@@ -65,6 +65,7 @@ namespace FenraNo.ThreadingUI
 		internal void Dispose()
 		{
 			RemoveSource();
+			_visualTarget.Dispose();
 			_isDisposed = true;
 		}
 
