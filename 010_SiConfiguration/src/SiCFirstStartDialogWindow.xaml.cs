@@ -40,6 +40,7 @@ namespace SiConfiguration
     /// button can execute before the window has loaded.
     /// </summary>
     private readonly RoutedUICommand _buttonClickCommand = new RoutedUICommand("ButtonClickCommand", "ButtonClickCommand", typeof(SiCFirstStartDialogWindow));
+    private CommandBinding _buttonClickBinding;
     #endregion
 
     #region Constructor
@@ -214,7 +215,8 @@ namespace SiConfiguration
     {
       // Binding the shared command on load routes every button's enable check and click to
       // CanDoButtonClickCommand and DoButtonClickCommand.
-      this.CommandBindings.Add(new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand));
+      this._buttonClickBinding = new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand);
+      this.CommandBindings.Add(this._buttonClickBinding);
 
       // Kulturändernde Events aktivieren
       SiCLanguageManager.CultureChanged += new EventHandler<CultureChangeEventArgs>(this.OnCultureChanged);
@@ -232,7 +234,7 @@ namespace SiConfiguration
     /// <param name="e">Event-Argumente</param>
     private void OnUnloaded(object sender, RoutedEventArgs e)
     {
-      this.CommandBindings.Remove(new CommandBinding(this.ButtonClickCommand, this.DoButtonClickCommand, this.CanDoButtonClickCommand));
+      this.CommandBindings.Remove(this._buttonClickBinding);
 
       // Kulturändernde Events deaktivieren
       SiCLanguageManager.CultureChanged -= new EventHandler<CultureChangeEventArgs>(this.OnCultureChanged);
