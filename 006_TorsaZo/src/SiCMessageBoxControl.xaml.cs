@@ -296,6 +296,7 @@ public partial class SiCMessageBoxControl : UserControl, INotifyPropertyChanged
 	{
 		// the new window requires immediate focus from the user
 		this.Focus();
+		ShowButtons();
 		// focus default button for mouse/keyboard interaction
 		if ((Data.eType & EMessageBoxType.eMBT_DefaultButton2) == EMessageBoxType.eMBT_DefaultButton2)
 		{
