@@ -17,7 +17,10 @@ namespace VelleVan
             throw new ArgumentException(String.Format("{0} has allready a handler", GetType()));
 
          _delegate = theDelegate;
-         return RegisterImpl();
+         if (RegisterImpl())
+            return true;
+         _delegate = null;
+         return false;
       }
 
       //===========================================================================
