@@ -54,6 +54,10 @@ namespace Tests.SiConfiguration
 
             Assert.Equal("Night", Manager.GetConfigString(SiEConfigScope.User, SiEConfigSection.MainWindow, string.Empty, "Skin", "Day", useCache: false));
             Assert.Equal(7, Manager.GetConfigInt(SiEConfigScope.User, SiEConfigSection.ToolAid, string.Empty, "Delay", 0, useCache: false));
+            // The common path keeps its own value, also in the cache.
+            SiCRegistryHelper.SetConfigInt(SiCRegistryHelper.SiERegistryScope.User, "UI/ToolAid", "Delay", 3, true);
+            Assert.Equal(7, SiCRegistryHelper.GetConfigInt(SiCRegistryHelper.SiERegistryScope.User, "UI/ToolAid", "Delay", 0));
+            Assert.Equal(3, SiCRegistryHelper.GetConfigInt(SiCRegistryHelper.SiERegistryScope.User, "UI/ToolAid", "Delay", 0, true, true));
             Assert.Equal("Night", SiCJsonConfigHelper.Instance.GetConfigValue("UI/MainWindow/Skin", SiEConfigScope.User));
             Assert.Equal("7", SiCJsonConfigHelper.Instance.GetConfigValue("UI/ToolAid/Delay", SiEConfigScope.User));
 
@@ -127,8 +131,10 @@ namespace Tests.SiConfiguration
             Directory.CreateDirectory(Path.Combine(Root, "18.1.0", "GUI"));
             File.WriteAllText(Path.Combine(Root, "18.1.0", "GUI", "config.Version.ui.json"), "{\"gui\":1}");
             File.WriteAllText(Path.Combine(Root, "18.1.0", "GUI", "notes.txt"), "not copied");
-            // Not older versions: a GUI folder without the GUI file, a newer version, and the current one.
+            // Not older versions: a GUI folder without the GUI file, a name that only holds a version,
+            // a newer version, and the current one.
             Directory.CreateDirectory(Path.Combine(Root, "17.4.0", "GUI"));
+            Directory.CreateDirectory(Path.Combine(Root, "18.1.0 backup", "Parameters"));
             Directory.CreateDirectory(Path.Combine(Root, "19.10.0", "Parameters"));
             Directory.CreateDirectory(Path.Combine(Root, "19.2.0", "Parameters"));
             Directory.CreateDirectory(Path.Combine(Root, "Common", "Parameters"));

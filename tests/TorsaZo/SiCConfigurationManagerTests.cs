@@ -50,6 +50,8 @@ namespace Tests.TorsaZo
             Manager.SetConfigString(Answers, "Last choice", "No");
 
             Manager.CleanConfigurationSection(Answers);
+            // A section that is already gone is cleaned without a fault.
+            Manager.CleanConfigurationSection(Answers);
 
             Assert.Equal(NoAnswer, Manager.GetConfigInt(Answers, "Save changesSave the changes?", NoAnswer));
             Assert.Null(Manager.GetConfigString(Answers, "Last choice", null));
