@@ -24,6 +24,7 @@ namespace Tests.FenraNo
             Assert.Throws<FormatException>(() => new SiCPairTokenizer("1a=2").ToArray());
             Assert.Throws<FormatException>(() => new SiCPairTokenizer("a=1 2").ToArray());
             Assert.Throws<FormatException>(() => new SiCPairTokenizer("a=1,b").ToArray());
+            Assert.Throws<FormatException>(() => new SiCPairTokenizer("a=1,b ").ToArray());
             Assert.Throws<FormatException>(() => new SiCPairTokenizer("a=x", ',', '=', '\'').ToArray());
         }
 
