@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading;
@@ -60,6 +61,26 @@ namespace Tests.FenraNo
             Assert.Equal("g", byChannel[Channel.Green]);
             Assert.Null(byChannel[Channel.Blue]);
             Assert.Throws<NotSupportedException>(() => byChannel.Remove(Channel.Red));
+        }
+
+        [Fact]
+        public void ListsWrapperFollowsMovedListsAndForgetsRemovedOnes()
+        {
+            var a = new ObservableCollection<int> { 1, 2 };
+            var b = new ObservableCollection<int> { 3 };
+            var outer = new ObservableCollection<IList<int>> { a, b, new ObservableCollection<int> { 4 } };
+            var wrapper = new SiCObservableListsReadOnlyWrapper<int>(outer);
+            var raised = new List<NotifyCollectionChangedEventArgs>();
+            wrapper.CollectionChanged += (s, e) => raised.Add(e);
+
+            outer.Move(2, 0);
+            Assert.Equal(new[] { 4, 1, 2, 3 }, wrapper);
+            Assert.Equal(3, raised.Single().OldStartingIndex);
+
+            outer.Remove(b);
+            raised.Clear();
+            b.Add(5);
+            Assert.Empty(raised);
         }
 
         [Fact]
