@@ -40,7 +40,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void FreeGuiLoginInfo(IxnoRexGuiLoginInfo* d) {
-        omi((ATL.NativeValueHolder*)(d));
+        DestroyNativeValueHolder((ATL.NativeValueHolder*)(d));
     }
 
     internal static unsafe VelleVan.Consts.IxnoRexComDongleInfo ReadDongleInfo(IxnoRexComDongleInfo* from) {
@@ -72,7 +72,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void FreeCaseInfo(IxnoRexComCaseInfo* d) {
-        omi((ATL.NativeValueHolder*)(d));
+        DestroyNativeValueHolder((ATL.NativeValueHolder*)(d));
     }
 
     internal static unsafe VelleVan.Consts.IxnoRexComCaseInfo ReadCaseInfo(IxnoRexComCaseInfo* from) {

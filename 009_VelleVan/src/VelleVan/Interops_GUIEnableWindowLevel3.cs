@@ -29,8 +29,8 @@ public partial class SiCAPIMessageGUIEnableWindowMarginLevel3
   {
      SiCRTMessageGUIEnableWindowMarginLevel3* pMessage = 
         (SiCRTMessageGUIEnableWindowMarginLevel3*)this.m_pMessage;
-     return (Consts.EWorkflowMessageMapLevel3Margin)Module1.ppn(
-        *(long*)Module1.ppq(pMessage));
+     return (Consts.EWorkflowMessageMapLevel3Margin)Module1.MarginElementToInt(
+        *(long*)Module1.GetMarginElement(pMessage));
   }
 
   protected override Delegate CreateProxy()
@@ -88,8 +88,8 @@ public partial class SiCAPIMessageGUIEnableWindowRestorationLevel3
   {
      SiCRTMessageGUIEnableWindowRestorationLevel3* pMessage = 
         (SiCRTMessageGUIEnableWindowRestorationLevel3*)this.m_pMessage;
-     return (Consts.EWorkflowMessageMapLevel3Restoration)Module1.ppu(
-        *(long*)Module1.ppx(pMessage));
+     return (Consts.EWorkflowMessageMapLevel3Restoration)Module1.RestorationElementToInt(
+        *(long*)Module1.GetRestorationElement(pMessage));
   }
 
   protected override Delegate CreateProxy()

@@ -1,5 +1,5 @@
 /*
- * The native side of SiCAPIMessageBase: prv releases the native message the object owns, and
+ * The native side of SiCAPIMessageBase: DeleteNativeMessage releases the native message the object owns, and
  * marshal_as turns a native data block into its managed form (the handlers of the
  * "GetData().toC...()" kind call it).
  */
@@ -8,7 +8,7 @@ namespace VelleVan
   public abstract unsafe partial class SiCAPIMessageBase
   {
     //-----------------------------------------------------------------------------
-    private void prv()
+    private void DeleteNativeMessage()
     {
       if (m_pMessage != null)
       {

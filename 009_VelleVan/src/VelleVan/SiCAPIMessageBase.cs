@@ -1,7 +1,7 @@
 /*
  * Wraps a pointer to a native message object. The pointer starts null and is set and read through
  * virtual accessors, while Post and Send throw until a derived class overrides them. Dispose runs
- * the virtual Dispose(bool) chain, which ends in prv.
+ * the virtual Dispose(bool) chain, which ends in DeleteNativeMessage.
  */
 using System;
 
@@ -45,7 +45,7 @@ namespace VelleVan
     //-----------------------------------------------------------------------------
     protected virtual void Dispose(bool disposing)
     {
-      this.prv();
+      this.DeleteNativeMessage();
     }
     //-----------------------------------------------------------------------------
     public void Dispose()

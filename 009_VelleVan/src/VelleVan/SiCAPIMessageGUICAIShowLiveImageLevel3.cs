@@ -19,8 +19,8 @@ public class SiCAPIMessageGUICAIShowLiveImageLevel3
   {
     try
     {
-      Module1.pon((SiCRTMessageGUICAIShowLiveImageLevel3*)this.m_pMessage, rMessage);
-      Consts.SiSShowLiveImageParams Data = Module1.ogs(Module1.pom(Module1.poo(rMessage)));
+      Module1.AssignCAIShowLiveImageMessage((SiCRTMessageGUICAIShowLiveImageLevel3*)this.m_pMessage, rMessage);
+      Consts.SiSShowLiveImageParams Data = Module1.MarshalShowLiveImageParamsData(Module1.GetShowLiveImageParamsDataPointer(Module1.GetCAIShowLiveImageMessageData(rMessage)));
 
       raise_MessageArrived(Data);
     }

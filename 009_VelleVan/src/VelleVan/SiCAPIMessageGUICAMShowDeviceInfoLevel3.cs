@@ -19,8 +19,8 @@ public class SiCAPIMessageGUICAMShowDeviceInfoLevel3
   {
     try
     {
-      Module1.ppg((SiCRTMessageGUICAMShowDeviceInfoLevel3*)this.m_pMessage, rMessage);
-      Consts.SiSDeviceInfo Data = Module1.nqr(Module1.ppf(Module1.pph(rMessage)));
+      Module1.AssignCAMShowDeviceInfoMessage((SiCRTMessageGUICAMShowDeviceInfoLevel3*)this.m_pMessage, rMessage);
+      Consts.SiSDeviceInfo Data = Module1.MarshalDeviceInfoData(Module1.GetDeviceInfoDataPointer(Module1.GetCAMShowDeviceInfoMessageData(rMessage)));
 
       raise_MessageArrived(Data);
     }

@@ -28,7 +28,7 @@ namespace VelleVan
     public unsafe void Post(EWorkflowMessageMapLevel3Margin eElement)
     {
       SiCRTMessageGUIEnableWindowMarginLevel3 kMessage = new SiCRTMessageGUIEnableWindowMarginLevel3();
-      *Module1.ppq(&kMessage) = (long)eElement;
+      *Module1.GetMarginElement(&kMessage) = (long)eElement;
       SiCRTCore.Post(&kMessage);
     }
   }
@@ -38,7 +38,7 @@ namespace VelleVan
     public unsafe void Post(EWorkflowMessageMapLevel3Restoration eElement)
     {
       SiCRTMessageGUIEnableWindowRestorationLevel3 kMessage = new SiCRTMessageGUIEnableWindowRestorationLevel3();
-      *Module1.ppx(&kMessage) = (long)eElement;
+      *Module1.GetRestorationElement(&kMessage) = (long)eElement;
       SiCRTCore.Post(&kMessage);
     }
   }

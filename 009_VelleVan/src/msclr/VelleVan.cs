@@ -127,7 +127,7 @@ namespace msclr
                 {
                     try
                     {
-                        qjc();
+                        Clean();
                     }
                     finally
                     {
@@ -136,7 +136,7 @@ namespace msclr
                 }
                 else
                 {
-                    qjc();
+                    Clean();
                 }
             }
 

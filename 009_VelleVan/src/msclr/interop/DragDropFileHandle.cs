@@ -17,7 +17,7 @@ internal class DragDropFileHandle : context_node_base, IDisposable
     SiSDragDropFileInfo* pInfo = toPtr;
     if ( pInfo != null )
     {
-      Module1.oeq(pInfo);
+      Module1.DestroyDragDropFile(pInfo);
       Module1.delete(pInfo, 104);
       toPtr = null;
     }

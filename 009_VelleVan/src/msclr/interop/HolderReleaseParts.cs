@@ -71,7 +71,7 @@ namespace msclr.interop
 
     internal partial class SenderInfoHandle
     {
-        private unsafe void qjc()
+        private unsafe void Clean()
         {
             SiSMessageGUIBaseSenderInfo* native = toPtr;
             if (native != null)

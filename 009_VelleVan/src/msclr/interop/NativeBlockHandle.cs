@@ -17,7 +17,7 @@ internal class NativeBlockHandle : context_node_base, IDisposable
     NativeBlock* pBlock = toPtr;
     if ( pBlock != null )
     {
-      Module1.ofx(pBlock, 1u);
+      Module1.DeleteNativeBlock(pBlock, 1u);
       toPtr = null;
     }
   }

@@ -17,7 +17,7 @@ internal class NativeObjectHandle : context_node_base, IDisposable
     NativeObject* pObject = toPtr;
     if ( pObject != null )
     {
-      Module1.oey(pObject, 1u);
+      Module1.DeleteNativeObject(pObject, 1u);
       toPtr = null;
     }
   }

@@ -17,7 +17,7 @@ internal class RestorationCreateDataHandle : context_node_base, IDisposable
     SRestorationCreateData* pData = toPtr;
     if ( pData != null )
     {
-      Module1.ofa(pData);
+      Module1.DestroyRestorationCreateData(pData);
       Module1.delete(pData, 64);
       toPtr = null;
     }

@@ -17,7 +17,7 @@ internal class SelectionListDataHandle : context_node_base, IDisposable
     SiSMessageWFASelectionListData* pData = toPtr;
     if ( pData != null )
     {
-      Module1.oeu(pData);
+      Module1.DestroySelectionListData(pData);
       Module1.delete(pData, 16144);
       toPtr = null;
     }

@@ -17,7 +17,7 @@ internal class ThumbnailResponseHandle : context_node_base, IDisposable
     SiSThumbnailResponseInfo* pInfo = toPtr;
     if ( pInfo != null )
     {
-      Module1.omi((ATL.NativeValueHolder*)pInfo);
+      Module1.DestroyNativeValueHolder((ATL.NativeValueHolder*)pInfo);
       Module1.delete(pInfo, 16);
       toPtr = null;
     }

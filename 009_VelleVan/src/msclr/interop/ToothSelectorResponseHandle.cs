@@ -17,7 +17,7 @@ internal class ToothSelectorResponseHandle : context_node_base, IDisposable
     SiSToothSelectorItemResponseInfo* pInfo = toPtr;
     if ( pInfo != null )
     {
-      Module1.oeo(pInfo);
+      Module1.DestroyToothSelectorResponse(pInfo);
       Module1.delete(pInfo, 88);
       toPtr = null;
     }
