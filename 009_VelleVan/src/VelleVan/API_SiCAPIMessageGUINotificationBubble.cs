@@ -64,7 +64,7 @@ namespace msclr.interop
                 }
                 finally // call finally, to ensure that parent is disposed too
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
 
                 }
             }
@@ -116,7 +116,7 @@ namespace msclr.interop
                 }
                 finally // call finally, to ensure that parent is disposed too
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
 
                 }
             }
@@ -169,7 +169,7 @@ namespace msclr.interop
                 }
                 finally // call finally, to ensure that parent is disposed too
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
 
                 }
             }

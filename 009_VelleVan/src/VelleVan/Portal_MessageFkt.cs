@@ -117,7 +117,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -168,7 +168,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else

@@ -23,9 +23,9 @@ namespace msclr
                 }
             }
 
-            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     ReleaseAll();
                 }
@@ -53,9 +53,9 @@ namespace msclr
             }
 
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-            protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+            protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     NativeMethods.FreeMemory((void*)_ptr);
                 }
@@ -97,7 +97,7 @@ namespace msclr
             }
 
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
             {
                 Release();
             }
@@ -121,9 +121,9 @@ namespace msclr
             private readonly marshal_context context;
 
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     try
                     {
@@ -131,7 +131,7 @@ namespace msclr
                     }
                     finally
                     {
-                        ((System.IDisposable)context).Dispose();
+                        context.Dispose();
                     }
                 }
                 else
@@ -237,9 +237,9 @@ namespace msclr
             }
 
             [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+            protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
             {
-                if (A_0)
+                if (disposing)
                 {
                     try
                     {
@@ -247,7 +247,7 @@ namespace msclr
                     }
                     finally
                     {
-                        ((System.IDisposable)context).Dispose();
+                        context.Dispose();
                     }
                 }
                 else
@@ -305,15 +305,15 @@ namespace ATL
         private long _value;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public static unsafe void CopyNative(NativeValueHolder* A_0, NativeValueHolder* A_1)
+        public static unsafe void CopyNative(NativeValueHolder* to, NativeValueHolder* from)
         {
-            NativeMethods.CopyNativeValue(A_0, A_1);
+            NativeMethods.CopyNativeValue(to, from);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public static unsafe void DestroyNative(NativeValueHolder* A_0)
+        public static unsafe void DestroyNative(NativeValueHolder* value)
         {
-            NativeMethods.DestroyNativeValue(A_0);
+            NativeMethods.DestroyNativeValue(value);
         }
     }
 }
@@ -324,9 +324,9 @@ public struct SiCTristate
     private int _state;
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe void CopyTristate(SiCTristate* A_0, SiCTristate* A_1)
+    public static unsafe void CopyTristate(SiCTristate* to, SiCTristate* from)
     {
-        *A_0 = *A_1;
+        *to = *from;
     }
 }
 namespace VelleVan

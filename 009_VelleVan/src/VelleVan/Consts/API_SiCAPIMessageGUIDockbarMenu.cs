@@ -99,7 +99,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else

@@ -89,7 +89,7 @@ namespace msclr.interop
                 }
                 finally // call finally, to ensure that parent is disposed too
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
 
                 }
             }

@@ -131,7 +131,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else

@@ -21,7 +21,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else
@@ -64,7 +64,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else
@@ -107,7 +107,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else
@@ -139,7 +139,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else

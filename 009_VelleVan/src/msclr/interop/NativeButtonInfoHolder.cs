@@ -29,7 +29,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else

@@ -24,7 +24,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else

@@ -20,7 +20,7 @@ namespace msclr.interop
         }
         finally
         {
-          ((IDisposable)context).Dispose();
+          context.Dispose();
         }
       }
       else

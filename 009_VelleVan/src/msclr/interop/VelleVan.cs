@@ -22,7 +22,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -68,7 +68,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -114,7 +114,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -160,7 +160,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -207,7 +207,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -253,7 +253,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -289,7 +289,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -325,7 +325,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -361,7 +361,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -397,7 +397,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -433,7 +433,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -479,7 +479,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -515,7 +515,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -551,7 +551,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -597,7 +597,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -643,7 +643,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
@@ -679,7 +679,7 @@ namespace msclr.interop
                 }
                 finally
                 {
-                    ((IDisposable)context).Dispose();
+                    context.Dispose();
                 }
             }
             else
