@@ -1976,7 +1976,7 @@ namespace SiCommonPortalController
             var clientsToLogoutAndDelete = new List<SiCPortalClientData>();
             lock (portalClientList.SyncRoot)
             {
-                // add to work around to prevent an issue when stopping the portal before clients are Initialized #266661 & #267028
+                // add to work around to prevent an issue when stopping the portal before clients are Initialized
                 for (int i = portalClientList.Count - 1; i >= 0; i--)
                 {
                     var clientData = portalClientList[i];

@@ -491,9 +491,9 @@ namespace SiConfiguration
         private void ResetRegionList(string newLanguageId)
         {
             // Aktuelles Landeskennzeichen
-            SiCRegionElement actRegionElement = SiCRegionCollection.List.FirstOrDefault(r => r.NumericCodeInt().ToString() == SiCConfigurationManagerBase.Instance.GetRegion());
+            SiCRegionElement storedRegionElement = SiCRegionCollection.List.FirstOrDefault(r => r.NumericCodeInt().ToString() == SiCConfigurationManagerBase.Instance.GetRegion());
             // Alter Übersichtbegriff:
-            string oldRegionName = null;
+            string storedRegionName = null;
             // Flag ob ein neuer Satz an Regions-Namen ins Control gesetzt wurde 
             bool isRegionChanged = false;
             // Falls zuletzt das Control war und eine Sprache mit speziellen Regionsnamen im UI eingestellt ist, die Region neu setzen 
@@ -508,13 +508,12 @@ namespace SiConfiguration
 
                 // Regions-Liste neu aufbauen 
                 List<string> overviewList = new List<string>();
-                // actRegionElement is the element whose NumericCodeInt, as text, equals
-                // GetRegion(). If none matches, oldRegionName stays null and no selection is
-                // restored. Despite its name, oldRegionName holds the stored region's name in the
-                // new language.
-                if (actRegionElement != null)
+                // storedRegionElement is the element whose NumericCodeInt, as text, equals
+                // GetRegion(). If none matches, storedRegionName stays null and no selection is
+                // restored.
+                if (storedRegionElement != null)
                 {
-                    oldRegionName = getRegionName(actRegionElement, newLanguageId);
+                    storedRegionName = getRegionName(storedRegionElement, newLanguageId);
                 }
                 foreach (SiCRegionElement region in SiCRegionCollection.List)
                 {
@@ -534,14 +533,14 @@ namespace SiConfiguration
             // language.
             _currentLanguage = newLanguageId;
             // Falls der Übersichtbegriff im Control verändert wurde wird der in dieser ViewModel Klasse angezeigte auch angepasst 
-            if (isRegionChanged && (oldRegionName != null) && _regionSelectedInitFlag)
+            if (isRegionChanged && (storedRegionName != null) && _regionSelectedInitFlag)
             {
                 // Runs only after a rebuild, when a stored region was found, and once the static
                 // flag is set. Example: after a switch from de-DE to fr-FR, the stored region's
                 // FrFRName is selected, and it is an entry of the new list. Setting it runs
                 // OnSelectedRegionPropertyChanged again, which calls SetRegion with the same code.
                 // If the text equals the current value, no callback fires.
-                SelectedRegion = oldRegionName;
+                SelectedRegion = storedRegionName;
             }
         }
         #endregion

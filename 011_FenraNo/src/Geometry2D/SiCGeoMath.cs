@@ -82,9 +82,9 @@ namespace FenraNo.Geometry2D
             else
             {
                 //Bogen 
-                double aajd = Math.Sqrt(cr * cr - cd * cd);
-                Point ap1 = new Point(bx - aajd, 0);
-                Point ap2 = new Point(bx + aajd, 0);
+                double halfChord = Math.Sqrt(cr * cr - cd * cd);
+                Point ap1 = new Point(bx - halfChord, 0);
+                Point ap2 = new Point(bx + halfChord, 0);
                 double max = Math.Max(0, points[1].X);
                 double min = Math.Min(0, points[1].X);
                 double max2 = Math.Max(ap1.X, ap2.X);

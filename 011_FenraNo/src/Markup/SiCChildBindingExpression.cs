@@ -34,8 +34,8 @@ namespace FenraNo.Markup {
       }
 
       private static void TemplatePropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
-         var fce = (SiCChildBindingExpression)sender;
-         fce.OnTemplateChanged((System.Windows.Controls.ControlTemplate)args.OldValue, (System.Windows.Controls.ControlTemplate)args.NewValue);
+         var expression = (SiCChildBindingExpression)sender;
+         expression.OnTemplateChanged((System.Windows.Controls.ControlTemplate)args.OldValue, (System.Windows.Controls.ControlTemplate)args.NewValue);
       }
 
       private void OnTemplateChanged(System.Windows.Controls.ControlTemplate oldTemplate, System.Windows.Controls.ControlTemplate newTemplate) {

@@ -524,9 +524,9 @@ namespace FenraNo.StepMenu
 
         private static void SetStepMenuItemType(UIElement uiElement, SiEStepMenuItemType itemType)
         {
-            var sei = uiElement as SiCStepMenuItem;
-            if (sei != null)
-                sei.StepMenuItemType = itemType;
+            var stepMenuItem = uiElement as SiCStepMenuItem;
+            if (stepMenuItem != null)
+                stepMenuItem.StepMenuItemType = itemType;
         }
 
         /// <summary>

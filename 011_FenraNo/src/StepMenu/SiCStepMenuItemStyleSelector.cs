@@ -18,10 +18,10 @@ namespace FenraNo.StepMenu
 
         public override Style SelectStyle(object item, DependencyObject container)
         {
-            var sei = container as SiCStepMenuItem;
-            if (sei != null)
+            var stepMenuItem = container as SiCStepMenuItem;
+            if (stepMenuItem != null)
             {
-                switch (sei.StepMenuItemType)
+                switch (stepMenuItem.StepMenuItemType)
                 {
                     case SiEStepMenuItemType.Single:
                         return SingleStyle;
