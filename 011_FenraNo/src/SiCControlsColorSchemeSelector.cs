@@ -48,11 +48,10 @@ namespace FenraNo
 
 		public override Object ProvideValue(IServiceProvider serviceProvider)
 		{
-			Uri themeUri = CurrentColorScheme switch {
+			return CurrentColorScheme switch {
 				EColorSchemes.Dark => new Uri(_darkTheme),
 				_ => new Uri(_defaultTheme),
 			};
-			return themeUri;
 		}
 	}
 }

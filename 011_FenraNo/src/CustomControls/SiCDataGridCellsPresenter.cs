@@ -88,8 +88,7 @@ namespace FenraNo.CustomControls
 
         protected override DependencyObject GetContainerForItemOverride()
         {
-            SiCDataGridCell container = new SiCDataGridCell();
-            return container;
+            return new SiCDataGridCell();
         }
 
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)

@@ -95,8 +95,7 @@ namespace FenraNo.CustomControls
 
         protected override DependencyObject GetContainerForItemOverride()
         {
-            var columHeader = new SiCDataGridColumnHeader();
-            return columHeader;
+            return new SiCDataGridColumnHeader();
         }
 
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)

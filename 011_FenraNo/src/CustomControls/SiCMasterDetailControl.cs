@@ -27,7 +27,7 @@ namespace FenraNo.CustomControls
       }
       set
       {
-        this.SetValue(SiCMasterDetailControl.DataContextProperty, (object) value);
+        this.SetValue(SiCMasterDetailControl.DataContextProperty, value);
       }
     }
 
@@ -37,7 +37,7 @@ namespace FenraNo.CustomControls
       ListBox listbox = sender as ListBox;
       if (masterDetailControl == null || listbox == null)
         return;
-      listbox.DataContext = (object) masterDetailControl.DataContext;
+      listbox.DataContext = masterDetailControl.DataContext;
     }
 
     [Description("Gibt zurück oder setzt eine Liste mit Items für den Header. Diese werden an den SiCMasterDetailControlHeader weitergeleitet und daraus entsprechende SiCMasterDetailControlHeaderItem generiert.")]
@@ -51,7 +51,7 @@ namespace FenraNo.CustomControls
       }
       set
       {
-        this.SetValue(SiCMasterDetailControl.HeaderItemsSourceProperty, (object) value);
+        this.SetValue(SiCMasterDetailControl.HeaderItemsSourceProperty, value);
       }
     }
 
@@ -66,7 +66,7 @@ namespace FenraNo.CustomControls
       }
       set
       {
-        this.SetValue(SiCMasterDetailControl.IsCollapsibleProperty, (object) value);
+        this.SetValue(SiCMasterDetailControl.IsCollapsibleProperty, value);
       }
     }
 
@@ -81,7 +81,7 @@ namespace FenraNo.CustomControls
       }
       set
       {
-        this.SetValue(SiCMasterDetailControl.SetFocusSwitchProperty, (object) value);
+        this.SetValue(SiCMasterDetailControl.SetFocusSwitchProperty, value);
       }
     }
 
@@ -91,12 +91,11 @@ namespace FenraNo.CustomControls
       if (element == null || args.NewValue == null || !(bool) args.NewValue)
         return;
       element.Focus();
-      Dispatcher dispatcher = element.Dispatcher;
-      dispatcher.BeginInvoke((Delegate) new Action(() => element.SetCurrentValue(SetFocusSwitchProperty, (object) false)), System.Windows.Threading.DispatcherPriority.Send, new object[0]);
+      element.Dispatcher.BeginInvoke(new Action(() => element.SetCurrentValue(SetFocusSwitchProperty, false)), System.Windows.Threading.DispatcherPriority.Send);
     }
 
     public SiCMasterDetailControl()
-      : this((SiIMasterDetailControl) null)
+      : this(null)
     {
     }
 
@@ -111,9 +110,9 @@ namespace FenraNo.CustomControls
         {
             DataContextProperty = DependencyProperty.Register("DataContext", typeof (SiIMasterDetailControl), typeof (SiCMasterDetailControl), new FrameworkPropertyMetadata((object) null, new PropertyChangedCallback(DataContextPropertyChanged)));
             HeaderItemsSourceProperty = DependencyProperty.Register("HeaderItemsSource", typeof (IEnumerable), typeof (SiCMasterDetailControl));
-            IsCollapsibleProperty = DependencyProperty.Register("IsCollapsible", typeof (bool), typeof (SiCMasterDetailControl), (PropertyMetadata) new FrameworkPropertyMetadata((object) true));
-            SetFocusSwitchProperty = DependencyProperty.Register("SetFocusSwitch", typeof (bool), typeof (SiCMasterDetailControl), (PropertyMetadata) new FrameworkPropertyMetadata((object) false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(SetFocusSwitchPropertyChanged)));
-            DefaultStyleKeyProperty.OverrideMetadata(typeof (SiCMasterDetailControl), (PropertyMetadata) new FrameworkPropertyMetadata((object) typeof (SiCMasterDetailControl)));
+            IsCollapsibleProperty = DependencyProperty.Register("IsCollapsible", typeof (bool), typeof (SiCMasterDetailControl), new FrameworkPropertyMetadata(true));
+            SetFocusSwitchProperty = DependencyProperty.Register("SetFocusSwitch", typeof (bool), typeof (SiCMasterDetailControl), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(SetFocusSwitchPropertyChanged)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof (SiCMasterDetailControl), new FrameworkPropertyMetadata(typeof (SiCMasterDetailControl)));
         }
 
     protected override DependencyObject GetContainerForItemOverride()

@@ -75,8 +75,7 @@ namespace FenraNo.Position
                 var pos = wantedNode.Anchor as SiCPositionAnchor;
                 if (pos != null)
                 {
-                    var p = pos.SelectionPosition;
-                    return p;
+                    return pos.SelectionPosition;
                 }
             }
             return new Point();

@@ -35,8 +35,7 @@ namespace VelleVan.Consts
 			m_eViewOptionsItemType = SiEViewOptionsItemType.eVOIT_Unknown;
 			m_eViewOptionsType = SiEViewOptionsType.eVOT_Unknown;
 			m_eViewOptionsMode = SiEViewOptionsMode.eVOM_Unknown;
-			bool? tsShowBubble = false;
-			m_tsShowBubble = tsShowBubble;
+			m_tsShowBubble = false;
 		}
 	}
 }
