@@ -437,11 +437,11 @@ namespace FenraNo
             return FindVisualsInFrontOfInternal(baseVisual, null, filterType);
         }
         
-        private static IEnumerable<DependencyObject> FindVisualsInFrontOfInternal(DependencyObject parent, DependencyObject thisBeforNot, Type filterType)
+        private static IEnumerable<DependencyObject> FindVisualsInFrontOfInternal(DependencyObject parent, DependencyObject startAfter, Type filterType)
         {
             if (parent != null)
             {
-                bool found = thisBeforNot == null;
+                bool found = startAfter == null;
                 for (int i = 0, cnt = VisualTreeHelper.GetChildrenCount(parent); i < cnt; i++)
                 {
                     DependencyObject child = VisualTreeHelper.GetChild(parent, i);
@@ -454,7 +454,7 @@ namespace FenraNo
                         foreach (DependencyObject child2 in FindChildrenInternal(new[] { child }, filterType, null))
                             yield return child2;
                     }
-                    if (child == thisBeforNot)
+                    if (child == startAfter)
                         found = true;
                 }
 

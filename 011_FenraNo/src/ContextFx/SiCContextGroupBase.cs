@@ -168,8 +168,8 @@ public abstract class SiCContextGroupBase : INotifyPropertyChanged
 
 	private bool RemoveNode(SiCContextNode node)
 	{
-		bool num = NodeList.Remove(node);
-		if (num)
+		bool removed = NodeList.Remove(node);
+		if (removed)
 		{
 			node.ContextGroup = null;
 			if (_wantedAsSelected == node)
@@ -182,21 +182,21 @@ public abstract class SiCContextGroupBase : INotifyPropertyChanged
 				node.Anchor = null;
 			}
 		}
-		return num;
+		return removed;
 	}
 
 	internal void RemoveAllNodes(bool onlyNotInAnchorList = false)
 	{
 		ObservableCollection<SiIContextAnchor> anchors = SiCContextManager.Instance.Anchors;
 		SiCContextNode[] array = new SiCContextNode[NodeList.Count];
-		int num = 0;
+		int index = 0;
 		foreach (SiCContextNode node in NodeList)
 		{
-			array[num++] = node;
+			array[index++] = node;
 		}
-		for (num = array.Length - 1; num >= 0; num--)
+		for (index = array.Length - 1; index >= 0; index--)
 		{
-			SiCContextNode siCContextNode = array[num];
+			SiCContextNode siCContextNode = array[index];
 			if (!onlyNotInAnchorList || !anchors.Contains(siCContextNode.Anchor))
 			{
 				RemoveNode(siCContextNode);

@@ -342,14 +342,14 @@ namespace FenraNo.CustomControls {
         }
 
         private static void InfluencesVisibilityPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
-            var svar = sender as SiIObservableRegion;
+            var observableRegion = sender as SiIObservableRegion;
             var newValue = (bool)args.NewValue;
-            if (svar != null && args.NewValue != null && sender is FrameworkElement) {
+            if (observableRegion != null && args.NewValue != null && sender is FrameworkElement) {
                 if (newValue) {
-                    svar.Dirty += OnElementInfluencingFloatingWindowVisibilityDirty;
+                    observableRegion.Dirty += OnElementInfluencingFloatingWindowVisibilityDirty;
                     (sender as FrameworkElement).Unloaded += OnUnLoadFrameworkElementInfluencingFloatingWindowVisibility;
                 } else if ((bool)args.OldValue) {
-                    svar.Dirty -= OnElementInfluencingFloatingWindowVisibilityDirty;
+                    observableRegion.Dirty -= OnElementInfluencingFloatingWindowVisibilityDirty;
                     (sender as FrameworkElement).Unloaded -= OnUnLoadFrameworkElementInfluencingFloatingWindowVisibility;
                 }
             }

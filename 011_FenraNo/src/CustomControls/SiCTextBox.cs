@@ -312,18 +312,18 @@ namespace FenraNo.CustomControls
         {
             base.OnPreviewKeyUp(e);
 
-            Boolean flag = false;
+            Boolean raiseCommand = false;
 
             if (this.AcceptsReturn == false)
             {
-                flag = e.Key == Key.Return || e.Key == Key.Return;
+                raiseCommand = e.Key == Key.Return || e.Key == Key.Return;
             }
             else
             {
-                flag = (e.Key == Key.Return || e.Key == Key.Return) && Keyboard.Modifiers.HasFlag(ModifierKeys.Control);
+                raiseCommand = (e.Key == Key.Return || e.Key == Key.Return) && Keyboard.Modifiers.HasFlag(ModifierKeys.Control);
             }
 
-            if (flag == true)
+            if (raiseCommand == true)
             {
                 RaiseCommand();
             }

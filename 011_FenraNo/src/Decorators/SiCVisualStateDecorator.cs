@@ -193,13 +193,13 @@ namespace FenraNo.Decorators
 		protected virtual void UpdateVisualStates(bool useTransactions)
 		{
 			UIElement child = null;
-			int flag = 0;
+			int childLookupState = 0;
 			//Gruppe 'CommonStates'
 			var commonState = CommonState;
 			if (commonState == EVisualCommonStates.Automatic)
 			{
 				commonState = EVisualCommonStates.Normal;
-				if (GetStateSourceElement(ref child, ref flag))
+				if (GetStateSourceElement(ref child, ref childLookupState))
 				{
 					if (!child.IsEnabled)
 					{
@@ -221,7 +221,7 @@ namespace FenraNo.Decorators
 			var focusState = FocusState;
 			if (focusState == EVisualFocusStates.Automatic)
 			{
-				focusState = GetStateSourceElement(ref child, ref flag) && child.IsFocused ? EVisualFocusStates.Focused : EVisualFocusStates.Unfocused;
+				focusState = GetStateSourceElement(ref child, ref childLookupState) && child.IsFocused ? EVisualFocusStates.Focused : EVisualFocusStates.Unfocused;
 			}
 			GotoState("" + focusState, useTransactions);
 
@@ -230,7 +230,7 @@ namespace FenraNo.Decorators
 			if (checkState == EVisualCheckStates.Automatic)
 			{
 				checkState = EVisualCheckStates.Unchecked;
-				var togglebutton = GetStateSourceElement(ref child, ref flag) ? child as ToggleButton : null;
+				var togglebutton = GetStateSourceElement(ref child, ref childLookupState) ? child as ToggleButton : null;
 				if (togglebutton != null)
 				{
 					if (togglebutton.IsChecked == null)
@@ -250,7 +250,7 @@ namespace FenraNo.Decorators
 			if (selectionState == EVisualSelectionStates.Automatic)
 			{
 				selectionState = EVisualSelectionStates.Unselected;
-				if (GetStateSourceElement(ref child, ref flag) && Selector.GetIsSelected(child))
+				if (GetStateSourceElement(ref child, ref childLookupState) && Selector.GetIsSelected(child))
 				{
 					selectionState = EVisualSelectionStates.Selected;
 				}
@@ -259,14 +259,14 @@ namespace FenraNo.Decorators
 		}
 
 		/// <summary>Liefert das Element für die Abfrage der States</summary>
-		private bool GetStateSourceElement(ref UIElement child, ref int flag)
+		private bool GetStateSourceElement(ref UIElement child, ref int childLookupState)
 		{
-			if (flag == 0)
+			if (childLookupState == 0)
 			{
 				child = GetStateSourceElement();
-				flag = child != null ? 1 : 2;
+				childLookupState = child != null ? 1 : 2;
 			}
-			return flag == 1;
+			return childLookupState == 1;
 		}
 
 		/// <summary>Liefert das Element für die Abfrage der States</summary>

@@ -168,10 +168,10 @@ namespace FenraNo.Diagnostics
       {
         if (_timer == null) return;
         double milliseconds = _measureInterval.TotalMilliseconds;
-        double num3 = _timeFactor;
+        double previousTimeFactor = _timeFactor;
         _timeFactor = _calcInterval.TotalMilliseconds / milliseconds;
         if (_timer.Interval != milliseconds) _timer.Interval = milliseconds;
-        for (int i = 0; i < _counters.Count; i++) _counters[i].CalcSnapShot(num3);
+        for (int i = 0; i < _counters.Count; i++) _counters[i].CalcSnapShot(previousTimeFactor);
         counters = new List<SiCSampleCollection>(_counters);
       }
       for (int j = 0; j < counters.Count; j++) counters[j].OnSnapShot(true);

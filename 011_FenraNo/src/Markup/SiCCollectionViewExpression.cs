@@ -34,8 +34,8 @@ namespace FenraNo.Markup {
       }
 
       private static void CollectionViewPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
-         var sccc = (SiCCollectionViewExpression)sender;
-         sccc.OnCollectionViewChanged((ListCollectionView)args.OldValue, (ListCollectionView)args.NewValue);
+         var expression = (SiCCollectionViewExpression)sender;
+         expression.OnCollectionViewChanged((ListCollectionView)args.OldValue, (ListCollectionView)args.NewValue);
       }
 
       protected virtual void OnCollectionViewChanged(ListCollectionView oldValue, ListCollectionView newValue) {
@@ -53,8 +53,8 @@ namespace FenraNo.Markup {
       }
 
       private static void ItemsSourcePropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args) {
-         var sccc = (SiCCollectionViewExpression)sender;
-         sccc.OnItemsSourceChanged(args.OldValue, args.NewValue);
+         var expression = (SiCCollectionViewExpression)sender;
+         expression.OnItemsSourceChanged(args.OldValue, args.NewValue);
       }
 
       private void OnItemsSourceChanged(object oldValue, object newValue) {

@@ -82,8 +82,8 @@ namespace FenraNo.ThreadingUI
 
         private static object CoerceIsContentShowing(DependencyObject d, object value)
         {
-            var SiCVisualHostFrameBase = (SiCVisualHostFrameBase)d;
-            if (!SiCVisualHostFrameBase.IsInitialized) return false;
+            var frame = (SiCVisualHostFrameBase)d;
+            if (!frame.IsInitialized) return false;
             
             return value;
         }
@@ -97,8 +97,8 @@ namespace FenraNo.ThreadingUI
 
         private static void OnIsContentShowingChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var SiCVisualHostFrameBase = (SiCVisualHostFrameBase)d;
-            SiCVisualHostFrameBase.UpdateContentHelper();
+            var frame = (SiCVisualHostFrameBase)d;
+            frame.UpdateContentHelper();
         }
 
         private void UpdateContentHelper()

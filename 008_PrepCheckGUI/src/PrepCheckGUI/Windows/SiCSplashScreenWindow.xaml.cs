@@ -328,8 +328,8 @@ namespace PrepCheckGUI.Windows
                 version = asm.GetName().Version.ToString();
             }
             string[] versionParts = version.ToString().Split(new char[] { '.' }, 4);
-            string url = PlasticSCM.GetChangeset();
-            string res = String.Format(": {0}.{1}.{2}.{3}", versionParts[0], versionParts[1], versionParts[2], url);
+            string changeset = PlasticSCM.GetChangeset();
+            string res = String.Format(": {0}.{1}.{2}.{3}", versionParts[0], versionParts[1], versionParts[2], changeset);
             return res;
         }
 
