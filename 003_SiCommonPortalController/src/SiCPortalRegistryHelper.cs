@@ -61,8 +61,7 @@ namespace SiCommonPortalController
         public static bool GetConfigBool(SiERegistryScope scope, string path, string name, bool defaultValue)
         {
             int intDefaultValue = (defaultValue) ? 1 : 0;
-            int val = GetConfigInt(scope, path, name, intDefaultValue);
-            return (val == 1) ? true : false;
+            return GetConfigInt(scope, path, name, intDefaultValue) == 1;
         }
 
         public static void SetConfigBool(SiERegistryScope scope, string path, string name, bool value)

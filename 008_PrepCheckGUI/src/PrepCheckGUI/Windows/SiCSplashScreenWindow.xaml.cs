@@ -327,10 +327,9 @@ namespace PrepCheckGUI.Windows
             {
                 version = asm.GetName().Version.ToString();
             }
-            string[] versionParts = version.ToString().Split(new char[] { '.' }, 4);
+            string[] versionParts = version.Split(new char[] { '.' }, 4);
             string changeset = PlasticSCM.GetChangeset();
-            string res = String.Format(": {0}.{1}.{2}.{3}", versionParts[0], versionParts[1], versionParts[2], changeset);
-            return res;
+            return String.Format(": {0}.{1}.{2}.{3}", versionParts[0], versionParts[1], versionParts[2], changeset);
         }
 
         private string GetCopyrightText()
