@@ -977,7 +977,7 @@ namespace SiCommonPortalController
             }
         }
         // to unbind Delegate
-        public void RemovePortalClientDelegate(string methodName, Delegate delegateToRemove, Type delegateType, object portalClient)
+        public void RemovePortalClientDelegate(string methodName, ref Delegate delegateToRemove, Type delegateType, object portalClient)
         {
             if (portalClient != null)
             {
@@ -986,7 +986,7 @@ namespace SiCommonPortalController
                 if (method != null)
                 {
                     var del = Delegate.CreateDelegate(delegateType, portalClient, method);
-                    Delegate.RemoveAll(del, delegateToRemove);
+                    delegateToRemove = Delegate.RemoveAll(delegateToRemove, del);
                 }
             }
         }

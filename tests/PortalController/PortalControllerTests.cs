@@ -204,6 +204,20 @@ namespace Tests.PortalController
         }
 
         [Fact]
+        public void AClientDelegateThatWasBoundCanBeUnbound()
+        {
+            var controller = newController("CEREC");
+            var client = new object();
+            Delegate bound = null;
+
+            controller.AddPortalClientDelegate("GetHashCode", ref bound, typeof(Func<int>), client);
+            Assert.Equal(client.GetHashCode(), ((Func<int>)bound)());
+
+            controller.RemovePortalClientDelegate("GetHashCode", ref bound, typeof(Func<int>), client);
+            Assert.Null(bound);
+        }
+
+        [Fact]
         public void InitializeWithoutAClientInTheFoldersReportsAnError()
         {
             var controller = newController("CEREC");
