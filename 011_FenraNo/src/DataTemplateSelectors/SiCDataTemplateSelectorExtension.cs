@@ -37,7 +37,7 @@ namespace FenraNo.DataTemplateSelectors
         }
     }
 
-    public class SiCDataTemplateSelectorWithContext
+    public class SiCDataTemplateSelectorWithContext : DataTemplateSelector
     {
         readonly SiIDataTemplateSelector _dataTemplateSelector;
         readonly SiIResourceSelectorContext _resourceSelectorContext;
@@ -46,6 +46,11 @@ namespace FenraNo.DataTemplateSelectors
         {
             this._dataTemplateSelector = dataTemplateSelector;
             this._resourceSelectorContext = resourceSelectorContext;
+        }
+
+        public override DataTemplate SelectTemplate(object item, DependencyObject container)
+        {
+            return _dataTemplateSelector.SelectTemplate(item, container, _resourceSelectorContext);
         }
     }
 }
