@@ -13,9 +13,9 @@ namespace FenraNo.Graphics
 
 
 
-        public List<double> Values
+        public IList<double> Values
         {
-            get { return (List<double>)GetValue(ValuesProperty); }
+            get { return (IList<double>)GetValue(ValuesProperty); }
             set { SetValue(ValuesProperty, value); }
         }
 
@@ -23,7 +23,7 @@ namespace FenraNo.Graphics
 
         // Using a DependencyProperty as the backing store for Values.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty ValuesProperty =
-            DependencyProperty.Register("Values", typeof(List<double>), typeof(SiCValuesGraphControl), 
+            DependencyProperty.Register("Values", typeof(IList<double>), typeof(SiCValuesGraphControl), 
             new FrameworkPropertyMetadata(null, ValuesPropertyChanged, ValuesCoerceValueCallback));
 
         private static object ValuesCoerceValueCallback(DependencyObject sender, object value)
@@ -41,10 +41,10 @@ namespace FenraNo.Graphics
 
         private static void ValuesPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            ((SiCValuesGraphControl)sender).OnValuesChanged((List<double>)args.OldValue, (List<double>)args.NewValue);
+            ((SiCValuesGraphControl)sender).OnValuesChanged((IList<double>)args.OldValue, (IList<double>)args.NewValue);
         }
 
-        protected virtual void OnValuesChanged(List<double> oldValue, List<double> newValue)
+        protected virtual void OnValuesChanged(IList<double> oldValue, IList<double> newValue)
         {
             {
                 INotifyCollectionChanged ncc = oldValue as INotifyCollectionChanged;
@@ -66,7 +66,7 @@ namespace FenraNo.Graphics
 
         private void OnValuesChanged()
         {
-            List<double> values = this.Values;
+            IList<double> values = this.Values;
             if (values != null && values.Count > 0)
                 LastValue = values[values.Count - 1];
             else
