@@ -40,12 +40,12 @@ namespace FenraNo.Interop
       /// </summary>
       public void RunModal()
       {
+         if (IsRunning)
+         {
+            throw new InvalidOperationException("MessagePump is already running");
+         }
          try
          {
-            if (IsRunning)
-            {
-               throw new InvalidOperationException("MessagePump is already running");
-            }
             ComponentDispatcher.PushModal();
             dispatcherFrame = new DispatcherFrame();
             OnStarted();
