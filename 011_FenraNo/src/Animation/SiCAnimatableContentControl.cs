@@ -446,6 +446,9 @@ namespace FenraNo.Animation
                 if (_old != null)
                 {
                     _old.IsOpenChanged -= Child_IsOpenChanged;
+                    // A child made here from an SiIOpenAnimationSource is released with it.
+                    if (!ReferenceEquals(_old, e.OldValue))
+                        (_old as IDisposable)?.Dispose();
                     if (_new == null)
                         _animatableDic.Remove(e.Property);
                 }

@@ -856,7 +856,7 @@ namespace FenraNo.Behaviors
 
     #endregion
 
-    private class AnimatableOpen : SiIOpenAnimation
+    private class AnimatableOpen : SiIOpenAnimation, IDisposable
     {
       private readonly SiCAnimatableVisibility _target;
       private bool _shouldOpen;
@@ -867,6 +867,12 @@ namespace FenraNo.Behaviors
         _target = target;
         target.QueryVisible += target_QueryVisible;
         target.Completed += target_Completed;
+      }
+
+      public void Dispose()
+      {
+        _target.QueryVisible -= target_QueryVisible;
+        _target.Completed -= target_Completed;
       }
 
       private void target_Completed(object sender, EventArgs e)
