@@ -34,7 +34,7 @@ namespace FenraNo {
 
       // Methods **********************************
 
-      private void ArrangeLine(double v, double lineV, int start, int end, bool useItemU, double itemU) {
+      private void ArrangeLine(Size finalSize, double v, double lineV, int start, int end, bool useItemU, double itemU) {
          double u = 0;
          bool isHorizontal = this.Orientation == Orientation.Horizontal;
          UIElementCollection children = this.InternalChildren;
@@ -44,7 +44,12 @@ namespace FenraNo {
             if (child != null) {
                UVSize sz = new UVSize(this.Orientation, child.DesiredSize.Width, child.DesiredSize.Height);
                double layoutSlotU = useItemU ? itemU : sz.U;
-               child.Arrange(new Rect(isHorizontal ? u : v, isHorizontal ? v : u, isHorizontal ? layoutSlotU : lineV, isHorizontal ? lineV : layoutSlotU));
+               Rect slot = new Rect(isHorizontal ? u : v, isHorizontal ? v : u, isHorizontal ? layoutSlotU : lineV, isHorizontal ? lineV : layoutSlotU);
+               if (WrapDirection == SiERectPosition.TopRight || WrapDirection == SiERectPosition.BottomRight)
+                  slot.X = finalSize.Width - slot.Right;   // mirrored: lines start at the right edge
+               if (WrapDirection == SiERectPosition.BottomLeft || WrapDirection == SiERectPosition.BottomRight)
+                  slot.Y = finalSize.Height - slot.Bottom; // mirrored: lines start at the bottom edge
+               child.Arrange(slot);
                u += layoutSlotU;
                               }
                               }
@@ -78,14 +83,14 @@ namespace FenraNo {
 
                // This is the code whick decides if need to wrap to next line
                if (curLineSize.U + sz.U > uvFinalSize.U /*won't fit*/) {
-                  ArrangeLine(accumulatedV, curLineSize.V, firstInLine, i, useItem, itemU);
+                  ArrangeLine(finalSize, accumulatedV, curLineSize.V, firstInLine, i, useItem, itemU);
 
                   accumulatedV += curLineSize.V;
                   curLineSize = sz;
 
                   if (sz.U > uvFinalSize.U) {
                      //need to switch to another line
-                     ArrangeLine(accumulatedV, sz.V, i, ++i, useItem, itemU);
+                     ArrangeLine(finalSize, accumulatedV, sz.V, i, ++i, useItem, itemU);
                      accumulatedV += sz.V;
                      curLineSize = new UVSize(this.Orientation);
                                             }
@@ -101,7 +106,7 @@ namespace FenraNo {
 
          // arrange the remaining elements of the last line
          if (firstInLine < count) {
-            ArrangeLine(accumulatedV, curLineSize.V, firstInLine, count, useItem, itemU);
+            ArrangeLine(finalSize, accumulatedV, curLineSize.V, firstInLine, count, useItem, itemU);
                                   }
 
          return finalSize;
