@@ -329,7 +329,7 @@ namespace FenraNo.Arc
             if (this.IsLoaded)
             {
                 double swpAng = UpdateSweepAngle();
-                SiSArcSegment seg = SiCArcGeometry.CalcArcSegment(GetArcSegment(this), RenderSize, this.OutlineRadius, this.RingWidth, this.StartAngle, _sweepAuto ? double.NaN : swpAng, SweepScale, ArcAlignment);
+                SiSArcSegment seg = SiCArcGeometry.CalcArcSegment(GetArcSegment(this), RenderSize, this.OutlineRadius, this.RingWidth, this.StartAngle, swpAng, SweepScale, ArcAlignment);
                 this.CurrentSweepAngle = seg.SweepAngle;
                 ActualArcSegment = seg;
                 InvalidateArrange();
@@ -373,7 +373,8 @@ namespace FenraNo.Arc
                 sweepAngle = -sweepAngle;
 
 
-            if (isNaN)
+            // No sweep angle anywhere: NaN keeps the full clockwise circle, a counterclockwise one needs -360.
+            if (isNaN && this.SweepDirection == SweepDirection.Clockwise)
                 return double.NaN;
 
             return sweepAngle;
