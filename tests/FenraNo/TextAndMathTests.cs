@@ -39,7 +39,11 @@ namespace Tests.FenraNo
                          SiCGeoMath.CircleCircleCutPoints(new Point(0, 0), 5, new Point(0, 8), 5));
             AssertPoints(new[] { new Point(11, 1) },
                          SiCGeoMath.CircleCircleCutPoints(new Point(10, 1), 1, new Point(12, 1), 1));
+            // The cuts lie behind the first center where the second circle is the larger one.
+            AssertPoints(new[] { new Point(-3, 4), new Point(-3, -4) },
+                         SiCGeoMath.CircleCircleCutPoints(new Point(0, 0), 5, new Point(4, 0), Math.Sqrt(65)));
             Assert.Empty(SiCGeoMath.CircleCircleCutPoints(new Point(0, 0), 1, new Point(5, 0), 1));
+            Assert.Empty(SiCGeoMath.CircleCircleCutPoints(new Point(0, 0), 1, new Point(1, 0), 5));
 
             // A circle across a diagonal segment, and one whose second cut lies past the segment's end.
             AssertPoints(new[] { new Point(4, 4), new Point(6, 6) },
@@ -47,6 +51,11 @@ namespace Tests.FenraNo
             AssertPoints(new[] { new Point(8, 8) },
                          SiCGeoMath.CircleLineCutPoints(new Point(10, 10), 2 * Math.Sqrt(2), new Point(0, 0), new Point(10, 10)));
             Assert.Empty(SiCGeoMath.CircleLineCutPoints(new Point(0, 5), 1, new Point(0, 0), new Point(10, 0)));
+            // A tangent inside the segment, and circles wholly past its end or before its start.
+            AssertPoints(new[] { new Point(5, 0) },
+                         SiCGeoMath.CircleLineCutPoints(new Point(5, 2), 2, new Point(0, 0), new Point(10, 0)));
+            Assert.Empty(SiCGeoMath.CircleLineCutPoints(new Point(15, 0), 2, new Point(0, 0), new Point(10, 0)));
+            Assert.Empty(SiCGeoMath.CircleLineCutPoints(new Point(-5, 0), 2, new Point(0, 0), new Point(10, 0)));
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace FenraNo.Geometry2D
             double d = Distance(cp1, cp2);
             double d1d2 = cr1 + cr2;
 
-            if (d > d1d2)
+            if (d > d1d2 || d < Math.Abs(cr1 - cr2))
             {
                 return new Point[0];
             }
@@ -26,7 +26,7 @@ namespace FenraNo.Geometry2D
             else
             {
                 double a1 = TriangleHeightA(d, cr1, cr2);
-                double a2 = Math.Sqrt(cr1 * cr1 - a1 * a1);
+                double a2 = (d * d + cr1 * cr1 - cr2 * cr2) / (2 * d);
                 points = new Point[] { new Point(a2, a1), new Point(a2, -a1) };
             }
 
@@ -73,7 +73,7 @@ namespace FenraNo.Geometry2D
 
             if (cd == cr)
             {
-                if (bx >= 0 && bx <= 0)
+                if (bx >= 0 && bx <= dl)
                 {
                     //Tangente
                     return TranslateRotateRadTranslate(new Point(), rad, lp1, new Point(bx, 0));
@@ -95,11 +95,11 @@ namespace FenraNo.Geometry2D
                     //passt ganz
                     return TranslateRotateRadTranslate(new Point(), rad, lp1, ap1, ap2);
                 }
-                else if (min2 >= min)
+                else if (min2 >= min && min2 <= max)
                 {
                     return TranslateRotateRadTranslate(new Point(), rad, lp1, ap1);
                 }
-                else if (max2 <= max)
+                else if (max2 <= max && max2 >= min)
                 {
                     return TranslateRotateRadTranslate(new Point(), rad, lp1, ap2);
                 }
