@@ -145,6 +145,10 @@ namespace FenraNo.Graphics
         protected override void OnRender(DrawingContext drawingContext)
         {
             base.OnRender(drawingContext);
+            // No minimum or maximum is set here: NaN leaves the scale to the drawer.
+            SiIValueListDrawer<double> drawer = Drawer;
+            if (drawer != null)
+                drawer.DrawList(drawingContext, new Rect(RenderSize), Values, MaxValues, double.NaN, double.NaN);
         }
     }
 }
