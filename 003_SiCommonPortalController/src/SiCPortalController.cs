@@ -1279,9 +1279,11 @@ namespace SiCommonPortalController
                         await this.CreateOrderAsync((SiCPortalOrder)clientData.Order);
                         break;
                     case SiEPortalClientType.CerecConfig:
+                        currentClientOrder = clientData.Order;
                         await SendConfigurationEntryPointAsync(new SiEPortalConfigurationEntry());
                         break;
                     case SiEPortalClientType.InLab:
+                        currentClientOrder = clientData.Order;
                         await DoSendReceiveOrderAsync(new SiCPortalReceiveOrder());
                         break;
                     case SiEPortalClientType.Chat:
@@ -1863,6 +1865,23 @@ namespace SiCommonPortalController
                         }
                         else
                         {
+                            // The chat gets a copy: the calling client keeps its own control data and mode.
+                            controlData = new SiCPortalControlData
+                            {
+                                m_sPortalClientId = controlData.m_sPortalClientId,
+                                m_infoConfig = controlData.m_infoConfig,
+                                m_infoLogin = controlData.m_infoLogin,
+                                m_infoProduct = controlData.m_infoProduct,
+                                m_guiLogininfo = controlData.m_guiLogininfo,
+                                m_infoConfigGui = new SiCPortalControlData.IxnoRexGuiConfigurationInfo
+                                {
+                                    m_sDownloadFolderAssembly = controlData.m_infoConfigGui.m_sDownloadFolderAssembly,
+                                    m_sWebServiceURL = controlData.m_infoConfigGui.m_sWebServiceURL,
+                                    m_sSecurityIdentity = controlData.m_infoConfigGui.m_sSecurityIdentity,
+                                    m_sUpdateServiceURL = controlData.m_infoConfigGui.m_sUpdateServiceURL,
+                                    m_bUpdateForbidden = controlData.m_infoConfigGui.m_bUpdateForbidden
+                                }
+                            };
                             controlData.m_infoConfigGui.m_ePortalClientModus = SiCPortalControlData.SiEPortalClientModus.ePCM_Chat;
                             //AddNewClient
                             var newClientData = this.getOrCreatePortalClient(controlData);

@@ -204,6 +204,35 @@ namespace Tests.PortalController
         }
 
         [Fact]
+        public async Task AnOrderShownInANewChatLeavesTheCallingClientItsMode()
+        {
+            var controller = await startedController("CEREC");
+            var data = controlData(SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder, "order-1");
+            data.m_infoConfigGui.m_sDownloadFolderAssembly = downloadFolder;
+            controller.Initialize(data, new SiCPortalEnvironmentData(), null);
+
+            await controller.OnShowOrderAsync(new SiCPortalOrder(), SiEPortalClientType.CerecConnectOrder, SiEPortalClientType.Chat);
+
+            Assert.Equal("order-1", controller.GetPortalClientId(SiEPortalClientType.Chat));
+            Assert.Equal(SiCPortalControlData.SiEPortalClientModus.ePCM_CreateOrder, data.m_infoConfigGui.m_ePortalClientModus);
+        }
+
+        [Fact]
+        public async Task ARestartedConfigurationClientGetsItsOrderAgain()
+        {
+            var controller = await startedController("CEREC");
+            initializeFromDownloadFolder(controller, SiCPortalControlData.SiEPortalClientModus.ePCM_Chat, "chat-1");
+            var order = new SiCPortalOrder();
+            await controller.OnShowOrderAsync(order, SiEPortalClientType.Chat, SiEPortalClientType.CerecConfig);
+            initializeFromDownloadFolder(controller, SiCPortalControlData.SiEPortalClientModus.ePCM_Configuration, "config-1");
+            await controller.SendConfigurationEntryPointAsync(new SiEPortalConfigurationEntry());
+
+            await controller.DoRestartPortalAsync(SiEPortalClientType.CerecConfig);
+
+            Assert.Same(order, kept(controller, SiEPortalClientType.CerecConfig, "order"));
+        }
+
+        [Fact]
         public void AClientDelegateThatWasBoundCanBeUnbound()
         {
             var controller = newController("CEREC");
