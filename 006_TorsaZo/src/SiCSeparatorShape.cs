@@ -54,6 +54,7 @@ namespace TorsaZo
             {
                 s.CoerceValue(ConnectorPointProperty);          // => Berechnung des ConnectorPoint
                 s.CoerceValue(ConnectorDirectionProperty);      // => Überprüfung der Konnektoren
+                s.CoerceValue(MaxGlowRadiusProperty);           // => Glow-Anpassung mit Flat-Stil
                 s.CoerceValue(MarginProperty);                  // => Berechnung Stärke des Margins
                 s.CoerceValue(FillProperty);                    // => StrokeColor bestimmen    
             }

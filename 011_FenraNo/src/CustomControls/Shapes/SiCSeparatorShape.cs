@@ -42,6 +42,7 @@ namespace FenraNo.CustomControls.Shapes
             {
                 SeparatorShape.CoerceValue(SiCSeparatorShape.ConnectorPointProperty);
                 SeparatorShape.CoerceValue(SiCSeparatorShape.ConnectorDirectionProperty);
+                SeparatorShape.CoerceValue(SiCSeparatorShape.MaxGlowRadiusProperty);
                 SeparatorShape.CoerceValue(SiCSeparatorShape.MarginProperty);
                 SeparatorShape.CoerceValue(SiCSeparatorShape.FillProperty);
             }
