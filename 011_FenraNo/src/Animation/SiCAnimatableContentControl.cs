@@ -246,8 +246,10 @@ namespace FenraNo.Animation
             // the content further down.
             if (_oldContent != null && _oldState != SiEAnimatationState.Closed)
             {
+                // A null again during the close delay starts the delay anew instead of dropping the
+                // content without its close animation.
                 if (_animatationBehavior == SiEAnimatationBehavior.AnimateOnContentChanged ||
-                    _oldState != SiEAnimatationState.InCloseDelay)
+                    _oldState != SiEAnimatationState.InCloseDelay || value == null)
                 {
                     if (_animatationBehavior == SiEAnimatationBehavior.AnimateOnContentChanged ||
                         value == null)
